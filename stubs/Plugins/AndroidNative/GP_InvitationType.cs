@@ -1,0 +1,6 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+public enum GP_InvitationType { TYPE_REAL_TIME }

@@ -1,0 +1,6 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+public enum GP_RTM_RoomStatus { ROOM_STATUS_ACTIVE }

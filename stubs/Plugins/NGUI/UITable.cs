@@ -1,0 +1,9 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+public class UITable : UnityEngine.MonoBehaviour
+{
+    public void Reposition() { throw new System.NotImplementedException(); }
+}
