@@ -10,6 +10,8 @@ public class GameNetworkPacket
     public PacketType Type { get; }
     public void Write(bool value) { throw new System.NotImplementedException(); }
     public void Write(int value) { throw new System.NotImplementedException(); }
+    public GameNetworkPlayer Sender { get; }
+    public bool ReadBool() { throw new System.NotImplementedException(); }
     public int ReadInt() { throw new System.NotImplementedException(); }
     public byte[] GetBytes() { throw new System.NotImplementedException(); }
     protected GameNetworkPacket() { }

@@ -12,7 +12,7 @@ public class GameNetworkPlayer
     public GameNetworkPlayer(string id, int playerId, string displayName) { throw new System.NotImplementedException(); }
     public string ID { get; }
     public int PlayerID { get; set; }
-    public string UserName { get; }
+    public string UserName { get; set; }
     public string DisplayName { get; }
     public bool IsReady { get; set; }
     public bool IsFinishedLoading { get; }
