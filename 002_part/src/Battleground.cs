@@ -1,9 +1,9 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
 using UnityEngine;
 
-public class Battleground : UnityEngine.ScriptableObject
+/// <summary>
+/// A battlefield a campaign node is fought on; its Name labels the node's pin.
+/// </summary>
+public class Battleground : ScriptableObject
 {
-    public string Name;
+	public string Name;
 }

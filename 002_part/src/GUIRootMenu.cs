@@ -87,6 +87,7 @@ public class GUIRootMenu : MonoBehaviour
     public void Awake()
     {
         if (!Game.IsInitialized) { Game.Init(); }
+        Game.MusicPlayer.Play(MenuTrack);
         // Before the tutorial has been played, the menu content starts hidden. Start still fades
         // it in later.
         if (PlayerPrefs.GetInt("HasPlayedTutorial", 0) == 0) { Content.SetActive(false); }

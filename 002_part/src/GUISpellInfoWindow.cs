@@ -1,9 +1,57 @@
 using System;
-using System.Collections;
-using System.Collections.Generic;
 using UnityEngine;
 
-public class GUISpellInfoWindow : UnityEngine.MonoBehaviour
+/// <summary>
+/// Window describing one spell: its kind, strength and raven-power cost. One window exists; Show
+/// fills it and BTN_Close hides it and calls the onClosed given to that Show once.
+/// </summary>
+public class GUISpellInfoWindow : MonoBehaviour
 {
-    public static void Show(Rune spell, Action onClosed) { throw new System.NotImplementedException(); }
+	private const string RESOURCE_PATH = "GUI/GUI Spell Info Window";
+
+	public UILabel		NameLabel;
+	public UILabel		DetailsLabel;
+
+	private static GUISpellInfoWindow _instance;
+	private Action _onClosed;
+
+	public static bool IsVisible
+	{
+		get { return _instance != null && _instance.gameObject.activeInHierarchy; }
+	}
+
+	/// <summary>
+	/// The spell shown now.
+	/// </summary>
+	public Rune Spell { get; private set; }
+
+	public static void Show(Rune spell, Action onClosed)
+	{
+		if (_instance == null)
+		{
+			_instance = Instantiate(Resources.Load(RESOURCE_PATH, typeof(GUISpellInfoWindow))) as GUISpellInfoWindow;
+			if (_instance == null)
+			{
+				Debug.LogError("Missing prefab for GUISpellInfoWindow!");
+				return;
+			}
+		}
+
+		_instance.Spell = spell;
+		_instance.NameLabel.text = spell.RuneType.ToString();
+		_instance.DetailsLabel.text = string.Format("Value {0}, costs {1} raven power", spell.Value, spell.RavenCost);
+		_instance._onClosed = onClosed;
+		_instance.gameObject.SetActive(true);
+	}
+
+	public void BTN_Close()
+	{
+		gameObject.SetActive(false);
+		Action onClosed = _onClosed;
+		_onClosed = null;
+		if (onClosed != null)
+		{
+			onClosed();
+		}
+	}
 }

@@ -1,9 +1,16 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
 using UnityEngine;
 
-public class GUISpellWidget : UnityEngine.MonoBehaviour
+/// <summary>
+/// A button showing one spell; GUIRootCustomGame opens the spell's info window when it is pressed.
+/// </summary>
+public class GUISpellWidget : MonoBehaviour
 {
-    public Rune Spell { get; }
+	[SerializeField]
+	private Rune _spell;
+
+	public Rune Spell
+	{
+		get { return _spell; }
+		set { _spell = value; }
+	}
 }

@@ -1,10 +1,44 @@
 using System;
 using System.Collections;
-using System.Collections.Generic;
 using UnityEngine;
 
-public class GUIVideoPlayer : UnityEngine.MonoBehaviour
+/// <summary>
+/// Plays a video's subtitles: SubtitleLabel shows each subtitle from its StartTime until its
+/// EndTime (empty between them), and PlayEnded is raised when the last subtitle ends. The movie
+/// file itself has no decoder here, so a video without subtitles ends at once.
+/// </summary>
+public class GUIVideoPlayer : MonoBehaviour
 {
-    public event Action PlayEnded;
-    public IEnumerator Play(Video video) { throw new System.NotImplementedException(); }
+	public UILabel SubtitleLabel;
+
+	public event Action PlayEnded;
+
+	public bool IsPlaying { get; private set; }
+
+	public IEnumerator Play(Video video)
+	{
+		IsPlaying = true;
+		Video.Subtitle[] subtitles = video.Subtitles ?? new Video.Subtitle[0];
+		float length = 0.0f;
+		foreach (Video.Subtitle subtitle in subtitles)
+		{
+			length = Math.Max(length, subtitle.EndTime);
+		}
+
+		float startTime = Time.time;
+		while (Time.time - startTime < length)
+		{
+			float time = Time.time - startTime;
+			Video.Subtitle current = Array.Find(subtitles, s => s.StartTime <= time && time < s.EndTime);
+			SubtitleLabel.text = (current != null) ? current.Text : string.Empty;
+			yield return null;
+		}
+
+		SubtitleLabel.text = string.Empty;
+		IsPlaying = false;
+		if (PlayEnded != null)
+		{
+			PlayEnded();
+		}
+	}
 }

@@ -1,35 +1,332 @@
-using System;
 using System.Collections;
-using System.Collections.Generic;
+using System.Text;
 using UnityEngine;
 
+/// <summary>
+/// The game's static hub: brings up the music player and the online service, keeps the settings
+/// (PlayerPrefs), and moves between the fixed levels with the mode and sides the next scenes read.
+/// Sides: campaign and tutorial put a human (player 1) against the computer, local and online
+/// multiplayer two humans; a skirmish plays the sides kept in PlayerPrefs (default human against
+/// computer), which the IsPlayer1Human/IsPlayer2Human setters change, so two computers can fight.
+/// Every load shows a loader overlay (the video loader while GUIRootLoaderVideo.Video is set) and
+/// IsLoading holds until the new level is built; a load asked for during another is dropped.
+/// </summary>
 public static class Game
 {
-    public static bool IsInitialized { get; }
-    public static void Init() { throw new System.NotImplementedException(); }
-    public static GameController Controller { get; }
-    public static IGameNetworkService Network { get; }
-    public static MusicPlayer MusicPlayer { get; }
-    public static GameMode GameMode { get; }
-    public static CampaignNode CampaignNode { get; }
-    public static bool IsLoading { get; }
-    public static bool IsPlayer1Human { get; }
-    public static bool IsPlayer2Human { get; }
-    public static bool IsCustomGameHumanVsHuman { get; }
-    public static bool FlipScreen { get; }
-    public static bool CanShowRateAppPopUp { get; }
-    public static bool DebugAudio { get; }
-    public static bool MuteMusic { get; set; }
-    public static bool MuteSFX { get; set; }
-    public static bool Use2DMode { get; set; }
-    public static void EnableInput(bool enable) { throw new System.NotImplementedException(); }
-    public static void LoadMenu() { throw new System.NotImplementedException(); }
-    public static void LoadCampaign(Campaign campaign) { throw new System.NotImplementedException(); }
-    public static void LoadBattleground() { throw new System.NotImplementedException(); }
-    public static void PlayCampaign() { throw new System.NotImplementedException(); }
-    public static void PlaySkirmish() { throw new System.NotImplementedException(); }
-    public static void PlayTutorial() { throw new System.NotImplementedException(); }
-    public static void PlayMultiplayerLocal() { throw new System.NotImplementedException(); }
-    public static void UnloadUnusedAssets(float delay) { throw new System.NotImplementedException(); }
-    public static void Quit() { throw new System.NotImplementedException(); }
+    #region Constants
+
+    const int LEVEL_MENU = 1;
+    const int LEVEL_CUSTOM_GAME = 2;
+    const int LEVEL_CAMPAIGN_SELECT = 3;
+    const int LEVEL_BATTLE = 4;
+    const string LOADER_PATH = "GUI/GUI Root Loader";
+    const string VIDEO_LOADER_PATH = "GUI/GUI Root Loader Video";
+
+    #endregion
+
+
+    #region Properties
+
+    /// <summary>
+    /// Kept across loads; the engine's reset destroys it, and the next scene then initialises the
+    /// game again.
+    /// </summary>
+    static GameObject _root;
+    static bool _isReturningToMenu;
+
+    public static bool IsInitialized { get { return _root != null; } }
+
+    /// <summary>
+    /// The battle's controller while a battle scene runs (set in its Awake, cleared on destroy).
+    /// </summary>
+    public static GameController Controller { get; internal set; }
+    public static IGameNetworkService Network { get; private set; }
+    public static MusicPlayer MusicPlayer { get; private set; }
+    public static GameMode GameMode { get; private set; }
+    /// <summary>
+    /// The campaign node being played, or null outside a campaign.
+    /// </summary>
+    public static CampaignNode CampaignNode { get; private set; }
+    public static bool IsLoading { get; private set; }
+    /// <summary>
+    /// False while the screen ignores the player (a service overlay is coming up).
+    /// </summary>
+    public static bool IsInputEnabled { get; private set; }
+
+    public static bool IsPlayer1Human
+    {
+        get { return IsHuman(1); }
+        set { PlayerPrefs.SetInt("Player1Human", value ? 1 : 0); }
+    }
+
+    public static bool IsPlayer2Human
+    {
+        get { return IsHuman(2); }
+        set { PlayerPrefs.SetInt("Player2Human", value ? 1 : 0); }
+    }
+
+    /// <summary>
+    /// Two humans sharing one device (local multiplayer or a skirmish of two humans).
+    /// </summary>
+    public static bool IsCustomGameHumanVsHuman
+    {
+        get { return (GameMode == GameMode.Skirmish || GameMode == GameMode.MultiplayerLocal) && IsPlayer1Human && IsPlayer2Human; }
+    }
+
+    /// <summary>
+    /// Players sharing a handheld sit face to face, so the board turns to whoever's turn it is.
+    /// </summary>
+    public static bool FlipScreen { get { return Platforms.IsMobilePlatform; } }
+
+    /// <summary>
+    /// The rate prompt is offered to a player who has played the tutorial and has neither rated
+    /// nor declined ("dontshowrateagain", which "maybe later" clears).
+    /// </summary>
+    public static bool CanShowRateAppPopUp
+    {
+        get { return PlayerPrefs.GetInt("dontshowrateagain", 0) == 0 && PlayerPrefs.GetInt("HasPlayedTutorial", 0) == 1; }
+    }
+
+    public static bool DebugAudio { get { return PlayerPrefs.GetInt("DebugAudio", 0) == 1; } }
+
+    /// <summary>
+    /// Muting sets the music player's volume to 0; unmuting back to 1.
+    /// </summary>
+    public static bool MuteMusic
+    {
+        get { return PlayerPrefs.GetInt("MuteMusic", 0) == 1; }
+        set
+        {
+            PlayerPrefs.SetInt("MuteMusic", value ? 1 : 0);
+            if (MusicPlayer != null) { MusicPlayer.Volume = value ? 0.0f : 1.0f; }
+        }
+    }
+
+    public static bool MuteSFX
+    {
+        get { return PlayerPrefs.GetInt("MuteSFX", 0) == 1; }
+        set { PlayerPrefs.SetInt("MuteSFX", value ? 1 : 0); }
+    }
+
+    public static bool Use2DMode
+    {
+        get { return PlayerPrefs.GetInt("Use2DMode", 0) == 1; }
+        set { PlayerPrefs.SetInt("Use2DMode", value ? 1 : 0); }
+    }
+
+    #endregion
+
+
+    #region Methods
+
+    /// <summary>
+    /// Creates the music player (volume from MuteMusic) and the online service, joins the
+    /// service's events and starts it.
+    /// </summary>
+    public static void Init()
+    {
+        _root = new GameObject("Game");
+        Object.DontDestroyOnLoad(_root);
+        IsLoading = false;
+        IsInputEnabled = true;
+        _isReturningToMenu = false;
+        CampaignNode = null;
+
+        MusicPlayer = new MusicPlayer("Music");
+        MusicPlayer.Volume = MuteMusic ? 0.0f : 1.0f;
+
+        if (Network != null)
+        {
+            Network.GameStarted -= OnGameStarted;
+            Network.PacketReceived -= OnPacketReceived;
+            Network.Disconnected -= OnDisconnected;
+            Network.PlayerDisconnected -= OnPlayerDisconnected;
+            Network.JoinGameFailed -= OnJoinGameFailed;
+        }
+        Network = new GooglePlayGames();
+        Network.GameStarted += OnGameStarted;
+        Network.PacketReceived += OnPacketReceived;
+        Network.Disconnected += OnDisconnected;
+        Network.PlayerDisconnected += OnPlayerDisconnected;
+        Network.JoinGameFailed += OnJoinGameFailed;
+        Network.Init();
+    }
+
+    public static void EnableInput(bool enable)
+    {
+        IsInputEnabled = enable;
+    }
+
+    public static void LoadMenu()
+    {
+        CampaignNode = null;
+        LoadLevel(LEVEL_MENU);
+    }
+
+    /// <summary>
+    /// A locked campaign is not loaded; otherwise its next node is played from the setup screen.
+    /// </summary>
+    public static void LoadCampaign(Campaign campaign)
+    {
+        if (!campaign.IsUnlocked) { return; }
+        GameMode = GameMode.Campaign;
+        CampaignNode = campaign.NextNode;
+        LoadLevel(LEVEL_CUSTOM_GAME);
+    }
+
+    public static void LoadBattleground()
+    {
+        LoadLevel(LEVEL_BATTLE);
+    }
+
+    public static void PlayCampaign()
+    {
+        GameMode = GameMode.Campaign;
+        LoadLevel(LEVEL_CAMPAIGN_SELECT);
+    }
+
+    public static void PlaySkirmish()
+    {
+        GameMode = GameMode.Skirmish;
+        CampaignNode = null;
+        LoadLevel(LEVEL_CUSTOM_GAME);
+    }
+
+    /// <summary>
+    /// Starting the tutorial counts as having played it (the menu then shows at once).
+    /// </summary>
+    public static void PlayTutorial()
+    {
+        GameMode = GameMode.Tutorial;
+        CampaignNode = null;
+        PlayerPrefs.SetInt("HasPlayedTutorial", 1);
+        PlayerPrefs.Save();
+        LoadLevel(LEVEL_BATTLE);
+    }
+
+    public static void PlayMultiplayerLocal()
+    {
+        GameMode = GameMode.MultiplayerLocal;
+        CampaignNode = null;
+        LoadLevel(LEVEL_CUSTOM_GAME);
+    }
+
+    /// <summary>
+    /// After the delay, frees what the last scene left behind.
+    /// </summary>
+    public static void UnloadUnusedAssets(float delay)
+    {
+        TaskManager.StartTask(UnloadRoutine(delay));
+    }
+
+    public static void Quit()
+    {
+        PlayerPrefs.Save();
+        Application.Quit();
+    }
+
+    static bool IsHuman(int player)
+    {
+        switch (GameMode)
+        {
+        case GameMode.Skirmish:
+            return PlayerPrefs.GetInt("Player" + player + "Human", player == 1 ? 1 : 0) == 1;
+        case GameMode.MultiplayerLocal:
+        case GameMode.Multiplayer:
+            return true;
+        default:
+            return player == 1;
+        }
+    }
+
+    static void LoadLevel(int index)
+    {
+        if (IsLoading) { return; }
+        IsLoading = true;
+        var loader = Resources.Load(GUIRootLoaderVideo.Video != null ? VIDEO_LOADER_PATH : LOADER_PATH);
+        if (loader != null) { Object.DontDestroyOnLoad(Object.Instantiate(loader)); }
+        TaskManager.StartTask(LoadRoutine(index));
+    }
+
+    /// <summary>
+    /// One frame for the overlay to start, the load, and one frame for the new level to be built.
+    /// </summary>
+    static IEnumerator LoadRoutine(int index)
+    {
+        yield return null;
+        Application.LoadLevel(index);
+        yield return null;
+        IsLoading = false;
+    }
+
+    static IEnumerator UnloadRoutine(float delay)
+    {
+        yield return new WaitForSeconds(delay);
+        System.GC.Collect();
+    }
+
+    #endregion
+
+
+    #region Network Events
+
+    static void OnGameStarted()
+    {
+        Handheld.StopActivityIndicator();
+        EnableInput(true);
+        GameMode = GameMode.Multiplayer;
+        CampaignNode = null;
+        LoadLevel(LEVEL_CUSTOM_GAME);
+    }
+
+    /// <summary>
+    /// A UserName packet carries its sender's name as UTF-8; a PlayerReady packet its ready flag.
+    /// </summary>
+    static void OnPacketReceived(GameNetworkPacket packet)
+    {
+        if (packet.Sender == null) { return; }
+        switch (packet.Type)
+        {
+        case PacketType.UserName:
+            packet.Sender.UserName = Encoding.UTF8.GetString(packet.GetBytes());
+            break;
+        case PacketType.PlayerReady:
+            packet.Sender.IsReady = packet.ReadBool();
+            break;
+        }
+    }
+
+    static void OnDisconnected()
+    {
+        ReturnToMenu("DISCONNECTED");
+    }
+
+    static void OnPlayerDisconnected()
+    {
+        ReturnToMenu("PLAYER_LEFT");
+    }
+
+    static void OnJoinGameFailed(string status)
+    {
+        Handheld.StopActivityIndicator();
+        EnableInput(true);
+        ReturnToMenu("JOIN_FAILED");
+    }
+
+    /// <summary>
+    /// Tells the player why the online game ended and loads the menu once the message is closed.
+    /// Only the first of several causes (a peer leaving also closes the room) is told.
+    /// </summary>
+    static void ReturnToMenu(string reason)
+    {
+        if (_isReturningToMenu) { return; }
+        _isReturningToMenu = true;
+        GUINativeDialog.Show(Localization.Get(reason + "_HEADER"), Localization.Get(reason + "_BODY"), () =>
+        {
+            _isReturningToMenu = false;
+            LoadMenu();
+        });
+    }
+
+    #endregion
 }

@@ -1,9 +1,27 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
 using UnityEngine;
 
-public abstract class TUIListItem : UnityEngine.MonoBehaviour
+/// <summary>
+/// One entry of a TUIList. Setting Data hands the object to OnDataChanged, where a subclass shows
+/// it.
+/// </summary>
+public abstract class TUIListItem : MonoBehaviour
 {
-    protected virtual void OnDataChanged(object data) { throw new System.NotImplementedException(); }
+	private object _data;
+
+	/// <summary>
+	/// The object this item shows; every set calls OnDataChanged, even with the same object.
+	/// </summary>
+	public object Data
+	{
+		get { return _data; }
+		set
+		{
+			_data = value;
+			OnDataChanged(value);
+		}
+	}
+
+	protected virtual void OnDataChanged(object data)
+	{
+	}
 }
