@@ -1,6 +1,10 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using UnityEngine;
-
-public enum Achievement { ANewBeginning, BrotherCanYouHearMe, ThePathThatDivides, HymnOfAThousandVoices, TheRoadToRevolution }
+/// <summary>
+/// The achievements the network service can unlock.
+/// </summary>
+public enum Achievement {
+	ANewBeginning,
+	BrotherCanYouHearMe,
+	ThePathThatDivides,
+	HymnOfAThousandVoices,
+	TheRoadToRevolution
+}

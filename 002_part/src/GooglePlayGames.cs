@@ -189,9 +189,9 @@ public class GooglePlayGames : IGameNetworkService {
 	/// fit in one byte, because the cast drops higher bits.
 	/// </summary>
 	private void Send(PacketType type, byte[] parameters) {
-		// Allocate one more byte more than packet type
+		// Allocate one byte for the packet type plus the parameters
 		var paramsLength = parameters != null ? parameters.Length : 0;
-		var dataBuffer = new byte[paramsLength + 2];
+		var dataBuffer = new byte[paramsLength + 1];
 
 		// Copy type at first index
 		dataBuffer[0] = (byte)type;

@@ -1,9 +1,8 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using UnityEngine;
-
+// Stands in for the Android native plug-in's activity result: whether a screen the game opened
+// (here the real-time waiting room) closed with success.
 public class AndroidActivityResult
 {
-    public bool IsSucceeded { get; }
+    public AndroidActivityResult(bool isSucceeded) { IsSucceeded = isSucceeded; }
+
+    public bool IsSucceeded { get; private set; }
 }

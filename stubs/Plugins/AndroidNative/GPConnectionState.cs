@@ -1,6 +1,2 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using UnityEngine;
-
+// Stands in for the Android native plug-in's Google Play connection state.
 public enum GPConnectionState { STATE_DISCONNECTED, STATE_CONNECTED }

@@ -1,6 +1,3 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using UnityEngine;
-
-public enum GP_ConnectionResultCode { }
+// Stands in for the Android native plug-in's sign-in result code: SUCCESS, or SIGN_IN_REQUIRED when
+// the device has no account to sign in with.
+public enum GP_ConnectionResultCode { SUCCESS, SIGN_IN_REQUIRED }

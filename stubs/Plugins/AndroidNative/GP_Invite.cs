@@ -1,8 +1,4 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using UnityEngine;
-
+// Stands in for the Android native plug-in's Google Play invitation: its id, who sent it and its kind.
 public class GP_Invite
 {
     public string Id;

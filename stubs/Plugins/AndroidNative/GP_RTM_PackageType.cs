@@ -1,6 +1,2 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using UnityEngine;
-
+// Stands in for the Android native plug-in's real-time delivery kind; the in-memory stand-in always delivers.
 public enum GP_RTM_PackageType { RELIABLE }

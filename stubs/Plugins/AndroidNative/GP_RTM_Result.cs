@@ -1,9 +1,7 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using UnityEngine;
-
+// Stands in for the Android native plug-in's real-time room result (reported on leaving a room).
 public class GP_RTM_Result
 {
-    public GP_GamesStatusCodes status { get; }
+    public GP_RTM_Result(GP_GamesStatusCodes status) { this.status = status; }
+
+    public GP_GamesStatusCodes status { get; private set; }
 }

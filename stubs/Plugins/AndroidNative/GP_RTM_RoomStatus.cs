@@ -1,6 +1,3 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using UnityEngine;
-
-public enum GP_RTM_RoomStatus { ROOM_STATUS_ACTIVE }
+// Stands in for the Android native plug-in's room status: no room, waiting for the opponent, or active
+// (everyone connected, data flows).
+public enum GP_RTM_RoomStatus { ROOM_STATUS_NONE, ROOM_STATUS_CONNECTING, ROOM_STATUS_ACTIVE }

@@ -1,9 +1,7 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using UnityEngine;
-
+// Stands in for the Android native plug-in's sign-in result.
 public class GooglePlayConnectionResult
 {
+    public GooglePlayConnectionResult(GP_ConnectionResultCode code) { this.code = code; }
+
     public GP_ConnectionResultCode code;
 }

@@ -1,10 +1,12 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using UnityEngine;
-
+// Stands in for the Android native plug-in's Google Play player: the player's id and display name.
 public class GooglePlayerTemplate
 {
-    public string playerId { get; }
-    public string name { get; }
+    public GooglePlayerTemplate(string playerId, string name)
+    {
+        this.playerId = playerId;
+        this.name = name;
+    }
+
+    public string playerId { get; private set; }
+    public string name { get; private set; }
 }
