@@ -1,11 +1,9 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using UnityEngine;
-
+// Stands in for the PlayFab client SDK's login result: the account a call reached.
 namespace PlayFab.ClientModels
 {
     public class LoginResult
     {
+        /// <summary>The account's id, given when the account is created.</summary>
+        public string PlayFabId;
     }
 }

@@ -1,7 +1,5 @@
+// Stands in for PlayMaker's TooltipAttribute: the competition scripts only alias it, so it is a plain attribute.
 using System;
-using System.Collections;
-using System.Collections.Generic;
-using UnityEngine;
 
 namespace HutongGames.PlayMaker
 {
