@@ -3,4 +3,4 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 
-public enum AIActionType { Spawn, Move, Rune }
+public enum AIActionType { Spawn, Move, Rune, Attack }

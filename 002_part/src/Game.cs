@@ -7,7 +7,7 @@ public static class Game
 {
     public static bool IsInitialized { get; }
     public static void Init() { throw new System.NotImplementedException(); }
-    public static GameController Controller { get; }
+    public static GameController Controller { get; internal set; }
     public static IGameNetworkService Network { get; }
     public static MusicPlayer MusicPlayer { get; }
     public static GameMode GameMode { get; }

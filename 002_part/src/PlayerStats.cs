@@ -1,8 +1,8 @@
-using System;
-using System.Collections;
 using System.Collections.Generic;
-using UnityEngine;
 
+/// <summary>
+/// A player's statistics for one battle; GamePlayer counts them as the battle goes.
+/// </summary>
 public class PlayerStats
 {
     public int NumberOfTurns;
@@ -14,5 +14,5 @@ public class PlayerStats
     public int NumberOfLostCreatures;
     public int NumberOfLostStrongholds;
     public int NumberOfLostUnits;
-    public Dictionary<UnitType, int> NumberOfTimesUsedCreature;
+    public Dictionary<UnitType, int> NumberOfTimesUsedCreature = new Dictionary<UnitType, int>();
 }

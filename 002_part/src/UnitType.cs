@@ -1,6 +1,4 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using UnityEngine;
-
+/// <summary>
+/// The kind of a unit. Healers heal allies where the others attack enemies.
+/// </summary>
 public enum UnitType { Warrior, Assassin, Ranger, Wizard, Healer }

@@ -1,10 +1,54 @@
-using System;
-using System.Collections;
+// Stands in for the MapNav grid asset (the game's fork): a rectangular board of TileNodes.
 using System.Collections.Generic;
 using UnityEngine;
 
-public class MapNav : UnityEngine.MonoBehaviour
+/// <summary>
+/// The board: nodesXCount columns by nodesYCount rows of TileNodes, created as children the first
+/// time <see cref="nodes"/> is read. The array is row-major (Idx = column + row * nodesXCount);
+/// row r, column c stands at world position (r * TileSize, c * TileSize), so rows advance along x.
+/// </summary>
+public class MapNav : MonoBehaviour
 {
-    public int nodesXCount;
-    public TileNode[] nodes { get; }
+    public int nodesXCount = 5;
+    public int nodesYCount = 9;
+    public float TileSize = 1f;
+
+    private TileNode[] _nodes;
+
+    public TileNode[] nodes
+    {
+        get
+        {
+            if (_nodes == null)
+            {
+                CreateNodes();
+            }
+            return _nodes;
+        }
+    }
+
+    /// <summary>The node at column x, row y, or null outside the board.</summary>
+    public TileNode GetNode(int x, int y)
+    {
+        if (x < 0 || y < 0 || x >= nodesXCount || y >= nodesYCount)
+        {
+            return null;
+        }
+        return nodes[x + y * nodesXCount];
+    }
+
+    private void CreateNodes()
+    {
+        _nodes = new TileNode[nodesXCount * nodesYCount];
+        for (int i = 0; i < _nodes.Length; i++)
+        {
+            var go = new GameObject("Tile " + i);
+            go.transform.parent = transform;
+            go.transform.position = new Vector3((i / nodesXCount) * TileSize, (i % nodesXCount) * TileSize);
+            go.AddComponent<Collider>();
+            var node = go.AddComponent<TileNode>();
+            node.Init(this, i);
+            _nodes[i] = node;
+        }
+    }
 }
