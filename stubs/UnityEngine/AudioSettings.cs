@@ -1,11 +1,8 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
-
+// The engine stand-in's AudioSettings: the audio clock is the game time in seconds.
 namespace UnityEngine
 {
     public sealed class AudioSettings
     {
-        public static double dspTime { get; }
+        public static double dspTime { get { return Engine.time; } }
     }
 }

@@ -1,16 +1,20 @@
+// The engine stand-in's AudioSource: silent; keeps volume and clip and when it plays, against AudioSettings.dspTime.
 using System;
-using System.Collections;
-using System.Collections.Generic;
 
 namespace UnityEngine
 {
     public sealed class AudioSource : Behaviour
     {
-        public float volume { get; set; }
+        [NonSerialized] double start;
+        [NonSerialized] bool playing;
+
+        public float volume { get; set; } = 1f;
         public AudioClip clip { get; set; }
-        public bool playOnAwake { get; set; }
-        public void Play() { throw new System.NotImplementedException(); }
-        public void Stop() { throw new System.NotImplementedException(); }
-        public void PlayScheduled(double time) { throw new System.NotImplementedException(); }
+        public bool playOnAwake { get; set; } = true;
+        /// <summary>True from the (scheduled) start until the clip's length has passed or Stop.</summary>
+        public bool isPlaying { get { return playing && clip != null && AudioSettings.dspTime >= start && AudioSettings.dspTime < start + clip.length; } }
+        public void Play() { PlayScheduled(AudioSettings.dspTime); }
+        public void Stop() { playing = false; }
+        public void PlayScheduled(double time) { start = time; playing = true; }
     }
 }

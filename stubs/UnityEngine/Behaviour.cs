@@ -1,11 +1,21 @@
+// The engine stand-in's Behaviour: the enabled switch, sending OnEnable/OnDisable to an awake script.
 using System;
-using System.Collections;
-using System.Collections.Generic;
 
 namespace UnityEngine
 {
     public class Behaviour : Component
     {
-        public bool enabled { get; set; }
+        bool m_Enabled = true;
+
+        public bool enabled
+        {
+            get { return m_Enabled; }
+            set
+            {
+                if (m_Enabled == value) return;
+                m_Enabled = value;
+                if (this is MonoBehaviour b && b.awoken && go.activeInHierarchy) Engine.Send(b, value ? "OnEnable" : "OnDisable");
+            }
+        }
     }
 }

@@ -1,11 +1,8 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
-
+// The engine stand-in's Collider: only its enabled switch.
 namespace UnityEngine
 {
     public class Collider : Component
     {
-        public bool enabled { get; set; }
+        public bool enabled { get; set; } = true;
     }
 }

@@ -1,14 +1,13 @@
+// The engine stand-in's Debug: log lines written to the console (errors to standard error).
 using System;
-using System.Collections;
-using System.Collections.Generic;
 
 namespace UnityEngine
 {
     public sealed class Debug
     {
-        public static bool isDebugBuild { get; }
-        public static void Log(object message) { throw new System.NotImplementedException(); }
-        public static void LogWarning(object message) { throw new System.NotImplementedException(); }
-        public static void LogError(object message) { throw new System.NotImplementedException(); }
+        public static bool isDebugBuild { get { return true; } }
+        public static void Log(object message) { Console.WriteLine(message); }
+        public static void LogWarning(object message) { Console.WriteLine("Warning: " + message); }
+        public static void LogError(object message) { Console.Error.WriteLine("Error: " + message); }
     }
 }

@@ -1,7 +1,4 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
-
+// The engine stand-in's KeyCode: the keys the game asks for.
 namespace UnityEngine
 {
     public enum KeyCode { Escape = 27 }

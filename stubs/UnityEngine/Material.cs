@@ -1,12 +1,9 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
-
+// The engine stand-in's Material: shader and colour held as set.
 namespace UnityEngine
 {
     public class Material : Object
     {
         public Shader shader { get; set; }
-        public Color color { get; set; }
+        public Color color { get; set; } = Color.white;
     }
 }

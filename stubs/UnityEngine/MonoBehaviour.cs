@@ -1,11 +1,14 @@
+// The engine stand-in's MonoBehaviour: script base whose lifecycle methods the Engine calls by name; coroutines.
 using System;
 using System.Collections;
-using System.Collections.Generic;
 
 namespace UnityEngine
 {
     public class MonoBehaviour : Behaviour
     {
-        public Coroutine StartCoroutine(IEnumerator routine) { throw new System.NotImplementedException(); }
+        [NonSerialized] internal bool awoken, started;
+
+        /// <summary>Runs the routine to its first yield now, then on from frame to frame (see Engine).</summary>
+        public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartCoroutine(this, routine); }
     }
 }

@@ -1,7 +1,4 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
-
+// The engine stand-in's ParticleSystem: draws nothing; keeps the start colour.
 namespace UnityEngine
 {
     public sealed class ParticleSystem : Component

@@ -1,14 +1,16 @@
-using System;
-using System.Collections;
+// The engine stand-in's PlayerPrefs: kept in memory until Engine.Reset.
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
     public sealed class PlayerPrefs
     {
-        public static int GetInt(string key, int defaultValue) { throw new System.NotImplementedException(); }
-        public static void SetInt(string key, int value) { throw new System.NotImplementedException(); }
-        public static void SetString(string key, string value) { throw new System.NotImplementedException(); }
-        public static void Save() { throw new System.NotImplementedException(); }
+        internal static readonly Dictionary<string, object> prefs = new Dictionary<string, object>();
+
+        public static int GetInt(string key, int defaultValue) { return prefs.TryGetValue(key, out var v) && v is int i ? i : defaultValue; }
+        public static void SetInt(string key, int value) { prefs[key] = value; }
+        public static string GetString(string key, string defaultValue = "") { return prefs.TryGetValue(key, out var v) && v is string s ? s : defaultValue; }
+        public static void SetString(string key, string value) { prefs[key] = value; }
+        public static void Save() { }
     }
 }

@@ -1,11 +1,10 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
-
+// The engine stand-in's Ray.
 namespace UnityEngine
 {
     public struct Ray
     {
+        public Ray(Vector3 origin, Vector3 direction) { this.origin = origin; this.direction = direction; }
         public Vector3 origin { get; }
+        public Vector3 direction { get; }
     }
 }

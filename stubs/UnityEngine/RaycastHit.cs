@@ -1,7 +1,4 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
-
+// The engine stand-in's RaycastHit (declared by the game, never filled).
 namespace UnityEngine
 {
     public struct RaycastHit

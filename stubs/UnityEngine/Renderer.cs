@@ -1,12 +1,13 @@
+// The engine stand-in's Renderer: the enabled switch and its own material.
 using System;
-using System.Collections;
-using System.Collections.Generic;
 
 namespace UnityEngine
 {
     public class Renderer : Component
     {
-        public bool enabled { get; set; }
-        public Material material { get; }
+        [NonSerialized] Material _material;
+        public bool enabled { get; set; } = true;
+        /// <summary>This renderer's own material, made on first use (white, no shader).</summary>
+        public Material material { get { return _material ?? (_material = new Material { name = "Material" }); } }
     }
 }

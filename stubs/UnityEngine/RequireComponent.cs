@@ -1,12 +1,12 @@
+// The engine stand-in's RequireComponent: AddComponent adds the named (non-abstract) component first if missing.
 using System;
-using System.Collections;
-using System.Collections.Generic;
 
 namespace UnityEngine
 {
+    [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
     public sealed class RequireComponent : Attribute
     {
-        public RequireComponent(Type requiredComponent) { throw new System.NotImplementedException(); }
-        protected RequireComponent() { }
+        internal readonly Type type;
+        public RequireComponent(Type requiredComponent) { type = requiredComponent; }
     }
 }

@@ -1,7 +1,4 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
-
+// The engine stand-in's ScriptableObject: data objects, loaded from .asset resources.
 namespace UnityEngine
 {
     public class ScriptableObject : Object

@@ -1,9 +1,9 @@
+// The engine stand-in's SerializeField: marks a private field that Instantiate copies and resources set.
 using System;
-using System.Collections;
-using System.Collections.Generic;
 
 namespace UnityEngine
 {
+    [AttributeUsage(AttributeTargets.Field)]
     public sealed class SerializeField : Attribute
     {
     }

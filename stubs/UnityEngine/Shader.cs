@@ -1,11 +1,9 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
-
+// The engine stand-in's Shader: Find gives a shader object with that name.
 namespace UnityEngine
 {
     public sealed class Shader : Object
     {
-        public static Shader Find(string name) { throw new System.NotImplementedException(); }
+        Shader() { }
+        public static Shader Find(string name) { return new Shader { name = name }; }
     }
 }

@@ -1,10 +1,8 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
-
+// The engine stand-in's Sprite: a blank placeholder (see Resources).
 namespace UnityEngine
 {
     public sealed class Sprite : Object
     {
+        internal Sprite() { }
     }
 }

@@ -1,10 +1,8 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
-
+// The engine stand-in's Texture: art is a blank placeholder.
 namespace UnityEngine
 {
     public class Texture : Object
     {
+        internal Texture() { }
     }
 }

@@ -1,10 +1,8 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
-
+// The engine stand-in's Texture2D: a blank placeholder (see Resources).
 namespace UnityEngine
 {
     public sealed class Texture2D : Texture
     {
+        internal Texture2D() { }
     }
 }

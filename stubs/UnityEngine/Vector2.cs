@@ -1,13 +1,12 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
-
+// The engine stand-in's Vector2.
 namespace UnityEngine
 {
     public struct Vector2
     {
         public float x;
         public float y;
-        public static implicit operator Vector3(Vector2 v) { throw new System.NotImplementedException(); }
+        public Vector2(float x, float y) { this.x = x; this.y = y; }
+        public static implicit operator Vector3(Vector2 v) { return new Vector3(v.x, v.y, 0f); }
+        public override string ToString() { return "(" + x + ", " + y + ")"; }
     }
 }

@@ -1,12 +1,9 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
-
+// The engine stand-in's WaitForSeconds: a coroutine yield that resumes after game seconds.
 namespace UnityEngine
 {
     public sealed class WaitForSeconds : YieldInstruction
     {
-        public WaitForSeconds(float seconds) { throw new System.NotImplementedException(); }
-        protected WaitForSeconds() { }
+        internal readonly float seconds;
+        public WaitForSeconds(float seconds) { this.seconds = seconds; }
     }
 }

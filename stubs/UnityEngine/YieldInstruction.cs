@@ -1,7 +1,4 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
-
+// The engine stand-in's YieldInstruction: base of the things a coroutine yields.
 namespace UnityEngine
 {
     public class YieldInstruction
