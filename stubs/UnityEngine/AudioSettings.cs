@@ -1,8 +1,7 @@
 // The engine stand-in's AudioSettings: the audio clock is the game time in seconds.
-namespace UnityEngine
+namespace UnityEngine;
+
+public sealed class AudioSettings
 {
-    public sealed class AudioSettings
-    {
-        public static double dspTime { get { return Engine.time; } }
-    }
+	public static double dspTime => Engine.time;
 }

@@ -1,20 +1,18 @@
 // The engine stand-in's AudioSource: silent; keeps volume and clip and when it plays, against AudioSettings.dspTime.
-using System;
 
-namespace UnityEngine
+namespace UnityEngine;
+
+public sealed class AudioSource : Behaviour
 {
-    public sealed class AudioSource : Behaviour
-    {
-        [NonSerialized] double start;
-        [NonSerialized] bool playing;
+	[NonSerialized] double start;
+	[NonSerialized] bool playing;
 
-        public float volume { get; set; } = 1f;
-        public AudioClip clip { get; set; }
-        public bool playOnAwake { get; set; } = true;
-        /// <summary>True from the (scheduled) start until the clip's length has passed or Stop.</summary>
-        public bool isPlaying { get { return playing && clip != null && AudioSettings.dspTime >= start && AudioSettings.dspTime < start + clip.length; } }
-        public void Play() { PlayScheduled(AudioSettings.dspTime); }
-        public void Stop() { playing = false; }
-        public void PlayScheduled(double time) { start = time; playing = true; }
-    }
+	public float volume { get; set; } = 1f;
+	public AudioClip clip { get; set; }
+	public bool playOnAwake { get; set; } = true;
+	/// <summary>True from the (scheduled) start until the clip's length has passed or Stop.</summary>
+	public bool isPlaying => playing && clip != null && AudioSettings.dspTime >= start && AudioSettings.dspTime < start + clip.length;
+	public void Play() { PlayScheduled(AudioSettings.dspTime); }
+	public void Stop() { playing = false; }
+	public void PlayScheduled(double time) { start = time; playing = true; }
 }

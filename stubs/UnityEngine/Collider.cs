@@ -1,8 +1,7 @@
 // The engine stand-in's Collider: only its enabled switch.
-namespace UnityEngine
+namespace UnityEngine;
+
+public class Collider : Component
 {
-    public class Collider : Component
-    {
-        public bool enabled { get; set; } = true;
-    }
+	public bool enabled { get; set; } = true;
 }

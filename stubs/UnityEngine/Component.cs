@@ -1,38 +1,34 @@
 // The engine stand-in's Component: the link to its GameObject and the component look-ups.
-using System;
-using System.Collections;
-using System.Collections.Generic;
 
-namespace UnityEngine
+namespace UnityEngine;
+
+public class Component : Object
 {
-    public class Component : Object
-    {
-        internal GameObject go;
+	internal GameObject go;
 
-        public Transform transform { get { return go.transform; } }
-        public GameObject gameObject { get { return go; } }
-        /// <summary>Unity 4 shortcuts for GetComponent&lt;Renderer&gt;() and GetComponent&lt;Collider&gt;().</summary>
-        public Renderer renderer { get { return go.GetComponent<Renderer>(); } }
-        public Collider collider { get { return go.GetComponent<Collider>(); } }
-        public T GetComponent<T>() { return go.GetComponent<T>(); }
-        public T GetComponentInChildren<T>() { return go.GetComponentInChildren<T>(); }
+	public Transform transform => go.transform;
+	public GameObject gameObject => go;
+	/// <summary>Unity 4 shortcuts for GetComponent&lt;Renderer&gt;() and GetComponent&lt;Collider&gt;().</summary>
+	public Renderer renderer => go.GetComponent<Renderer>();
+	public Collider collider => go.GetComponent<Collider>();
+	public T GetComponent<T>() => go.GetComponent<T>();
+	public T GetComponentInChildren<T>() => go.GetComponentInChildren<T>();
 
-        public T GetComponentInParent<T>()
-        {
-            for (var t = transform; !(t is null); t = t.p)
-            {
-                var c = t.go.GetComponent(typeof(T));
-                if (!(c is null)) return (T)(object)c;
-            }
-            return default(T);
-        }
+	public T GetComponentInParent<T>()
+	{
+		for (var t = transform; !(t is null); t = t.p)
+		{
+			var c = t.go.GetComponent(typeof(T));
+			if (!(c is null)) return (T)(object)c;
+		}
+		return default;
+	}
 
-        /// <summary>Components on this object and its children, active objects only.</summary>
-        public T[] GetComponentsInChildren<T>()
-        {
-            var list = new List<T>();
-            go.Collect(list);
-            return list.ToArray();
-        }
-    }
+	/// <summary>Components on this object and its children, active objects only.</summary>
+	public T[] GetComponentsInChildren<T>()
+	{
+		var list = new List<T>();
+		go.Collect(list);
+		return list.ToArray();
+	}
 }

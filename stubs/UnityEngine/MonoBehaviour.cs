@@ -1,14 +1,11 @@
 // The engine stand-in's MonoBehaviour: script base whose lifecycle methods the Engine calls by name; coroutines.
-using System;
-using System.Collections;
 
-namespace UnityEngine
+namespace UnityEngine;
+
+public class MonoBehaviour : Behaviour
 {
-    public class MonoBehaviour : Behaviour
-    {
-        [NonSerialized] internal bool awoken, started;
+	[NonSerialized] internal bool awoken, started;
 
-        /// <summary>Runs the routine to its first yield now, then on from frame to frame (see Engine).</summary>
-        public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartCoroutine(this, routine); }
-    }
+	/// <summary>Runs the routine to its first yield now, then on from frame to frame (see Engine).</summary>
+	public Coroutine StartCoroutine(IEnumerator routine) => Engine.StartCoroutine(this, routine);
 }

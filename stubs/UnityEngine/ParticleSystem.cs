@@ -1,8 +1,7 @@
 // The engine stand-in's ParticleSystem: draws nothing; keeps the start colour.
-namespace UnityEngine
+namespace UnityEngine;
+
+public sealed class ParticleSystem : Component
 {
-    public sealed class ParticleSystem : Component
-    {
-        public Color startColor { get; set; }
-    }
+	public Color startColor { get; set; }
 }

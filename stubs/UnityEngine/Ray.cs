@@ -1,10 +1,9 @@
 // The engine stand-in's Ray.
-namespace UnityEngine
+namespace UnityEngine;
+
+public struct Ray
 {
-    public struct Ray
-    {
-        public Ray(Vector3 origin, Vector3 direction) { this.origin = origin; this.direction = direction; }
-        public Vector3 origin { get; }
-        public Vector3 direction { get; }
-    }
+	public Ray(Vector3 origin, Vector3 direction) { this.origin = origin; this.direction = direction; }
+	public Vector3 origin { get; }
+	public Vector3 direction { get; }
 }

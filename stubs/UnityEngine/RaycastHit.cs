@@ -1,7 +1,6 @@
 // The engine stand-in's RaycastHit (declared by the game, never filled).
-namespace UnityEngine
+namespace UnityEngine;
+
+public struct RaycastHit
 {
-    public struct RaycastHit
-    {
-    }
 }

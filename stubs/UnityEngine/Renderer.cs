@@ -1,13 +1,11 @@
 // The engine stand-in's Renderer: the enabled switch and its own material.
-using System;
 
-namespace UnityEngine
+namespace UnityEngine;
+
+public class Renderer : Component
 {
-    public class Renderer : Component
-    {
-        [NonSerialized] Material _material;
-        public bool enabled { get; set; } = true;
-        /// <summary>This renderer's own material, made on first use (white, no shader).</summary>
-        public Material material { get { return _material ?? (_material = new Material { name = "Material" }); } }
-    }
+	[NonSerialized] Material _material;
+	public bool enabled { get; set; } = true;
+	/// <summary>This renderer's own material, made on first use (white, no shader).</summary>
+	public Material material { get { return _material ?? (_material = new Material { name = "Material" }); } }
 }

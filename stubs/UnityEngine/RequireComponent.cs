@@ -1,12 +1,10 @@
 // The engine stand-in's RequireComponent: AddComponent adds the named (non-abstract) component first if missing.
-using System;
 
-namespace UnityEngine
+namespace UnityEngine;
+
+[AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
+public sealed class RequireComponent : Attribute
 {
-    [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
-    public sealed class RequireComponent : Attribute
-    {
-        internal readonly Type type;
-        public RequireComponent(Type requiredComponent) { type = requiredComponent; }
-    }
+	internal readonly Type type;
+	public RequireComponent(Type requiredComponent) { type = requiredComponent; }
 }

@@ -1,7 +1,6 @@
 // The engine stand-in's ScriptableObject: data objects, loaded from .asset resources.
-namespace UnityEngine
+namespace UnityEngine;
+
+public class ScriptableObject : Object
 {
-    public class ScriptableObject : Object
-    {
-    }
 }

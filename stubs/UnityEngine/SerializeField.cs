@@ -1,10 +1,8 @@
 // The engine stand-in's SerializeField: marks a private field that Instantiate copies and resources set.
-using System;
 
-namespace UnityEngine
+namespace UnityEngine;
+
+[AttributeUsage(AttributeTargets.Field)]
+public sealed class SerializeField : Attribute
 {
-    [AttributeUsage(AttributeTargets.Field)]
-    public sealed class SerializeField : Attribute
-    {
-    }
 }

@@ -1,9 +1,8 @@
 // The engine stand-in's Shader: Find gives a shader object with that name.
-namespace UnityEngine
+namespace UnityEngine;
+
+public sealed class Shader : Object
 {
-    public sealed class Shader : Object
-    {
-        Shader() { }
-        public static Shader Find(string name) { return new Shader { name = name }; }
-    }
+	Shader() { }
+	public static Shader Find(string name) { return new Shader { name = name }; }
 }

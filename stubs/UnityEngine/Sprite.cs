@@ -1,8 +1,7 @@
 // The engine stand-in's Sprite: a blank placeholder (see Resources).
-namespace UnityEngine
+namespace UnityEngine;
+
+public sealed class Sprite : Object
 {
-    public sealed class Sprite : Object
-    {
-        internal Sprite() { }
-    }
+	internal Sprite() { }
 }

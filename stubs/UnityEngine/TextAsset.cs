@@ -1,10 +1,9 @@
 // The engine stand-in's TextAsset: the text of a .txt/.xml/.csv resource.
-namespace UnityEngine
+namespace UnityEngine;
+
+public class TextAsset : Object
 {
-    public class TextAsset : Object
-    {
-        public TextAsset(string text) { this.text = text; }
-        public string text { get; }
-        public override string ToString() { return text; }
-    }
+	public TextAsset(string text) { this.text = text; }
+	public string text { get; }
+	public override string ToString() => text;
 }

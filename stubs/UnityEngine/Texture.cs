@@ -1,8 +1,7 @@
 // The engine stand-in's Texture: art is a blank placeholder.
-namespace UnityEngine
+namespace UnityEngine;
+
+public class Texture : Object
 {
-    public class Texture : Object
-    {
-        internal Texture() { }
-    }
+	internal Texture() { }
 }

@@ -1,8 +1,7 @@
 // The engine stand-in's Texture2D: a blank placeholder (see Resources).
-namespace UnityEngine
+namespace UnityEngine;
+
+public sealed class Texture2D : Texture
 {
-    public sealed class Texture2D : Texture
-    {
-        internal Texture2D() { }
-    }
+	internal Texture2D() { }
 }

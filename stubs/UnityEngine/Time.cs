@@ -1,11 +1,10 @@
 // The engine stand-in's Time: game time that moves only when the Engine steps frames.
-namespace UnityEngine
+namespace UnityEngine;
+
+public sealed class Time
 {
-    public sealed class Time
-    {
-        public static float deltaTime { get { return Engine.DeltaTime; } }
-        public static float time { get { return (float)Engine.time; } }
-        /// <summary>Game time too: nothing here runs in real time.</summary>
-        public static float realtimeSinceStartup { get { return (float)Engine.time; } }
-    }
+	public static float deltaTime => Engine.DeltaTime;
+	public static float time => (float)Engine.time;
+	/// <summary>Game time too: nothing here runs in real time.</summary>
+	public static float realtimeSinceStartup => (float)Engine.time;
 }

@@ -1,12 +1,10 @@
 // The engine stand-in's Vector2.
-namespace UnityEngine
+namespace UnityEngine;
+
+public struct Vector2
 {
-    public struct Vector2
-    {
-        public float x;
-        public float y;
-        public Vector2(float x, float y) { this.x = x; this.y = y; }
-        public static implicit operator Vector3(Vector2 v) { return new Vector3(v.x, v.y, 0f); }
-        public override string ToString() { return "(" + x + ", " + y + ")"; }
-    }
+	public float x;
+	public float y;
+	public Vector2(float x, float y) { this.x = x; this.y = y; }
+	public static implicit operator Vector3(Vector2 v) => new(v.x, v.y, 0f);
 }

@@ -1,9 +1,8 @@
 // The engine stand-in's WaitForSeconds: a coroutine yield that resumes after game seconds.
-namespace UnityEngine
+namespace UnityEngine;
+
+public sealed class WaitForSeconds : YieldInstruction
 {
-    public sealed class WaitForSeconds : YieldInstruction
-    {
-        internal readonly float seconds;
-        public WaitForSeconds(float seconds) { this.seconds = seconds; }
-    }
+	internal readonly float seconds;
+	public WaitForSeconds(float seconds) { this.seconds = seconds; }
 }

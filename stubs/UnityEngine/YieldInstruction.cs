@@ -1,7 +1,6 @@
 // The engine stand-in's YieldInstruction: base of the things a coroutine yields.
-namespace UnityEngine
+namespace UnityEngine;
+
+public class YieldInstruction
 {
-    public class YieldInstruction
-    {
-    }
 }
