@@ -153,6 +153,7 @@ public static class Engine
 
 	internal static void Awaken(MonoBehaviour b)
 	{
+		if (!b.gameObject.activeInHierarchy) return;
 		if (!b.awoken) { b.awoken = true; Send(b, "Awake"); }
 		if (Live(b)) Send(b, "OnEnable");
 	}
