@@ -24,7 +24,6 @@ public class Component : Object
 		return default;
 	}
 
-	/// <summary>Components on this object and its children, active objects only.</summary>
 	public T[] GetComponentsInChildren<T>()
 	{
 		var list = new List<T>();

@@ -13,7 +13,6 @@ public sealed class Coroutine : YieldInstruction
 
 	internal Coroutine(MonoBehaviour owner, IEnumerator routine) { this.owner = owner; this.routine = routine; }
 
-	/// <summary>Ready when the frame has moved on and the awaited time passed or the awaited coroutine ended.</summary>
 	internal bool Ready => frame < Engine.frame && (waitFor is null ? Engine.time + 1e-5 >= resumeAt : waitFor.done);
 
 	/// <summary>Runs to the next yield: null waits a frame, WaitForSeconds its time, a Coroutine or IEnumerator its end.</summary>

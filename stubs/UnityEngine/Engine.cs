@@ -10,7 +10,6 @@ namespace UnityEngine;
 /// </summary>
 public static class Engine
 {
-	/// <summary>Seconds of game time one frame advances.</summary>
 	public static float DeltaTime = 0.02f;
 
 	internal static readonly List<GameObject> objects = new();
@@ -101,13 +100,11 @@ public static class Engine
 		finally { inFrame = false; }
 	}
 
-	/// <summary>Runs frames for the given game seconds.</summary>
 	public static void Run(float seconds)
 	{
 		for (int n = (int)Math.Ceiling(seconds / DeltaTime - 1e-4); n > 0; n--) Step();
 	}
 
-	/// <summary>Runs frames until the condition holds or the seconds pass; true when it held.</summary>
 	public static bool RunUntil(Func<bool> condition, float maxSeconds)
 	{
 		for (int n = (int)Math.Ceiling(maxSeconds / DeltaTime - 1e-4); n > 0 && !condition(); n--) Step();

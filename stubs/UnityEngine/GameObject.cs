@@ -66,7 +66,6 @@ public sealed class GameObject : Object
 		return list.Count > 0 ? list[0] : default;
 	}
 
-	/// <summary>Depth first, this object first; active objects only.</summary>
 	internal void Collect<T>(List<T> list)
 	{
 		if (!activeInHierarchy) return;

@@ -6,6 +6,5 @@ public class MonoBehaviour : Behaviour
 {
 	[NonSerialized] internal bool awoken, started;
 
-	/// <summary>Runs the routine to its first yield now, then on from frame to frame (see Engine).</summary>
 	public Coroutine StartCoroutine(IEnumerator routine) => Engine.StartCoroutine(this, routine);
 }

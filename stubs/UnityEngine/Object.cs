@@ -7,7 +7,6 @@ public class Object
 	string _name;
 	internal bool destroyed;
 
-	/// <summary>A component's name is its GameObject's name.</summary>
 	public string name
 	{
 		get => this is Component c && !(c.go is null) ? c.go.name : _name;

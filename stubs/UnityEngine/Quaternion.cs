@@ -25,7 +25,6 @@ public struct Quaternion
 		return Euler((float)(pitch * 180 / Math.PI), (float)(yaw * 180 / Math.PI), 0);
 	}
 
-	/// <summary>Normalized linear blend along the shorter way, t clamped to 0..1.</summary>
 	public static Quaternion Lerp(Quaternion a, Quaternion b, float t)
 	{
 		t = Math.Clamp(t, 0f, 1f);

@@ -6,6 +6,5 @@ public class Renderer : Component
 {
 	[NonSerialized] Material _material;
 	public bool enabled { get; set; } = true;
-	/// <summary>This renderer's own material, made on first use (white, no shader).</summary>
 	public Material material { get { return _material ?? (_material = new Material { name = "Material" }); } }
 }

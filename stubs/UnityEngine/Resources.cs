@@ -48,7 +48,6 @@ public sealed class Resources
 		return t == typeof(Sprite) ? new Sprite() : t == typeof(AudioClip) ? new AudioClip() : t == typeof(Texture) || t == typeof(Texture2D) ? new Texture2D() : null;
 	}
 
-	/// <summary>A type by name: as written (global namespace or full name), else in UnityEngine; any loaded assembly.</summary>
 	internal static Type FindType(string name)
 	{
 		if (!types.TryGetValue(name, out var t))
@@ -57,14 +56,9 @@ public sealed class Resources
 		return t;
 	}
 
-	/// <summary>
-	/// Elements are type names. A GameObject element has the attributes name and active ("false"), and holds components
-	/// (a Transform element is the object's own) and child GameObjects. Other attributes are serialized fields (else
-	/// writable properties) parsed by type; an element inside a component or asset is the nested object of the field it
-	/// names (repeated for a list). References: "@path" another resource, else a GameObject's path from the prefab's root
-	/// ("." the root), giving it or its component of the field's type; list items are split by ';'. References are set
-	/// once the whole tree exists.
-	/// </summary>
+	/// <summary>DESIGN.md's format. A GameObject element has the attributes name and active ("false"); a Transform element is the
+	/// object's own. Attributes are serialized fields, else writable properties. A path reference ("." the root) gives the
+	/// GameObject or its component of the field's type; references are set once the whole tree exists.</summary>
 	sealed class Reader
 	{
 		readonly string file;

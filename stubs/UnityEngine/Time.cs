@@ -5,6 +5,5 @@ public sealed class Time
 {
 	public static float deltaTime => Engine.DeltaTime;
 	public static float time => (float)Engine.time;
-	/// <summary>Game time too: nothing here runs in real time.</summary>
 	public static float realtimeSinceStartup => (float)Engine.time;
 }

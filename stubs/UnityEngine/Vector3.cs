@@ -16,7 +16,6 @@ public struct Vector3
 	public static Vector3 operator +(Vector3 a, Vector3 b) => new(a.x + b.x, a.y + b.y, a.z + b.z);
 	public static Vector3 operator -(Vector3 a, Vector3 b) => new(a.x - b.x, a.y - b.y, a.z - b.z);
 	public static Vector3 operator *(Vector3 a, float d) => new(a.x * d, a.y * d, a.z * d);
-	/// <summary>Equal when the difference is below 1e-5 in length, as Unity compares.</summary>
 	public static bool operator ==(Vector3 a, Vector3 b) { var d = a - b; return d.x * d.x + d.y * d.y + d.z * d.z < 1e-10f; }
 	public static bool operator !=(Vector3 a, Vector3 b) => !(a == b);
 	public override bool Equals(object other) => other is Vector3 v && this == v;
