@@ -1,14 +1,11 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
+// The engine stand-in's Debug: log lines written to the console (errors to standard error).
 
-namespace UnityEngine
+namespace UnityEngine;
+
+public sealed class Debug
 {
-    public sealed class Debug
-    {
-        public static bool isDebugBuild { get; }
-        public static void Log(object message) { throw new System.NotImplementedException(); }
-        public static void LogWarning(object message) { throw new System.NotImplementedException(); }
-        public static void LogError(object message) { throw new System.NotImplementedException(); }
-    }
+	public static bool isDebugBuild => true;
+	public static void Log(object message) { Console.WriteLine(message); }
+	public static void LogWarning(object message) { Console.WriteLine("Warning: " + message); }
+	public static void LogError(object message) { Console.Error.WriteLine("Error: " + message); }
 }

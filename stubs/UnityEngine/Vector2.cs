@@ -1,13 +1,10 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
+// The engine stand-in's Vector2.
+namespace UnityEngine;
 
-namespace UnityEngine
+public struct Vector2
 {
-    public struct Vector2
-    {
-        public float x;
-        public float y;
-        public static implicit operator Vector3(Vector2 v) { throw new System.NotImplementedException(); }
-    }
+	public float x;
+	public float y;
+	public Vector2(float x, float y) { this.x = x; this.y = y; }
+	public static implicit operator Vector3(Vector2 v) => new(v.x, v.y, 0f);
 }
