@@ -1,13 +1,31 @@
-using System;
-using System.Collections;
+// Stands in for the Fabric audio middleware's EventManager: PostEvent plays nothing, it records the posted
+// event names in PostedEvents. Instance is the manager in the scene; without one, one is made on first use.
 using System.Collections.Generic;
 using UnityEngine;
 
 namespace Fabric
 {
-    public class EventManager : UnityEngine.MonoBehaviour
+    public class EventManager : MonoBehaviour
     {
-        public static Fabric.EventManager Instance { get; }
-        public bool PostEvent(string eventName) { throw new System.NotImplementedException(); }
+        private static EventManager _instance;
+
+        public readonly List<string> PostedEvents = new List<string>();
+
+        public static EventManager Instance
+        {
+            get
+            {
+                if (_instance == null) _instance = new GameObject("Fabric EventManager").AddComponent<EventManager>();
+                return _instance;
+            }
+        }
+
+        public void Awake() { _instance = this; }
+
+        public bool PostEvent(string eventName)
+        {
+            PostedEvents.Add(eventName);
+            return true;
+        }
     }
 }

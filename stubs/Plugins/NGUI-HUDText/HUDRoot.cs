@@ -1,9 +1,9 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
+// Stands in for the HUD Text add-on's HUDRoot: the object floating HUD entries are created under (HUDRoot.go).
 using UnityEngine;
 
-public class HUDRoot : UnityEngine.MonoBehaviour
+public class HUDRoot : MonoBehaviour
 {
     public static GameObject go;
+
+    public void Awake() { go = gameObject; }
 }

@@ -1,13 +1,35 @@
-using System;
-using System.Collections;
+// Stands in for NGUI's EventDelegate: a callback kept in the lists that buttons, toggles and inputs run.
 using System.Collections.Generic;
-using UnityEngine;
 
 public class EventDelegate
 {
-    public EventDelegate(Callback call) { throw new System.NotImplementedException(); }
-    public static EventDelegate Add(List<EventDelegate> list, Callback callback) { throw new System.NotImplementedException(); }
-    public static bool Remove(List<EventDelegate> list, Callback callback) { throw new System.NotImplementedException(); }
-    protected EventDelegate() { }
     public delegate void Callback();
+
+    private readonly Callback _call;
+
+    public EventDelegate(Callback call) { _call = call; }
+
+    public void Execute() { if (_call != null) _call(); }
+
+    /// <summary>Adds the callback unless the list holds it already.</summary>
+    public static EventDelegate Add(List<EventDelegate> list, Callback callback)
+    {
+        var found = list.Find(d => d._call == callback);
+        if (found != null) return found;
+        var added = new EventDelegate(callback);
+        list.Add(added);
+        return added;
+    }
+
+    public static bool Remove(List<EventDelegate> list, Callback callback)
+    {
+        return list.RemoveAll(d => d._call == callback) > 0;
+    }
+
+    /// <summary>Runs every delegate of the list (a copy, so a callback may change the list).</summary>
+    public static void Execute(List<EventDelegate> list)
+    {
+        if (list == null) return;
+        foreach (var d in list.ToArray()) d.Execute();
+    }
 }

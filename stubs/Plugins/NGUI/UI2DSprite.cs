@@ -1,6 +1,4 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
+// Stands in for NGUI's UI2DSprite: a widget showing a Sprite.
 using UnityEngine;
 
 public class UI2DSprite : UIWidget

@@ -1,10 +1,8 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
+// Stands in for NGUI's UILabel: holds the text it shows and its outline/shadow colour.
 using UnityEngine;
 
 public class UILabel : UIWidget
 {
-    public string text { get; set; }
-    public Color effectColor { get; set; }
+    public string text;
+    public Color effectColor;
 }

@@ -1,9 +1,8 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
+// Stands in for NGUI's UIRect, the base of widgets and panels: here it only holds an alpha (1 = opaque).
 using UnityEngine;
 
-public class UIRect : UnityEngine.MonoBehaviour
+public class UIRect : MonoBehaviour
 {
-    public float alpha { get; set; }
+    private float _alpha = 1f;
+    public virtual float alpha { get { return _alpha; } set { _alpha = value; } }
 }

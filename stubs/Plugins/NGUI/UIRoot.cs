@@ -1,8 +1,4 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using UnityEngine;
-
+// Stands in for NGUI's UIRoot: marks the root of a UI hierarchy; no member is used.
 public class UIRoot : UnityEngine.MonoBehaviour
 {
 }

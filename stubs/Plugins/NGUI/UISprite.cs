@@ -1,8 +1,4 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using UnityEngine;
-
+// Stands in for NGUI's UISprite: an atlas sprite widget; nothing beyond UIWidget is used.
 public class UISprite : UIWidget
 {
 }

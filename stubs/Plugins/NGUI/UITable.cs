@@ -1,9 +1,13 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
+// Stands in for NGUI's UITable: Reposition stacks the active direct children downwards, cellHeight apart,
+// in child order (NGUI measures each child's bounds; the stand-in uses one fixed height).
 using UnityEngine;
 
-public class UITable : UnityEngine.MonoBehaviour
+public class UITable : MonoBehaviour
 {
-    public void Reposition() { throw new System.NotImplementedException(); }
+    public float cellHeight = 50f;
+
+    public void Reposition()
+    {
+        UIGrid.Stack(transform, Vector3.up * -cellHeight);
+    }
 }

@@ -1,6 +1,4 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
+// Stands in for NGUI's UITexture: a widget showing a Texture.
 using UnityEngine;
 
 public class UITexture : UIWidget

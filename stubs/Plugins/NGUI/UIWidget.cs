@@ -1,10 +1,9 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
+// Stands in for NGUI's UIWidget: a rectangle with a colour and a height; its alpha is the colour's alpha.
 using UnityEngine;
 
 public class UIWidget : UIRect
 {
-    public Color color { get; set; }
-    public int height { get; set; }
+    public Color color = Color.white;
+    public int height;
+    public override float alpha { get { return color.a; } set { color.a = value; } }
 }
