@@ -8,6 +8,13 @@ public class UITable : MonoBehaviour
 
     public void Reposition()
     {
-        UIGrid.Stack(transform, Vector3.up * -cellHeight);
+        int i = 0;
+        foreach (var child in GetComponentsInChildren<Transform>())
+        {
+            if (child.parent == transform)
+            {
+                child.localPosition = Vector3.up * (-cellHeight * i++);
+            }
+        }
     }
 }
