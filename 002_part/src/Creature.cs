@@ -85,15 +85,16 @@ public class Creature : GameUnit
         IsSpent = false;
     }
 
-    /// <summary>Whether the creature can reach the target with an attack (or heal) this turn.</summary>
+    /// <summary>Whether the creature can attack (a healer: heal) the target this turn.</summary>
     public bool CanAttack(GameUnit target)
     {
-        return target != null && GetAttackFromNode(target.Node) != null;
+        return IsValidTarget(target) && GetAttackFromNode(target.Node) != null;
     }
 
+    /// <summary>Whether targetNode lies in its attack pattern from fromNode with nothing in between.</summary>
     public bool CanAttackFromNode(TileNode fromNode, TileNode targetNode)
     {
-        if (fromNode == null || targetNode == null || fromNode == targetNode || !IsValidTarget(targetNode.Units.FirstOrDefault() as GameUnit))
+        if (fromNode == null || targetNode == null || fromNode == targetNode)
         {
             return false;
         }
@@ -182,7 +183,7 @@ public class Creature : GameUnit
         }
         foreach (var target in Node.Map.nodes)
         {
-            if (reach.Any(s => CostOfSteps(s.Value) + GetStrikeCost(s.Key, target) <= power && CanAttackFromNode(s.Key, target)))
+            if (IsValidTarget(target.Units.FirstOrDefault() as GameUnit) && reach.Any(s => CostOfSteps(s.Value) + GetStrikeCost(s.Key, target) <= power && CanAttackFromNode(s.Key, target)))
             {
                 availableNodes.Add(target);
             }
@@ -234,7 +235,8 @@ public class Creature : GameUnit
         }
     }
 
-    private bool IsValidTarget(GameUnit unit)
+    /// <summary>An enemy unit, or for a healer an allied creature other than itself, that still lives.</summary>
+    internal bool IsValidTarget(GameUnit unit)
     {
         if (unit == null || unit == this || unit.IsKilled)
         {

@@ -130,7 +130,7 @@ public class GameController : MonoBehaviour
     /// <summary>Whether the creature can attack (or heal) target from fromNode now, moving there first if needed.</summary>
     public bool CanAttackUnit(Creature creature, GameUnit target, TileNode fromNode)
     {
-        return CanAct(creature) && target != null && !target.IsKilled && fromNode != null &&
+        return CanAct(creature) && creature.IsValidTarget(target) && fromNode != null &&
             (fromNode == creature.Node || creature.MoveNodes.Contains(fromNode)) &&
             creature.CanAttackFromNode(fromNode, target.Node) &&
             creature.GetAttackCost(fromNode, target.Node) <= creature.Owner.Power;
