@@ -1,11 +1,11 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
+// The engine stand-in's MonoBehaviour: script base whose lifecycle methods the Engine calls by name; coroutines.
 
-namespace UnityEngine
+namespace UnityEngine;
+
+public class MonoBehaviour : Behaviour
 {
-    public class MonoBehaviour : Behaviour
-    {
-        public Coroutine StartCoroutine(IEnumerator routine) { throw new System.NotImplementedException(); }
-    }
+	[NonSerialized] internal bool awoken, started;
+
+	/// <summary>Runs the routine to its first yield now, then on from frame to frame (see Engine).</summary>
+	public Coroutine StartCoroutine(IEnumerator routine) => Engine.StartCoroutine(this, routine);
 }

@@ -1,10 +1,6 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
+// The engine stand-in's RaycastHit (declared by the game, never filled).
+namespace UnityEngine;
 
-namespace UnityEngine
+public struct RaycastHit
 {
-    public struct RaycastHit
-    {
-    }
 }

@@ -1,10 +1,6 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
+// The engine stand-in's ScriptableObject: data objects, loaded from .asset resources.
+namespace UnityEngine;
 
-namespace UnityEngine
+public class ScriptableObject : Object
 {
-    public class ScriptableObject : Object
-    {
-    }
 }

@@ -1,10 +1,7 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
+// The engine stand-in's Sprite: a blank placeholder (see Resources).
+namespace UnityEngine;
 
-namespace UnityEngine
+public sealed class Sprite : Object
 {
-    public sealed class Sprite : Object
-    {
-    }
+	internal Sprite() { }
 }

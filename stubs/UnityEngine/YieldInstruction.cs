@@ -1,10 +1,6 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
+// The engine stand-in's YieldInstruction: base of the things a coroutine yields.
+namespace UnityEngine;
 
-namespace UnityEngine
+public class YieldInstruction
 {
-    public class YieldInstruction
-    {
-    }
 }
