@@ -274,8 +274,9 @@ public class GameController : MonoBehaviour
 
     private void OnUnitEvent(NaviUnit unit, NaviUnit.UnitEvent eventCode)
     {
+        // a type test, not the null rule: the unit may already be destroyed when it reports its death
         var gameUnit = unit as GameUnit;
-        if (eventCode != NaviUnit.UnitEvent.OnDestroy || gameUnit == null || gameUnit.Owner == null)
+        if (eventCode != NaviUnit.UnitEvent.OnDestroy || ReferenceEquals(gameUnit, null) || gameUnit.Owner == null)
         {
             return;
         }
