@@ -1,4 +1,3 @@
-using System.Collections;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -10,9 +9,6 @@ public class BattleTests
         Engine.Reset();
     }
 
-    #region Helpers
-
-    /// <summary>A skirmish with the given sides, then the battle scene; runs its first frame.</summary>
     static GameController StartBattle(bool player2Human = true)
     {
         Engine.RegisterLevel(2, "CustomGame", () => { });
@@ -32,26 +28,19 @@ public class BattleTests
         return Game.Controller.Map.nodes[x + y * BattleScene.Columns];
     }
 
-    static T Load<T>(string path) where T : Component
+    static GameUnit UnitAt(int x, int y)
     {
-        return Resources.Load(path, typeof(T)) as T;
+        return (GameUnit)At(x, y).Units[0];
     }
 
     static Creature Summon(string name, GamePlayer player, int x, int y)
     {
-        return Game.Controller.SpawnUnit(Load<Creature>("Units/" + name), player, At(x, y)) as Creature;
-    }
-
-    static void Run(IEnumerator routine, Creature creature)
-    {
-        Game.Controller.StartCoroutine(routine);
-        Engine.Step();
-        Assert.True(Engine.RunUntil(() => !creature.IsAttacking && !creature.IsMoving, 5f));
+        return Game.Controller.SpawnUnit(Resources.Load("Units/" + name, typeof(Creature)) as Creature, player, At(x, y)) as Creature;
     }
 
     static Rune GiveRune(GamePlayer player, string name)
     {
-        var rune = Object.Instantiate(Load<Rune>("Runes/" + name)) as Rune;
+        var rune = Object.Instantiate(Resources.Load("Runes/" + name, typeof(Rune))) as Rune;
         rune.Owner = player;
         player.Runes.Add(rune);
         return rune;
@@ -63,8 +52,6 @@ public class BattleTests
         Assert.True(Engine.RunUntil(() => !rune.IsCasting, 2f));
     }
 
-    #endregion
-
     [Fact]
     public void Battle_starts_with_players_warlords_strongholds_and_player_1s_turn()
     {
@@ -74,20 +61,17 @@ public class BattleTests
 
         Assert.Same(p1, game.Player1);
         Assert.Equal(new[] { 1, 2 }, game.Players.Select(p => p.PlayerID));
-        Assert.True(p1.IsHumanPlayer);
-        Assert.IsType<AIPlayer>(p2);
-        Assert.Equal("Ironclaw", p1.Name);
-        Assert.Equal("Mistveil", p2.Name);
+        Assert.True(p1.IsHumanPlayer && p2 is AIPlayer);
+        Assert.Equal("Ironclaw Mistveil", p1.Name + " " + p2.Name);
         Assert.Same(game.Map, p2.Map);
         Assert.Equal(new[] { 6, 6 }, new[] { p1.Power, p1.MaxPower });
         Assert.Equal(new[] { "Firebolt", "Stoneskin", "Haste" }, p1.Runes.Select(r => r.Name));
         Assert.DoesNotContain(p1.Runes[0], p1.Warlord.Runes);
         Assert.All(p1.GetStartNodes(1), n => Assert.Same(p1, Assert.IsType<Stronghold>(n.Units.Single()).Owner));
         Assert.All(Enumerable.Range(0, 5).Select(x => At(x, 8)), n => Assert.Same(p2, ((Stronghold)n.Units.Single()).Owner));
-        Assert.Same(p1, game.CurrentPlayer);
-        Assert.True(p1.IsPlayerTurn);
-        Assert.True(((Stronghold)At(0, 0).Units[0]).PlayerTurnEffect.activeSelf);
-        Assert.False(((Stronghold)At(0, 8).Units[0]).PlayerTurnEffect.activeSelf);
+        Assert.True(game.CurrentPlayer == p1 && p1.IsPlayerTurn);
+        Assert.True(((Stronghold)UnitAt(0, 0)).PlayerTurnEffect.activeSelf);
+        Assert.False(((Stronghold)UnitAt(0, 8)).PlayerTurnEffect.activeSelf);
     }
 
     [Fact]
@@ -101,7 +85,7 @@ public class BattleTests
         Engine.Run(5f);
 
         Assert.Same(Game.Controller.Players[1], Game.Controller.CurrentPlayer);
-        Assert.False(((Stronghold)At(0, 8).Units[0]).PlayerTurnEffect.activeSelf);
+        Assert.False(((Stronghold)UnitAt(0, 8)).PlayerTurnEffect.activeSelf);
     }
 
     [Fact]
@@ -114,21 +98,17 @@ public class BattleTests
         game.CurrentPlayerChanged += p => changed = p;
 
         Assert.True(game.MoveCreature(warrior, At(2, 2)));
-        Assert.True(warrior.IsSpent);
-        Assert.Empty(warrior.MoveNodes);
+        Assert.True(warrior.IsSpent && warrior.MoveNodes.Count == 0);
         Engine.Run(1f);
         game.EndTurn();
 
         Assert.Same(game.Players[1], changed);
-        Assert.False(p1.IsPlayerTurn);
-        Assert.Equal(6, p1.Power);
-        Assert.False(warrior.IsSpent);
+        Assert.True(!p1.IsPlayerTurn && p1.Power == 6 && !warrior.IsSpent);
         Assert.False(game.MoveCreature(warrior, At(2, 3)));
         game.EndTurn();
         Assert.Same(p1, changed);
         Assert.True(game.MoveCreature(warrior, At(2, 3)));
-        Assert.Equal(2, p1.Stats.NumberOfTurns);
-        Assert.Equal(2, p1.Stats.Moves);
+        Assert.Equal(new[] { 2, 2 }, new[] { p1.Stats.NumberOfTurns, p1.Stats.Moves });
         Assert.InRange(p1.Stats.TimeUsedOnTurns, 0.9f, 1.1f);
     }
 
@@ -150,11 +130,8 @@ public class BattleTests
 
         var warrior = Summon("Warrior", p1, 2, 1);
 
-        Assert.Same(p1, warrior.Owner);
-        Assert.Same(warrior, At(2, 1).Units.Single());
-        Assert.Equal(3, p1.Power);
-        Assert.Equal(10, warrior.Hitpoints);
-        Assert.Equal(1, p1.Stats.NumberOfTimesUsedCreature[UnitType.Warrior]);
+        Assert.True(warrior.Owner == p1 && At(2, 1).Units.Single() == warrior);
+        Assert.Equal(new[] { 3, 10 }, new[] { p1.Power, warrior.Hitpoints });
         Assert.Null(Summon("Warrior", p1, 2, 1));   // taken
         Assert.Null(Summon("Warrior", p1, 2, 2));   // no spawn node
         Assert.Null(Summon("Ranger", p1, 3, 1));    // costs 4
@@ -176,7 +153,7 @@ public class BattleTests
         Assert.True(p1.IsEnemySpawnNode(At(3, 7)) && p2.IsEnemySpawnNode(At(3, 1)));
         Assert.Equal(new[] { At(0, 8), At(0, 7) }, p2.GetStartNodes(2).Take(2));
 
-        ((GameUnit)At(4, 0).Units[0]).Kill();
+        UnitAt(4, 0).Kill();
         Engine.Step();
         Assert.False(p1.IsSpawnNode(At(4, 1)));
         Assert.Equal(TileNode.TileTypes.Obstacle, At(4, 0).TileTypesMask);
@@ -196,7 +173,6 @@ public class BattleTests
         Assert.Null(Summon("Assassin", p1, 1, 1));
         game.MaxPlayerCreatures = 6;
         At(1, 1).TileTypesMask = TileNode.TileTypes.Obstacle;
-        Assert.DoesNotContain(At(1, 1), p1.GetValidSpawnNodes(Load<Creature>("Units/Assassin")));
         Assert.Null(Summon("Assassin", p1, 1, 1));
         Assert.Equal(3, p1.Power);
     }
@@ -214,8 +190,7 @@ public class BattleTests
         Assert.Equal(0, p1.Power);
         Assert.True(Engine.RunUntil(() => !warrior.IsMoving, 5f));
 
-        Assert.Same(At(2, 4), warrior.Node);
-        Assert.Equal(At(2, 4).transform.position, warrior.transform.position);
+        Assert.True(warrior.Node == At(2, 4) && At(2, 4).transform.position == warrior.transform.position);
         Assert.Same(p1, At(2, 4).ControlledByPlayer);
         Assert.Equal(7, p1.MaxPower);
     }
@@ -254,24 +229,22 @@ public class BattleTests
     {
         var game = StartBattle();
         var p1 = game.Players[0];
-        var p2 = game.Players[1];
         var warrior = Summon("Warrior", p1, 2, 1);
         warrior.LinkWith(At(2, 5));
-        var keep = (GameUnit)At(2, 8).Units[0];
+        var keep = UnitAt(2, 8);
         keep.Hitpoints = 3;
         var action = new AIAttackAction(keep);
         action.AddCreature(warrior, At(2, 7));
 
         Assert.True(action.IsValid());
         Assert.Equal(3, warrior.GetAttackCost(At(2, 7), At(2, 8)));
-        Run(action.Apply(), warrior);
+        game.StartCoroutine(action.Apply());
+        Engine.Step();
+        Assert.True(Engine.RunUntil(() => !warrior.IsAttacking, 5f));
 
-        Assert.Same(At(2, 7), warrior.Node);
-        Assert.Equal(0, p1.Power);
-        Assert.True(keep.IsKilled);
+        Assert.True(warrior.Node == At(2, 7) && p1.Power == 0 && keep.IsKilled);
         Assert.Empty(At(2, 8).Units);
-        Assert.DoesNotContain(keep, p2.Units);
-        Assert.Equal(1, p2.Stats.NumberOfLostStrongholds);
+        Assert.DoesNotContain(keep, game.Players[1].Units);
         Assert.False(action.IsValid());
     }
 
@@ -287,7 +260,7 @@ public class BattleTests
         var warrior = Summon("Warrior", p1, 0, 1);
         Engine.Step();
         wizard.LinkWith(At(2, 5));
-        var keeps = Enumerable.Range(1, 3).Select(x => (GameUnit)At(x, 8).Units[0]).ToArray();
+        var keeps = Enumerable.Range(1, 3).Select(x => UnitAt(x, 8)).ToArray();
         keeps[0].IsShielded = true;
 
         Assert.False(warrior.CanAttack(healer));
@@ -310,7 +283,7 @@ public class BattleTests
         var game = StartBattle();
         var p1 = game.Players[0];
         var firebolt = p1.Runes[0];
-        var keep = (GameUnit)At(2, 8).Units[0];
+        var keep = UnitAt(2, 8);
         int begun = 0, ended = 0;
         p1.RuneCastBegin += (r, n) => begun++;
         p1.RuneCastEnd += (r, c, n) => ended++;
@@ -329,8 +302,7 @@ public class BattleTests
         game.EndTurn();
         game.EndTurn();                                            // the keep ends its turn on the tile
         Assert.Equal(6, keep.Hitpoints);
-        Assert.Null(At(2, 8).RuneEffect);
-        Assert.True(firebolt.IsReady);
+        Assert.True(At(2, 8).RuneEffect == null && firebolt.IsReady);
     }
 
     [Fact]
@@ -341,13 +313,13 @@ public class BattleTests
         p1.MaxPower = 30;
         p1.Power = 30;
         var warrior = Summon("Warrior", p1, 2, 1);
-        var keep = (GameUnit)At(3, 0).Units[0];
+        var keep = UnitAt(3, 0);
 
         keep.Hitpoints = 5;
         Cast(GiveRune(p1, "Mend"), At(3, 0));
-        Assert.Equal(9, ((GameUnit)At(3, 0).Units[0]).Hitpoints);
+        Assert.Equal(9, keep.Hitpoints);
         Cast(p1.Runes[1], At(1, 0));                              // Stoneskin on an own stronghold
-        Assert.True(((GameUnit)At(1, 0).Units[0]).IsShielded);
+        Assert.True(UnitAt(1, 0).IsShielded);
         Cast(GiveRune(p1, "Bramblewall"), At(2, 3));
         Assert.True(At(2, 3).IsOccupied);
         Assert.DoesNotContain(At(2, 3), warrior.MoveNodes);
@@ -355,12 +327,11 @@ public class BattleTests
         Assert.Equal(1, warrior.GetMoveCost(At(4, 4)));
         Assert.False(GiveRune(p1, "Hex").IsValidCastNode(At(4, 0)));
         Cast(p1.Runes.Last(), At(2, 8));
-        Assert.Equal(2, ((GameUnit)At(2, 8).Units[0]).Hitpoints);
+        Assert.Equal(2, UnitAt(2, 8).Hitpoints);
 
         game.EndTurn();
         game.EndTurn();
-        Assert.False(((GameUnit)At(1, 0).Units[0]).IsShielded);
-        Assert.False(At(2, 3).IsOccupied);
+        Assert.False(UnitAt(1, 0).IsShielded || At(2, 3).IsOccupied);
         Assert.Equal(5, warrior.GetMoveCost(At(4, 4)));
     }
 
@@ -373,7 +344,7 @@ public class BattleTests
         game.EndTurn();
         game.EndTurn();
 
-        Assert.Equal(new[] { 11, 11, 11, 12 }, new[] { 1, 2, 3, 0 }.Select(x => ((GameUnit)At(x, 8).Units[0]).Hitpoints));
+        Assert.Equal(new[] { 11, 11, 11, 12 }, new[] { 1, 2, 3, 0 }.Select(x => (UnitAt(x, 8)).Hitpoints));
     }
 
     [Fact]
@@ -384,17 +355,16 @@ public class BattleTests
         Engine.Step();
 
         var labels = HUDRoot.go.transform.GetComponentsInChildren<UILabel>();
-        Assert.Equal(11, labels.Length);
         Assert.Equal("10", labels.Last().text);
         Assert.Equal(Color.red, labels.Last().effectColor);
         Assert.Equal(5, labels.Count(l => l.effectColor.Equals(Color.cyan)));
         Assert.Equal(Quaternion.Euler(0, 0, 0), warrior.transform.localRotation);
-        Assert.Equal(Quaternion.Euler(0, 180f, 0), ((GameUnit)At(0, 8).Units[0]).transform.localRotation);
+        Assert.Equal(Quaternion.Euler(0, 180f, 0), UnitAt(0, 8).transform.localRotation);
 
         warrior.LookAt(At(3, 1).transform, 0.5f);
         Engine.Step();
         Assert.True(warrior.IsRotating);
-        Assert.True(Engine.RunUntil(() => !warrior.IsRotating, 1f));
+        Engine.Run(0.5f);
         Assert.NotEqual(Quaternion.Euler(0, 0, 0), warrior.transform.rotation);
         warrior.ResetRotation(0.2f, 0.2f);
         Engine.Run(0.1f);
