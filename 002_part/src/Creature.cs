@@ -10,7 +10,8 @@ using UnityEngine;
 ///   North, NorthEast, East, SouthEast, South, SouthWest, West, NorthWest as the owner sees them:
 ///   North is forward (up the rows for side 1, down the rows for side 2), East is to its right.
 /// - Acting: a creature acts once per turn of its owner (a move, or an attack that may begin with a
-///   move) and is spent until its owner's turn ends.
+///   move) and is spent until its owner's turn ends (fresh during the enemy's turn, so the enemy's
+///   estimates see its full reach).
 /// - Moving: step by step in its MoveDirections over tiles that are no obstacle and hold no unit.
 ///   A move of n steps costs ceil(n * MoveCostMod * SpeedFactor), at least 1 (a Speed rune sets
 ///   SpeedFactor, 1 otherwise). MoveNodes are the tiles the owner's remaining power reaches.
@@ -45,8 +46,6 @@ public class Creature : GameUnit
     public int PassiveAreaDamage;
     public TileNode.TileTypes OccupyTileLayers = TileNode.TileTypes.Normal;
 
-    private float _speedFactor = 1f;
-
     public bool IsSpent { get; internal set; }
 
     public bool IsMoving { get; internal set; }
@@ -54,11 +53,7 @@ public class Creature : GameUnit
     public bool IsAttacking { get; internal set; }
 
     /// <summary>The move cost factor a Speed rune sets (1 without one).</summary>
-    public float SpeedFactor
-    {
-        get { return _speedFactor; }
-        internal set { _speedFactor = value; }
-    }
+    public float SpeedFactor { get; internal set; } = 1f;
 
     /// <summary>The free tiles this creature can move to now (none when spent).</summary>
     public List<TileNode> MoveNodes
@@ -71,12 +66,6 @@ public class Creature : GameUnit
             }
             return Reach(Owner.Power).Keys.Where(n => n != Node).ToList();
         }
-    }
-
-    public override void OnPlayerTurnStarted()
-    {
-        base.OnPlayerTurnStarted();
-        IsSpent = false;
     }
 
     public override void OnPlayerTurnEnded()
@@ -146,6 +135,10 @@ public class Creature : GameUnit
 
     public int GetAttackCost(GameUnit target)
     {
+        if (target == null || target.Node == null || Node == null)
+        {
+            return int.MaxValue;
+        }
         return GetAttackCost(GetAttackFromNode(target.Node) ?? Node, target.Node);
     }
 
