@@ -1,4 +1,3 @@
-using System.Linq;
 using UnityEngine;
 
 /// <summary>
@@ -27,14 +26,6 @@ public static class GameExtensions
     public static bool IsSet(this TileNode.TileTypes mask, TileNode.TileTypes flags)
     {
         return (mask & flags) == flags;
-    }
-
-    /// <summary>
-    /// True when the node's index is one of the resource tiles of the battle's ResourceGrid.
-    /// </summary>
-    public static bool IsResourceTile(this TileNode node)
-    {
-        throw new System.NotImplementedException();
     }
 
     public static void SetGameObjectActive(this Component component, bool active)
