@@ -9,7 +9,7 @@ public class UIInput : MonoBehaviour
     public List<EventDelegate> onChange = new List<EventDelegate>();
     public Color defaultColor { get; set; }
 
-    private string _value = "";
+    [SerializeField] private string _value = "";
 
     public string value
     {

@@ -3,6 +3,6 @@ using UnityEngine;
 
 public class UIRect : MonoBehaviour
 {
-    private float _alpha = 1f;
+    [SerializeField] private float _alpha = 1f;
     public virtual float alpha { get { return _alpha; } set { _alpha = value; } }
 }

@@ -8,7 +8,7 @@ public class UIToggle : MonoBehaviour
     public static UIToggle current;
     public List<EventDelegate> onChange = new List<EventDelegate>();
 
-    private bool _value;
+    [SerializeField] private bool _value;
 
     public bool value
     {
