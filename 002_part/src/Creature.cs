@@ -10,7 +10,8 @@ using UnityEngine;
 ///   North, NorthEast, East, SouthEast, South, SouthWest, West, NorthWest as the owner sees them:
 ///   North is forward (up the rows for side 1, down the rows for side 2), East is to its right.
 /// - Acting: a creature acts once per turn of its owner (a move, or an attack that may begin with a
-///   move) and is spent until its owner's turn ends.
+///   move) and is spent until its owner's turn ends (fresh during the enemy's turn, so the enemy's
+///   estimates see its full reach).
 /// - Moving: step by step in its MoveDirections over tiles that are no obstacle and hold no unit.
 ///   A move of n steps costs ceil(n * MoveCostMod * SpeedFactor), at least 1 (a Speed rune sets
 ///   SpeedFactor, 1 otherwise). MoveNodes are the tiles the owner's remaining power reaches.
@@ -45,8 +46,6 @@ public class Creature : GameUnit
     public int PassiveAreaDamage;
     public TileNode.TileTypes OccupyTileLayers = TileNode.TileTypes.Normal;
 
-    private float _speedFactor = 1f;
-
     public bool IsSpent { get; internal set; }
 
     public bool IsMoving { get; internal set; }
@@ -54,11 +53,7 @@ public class Creature : GameUnit
     public bool IsAttacking { get; internal set; }
 
     /// <summary>The move cost factor a Speed rune sets (1 without one).</summary>
-    public float SpeedFactor
-    {
-        get { return _speedFactor; }
-        internal set { _speedFactor = value; }
-    }
+    public float SpeedFactor { get; internal set; } = 1f;
 
     /// <summary>The free tiles this creature can move to now (none when spent).</summary>
     public List<TileNode> MoveNodes
@@ -73,27 +68,22 @@ public class Creature : GameUnit
         }
     }
 
-    public override void OnPlayerTurnStarted()
-    {
-        base.OnPlayerTurnStarted();
-        IsSpent = false;
-    }
-
     public override void OnPlayerTurnEnded()
     {
         base.OnPlayerTurnEnded();
         IsSpent = false;
     }
 
-    /// <summary>Whether the creature can reach the target with an attack (or heal) this turn.</summary>
+    /// <summary>Whether the creature can attack (a healer: heal) the target this turn.</summary>
     public bool CanAttack(GameUnit target)
     {
-        return target != null && GetAttackFromNode(target.Node) != null;
+        return IsValidTarget(target) && GetAttackFromNode(target.Node) != null;
     }
 
+    /// <summary>Whether targetNode lies in its attack pattern from fromNode with nothing in between.</summary>
     public bool CanAttackFromNode(TileNode fromNode, TileNode targetNode)
     {
-        if (fromNode == null || targetNode == null || fromNode == targetNode || !IsValidTarget(targetNode.Units.FirstOrDefault() as GameUnit))
+        if (fromNode == null || targetNode == null || fromNode == targetNode)
         {
             return false;
         }
@@ -145,6 +135,10 @@ public class Creature : GameUnit
 
     public int GetAttackCost(GameUnit target)
     {
+        if (target == null || target.Node == null || Node == null)
+        {
+            return int.MaxValue;
+        }
         return GetAttackCost(GetAttackFromNode(target.Node) ?? Node, target.Node);
     }
 
@@ -182,7 +176,7 @@ public class Creature : GameUnit
         }
         foreach (var target in Node.Map.nodes)
         {
-            if (reach.Any(s => CostOfSteps(s.Value) + GetStrikeCost(s.Key, target) <= power && CanAttackFromNode(s.Key, target)))
+            if (IsValidTarget(target.Units.FirstOrDefault() as GameUnit) && reach.Any(s => CostOfSteps(s.Value) + GetStrikeCost(s.Key, target) <= power && CanAttackFromNode(s.Key, target)))
             {
                 availableNodes.Add(target);
             }
@@ -234,7 +228,8 @@ public class Creature : GameUnit
         }
     }
 
-    private bool IsValidTarget(GameUnit unit)
+    /// <summary>An enemy unit, or for a healer an allied creature other than itself, that still lives.</summary>
+    internal bool IsValidTarget(GameUnit unit)
     {
         if (unit == null || unit == this || unit.IsKilled)
         {

@@ -130,7 +130,7 @@ public class GameController : MonoBehaviour
     /// <summary>Whether the creature can attack (or heal) target from fromNode now, moving there first if needed.</summary>
     public bool CanAttackUnit(Creature creature, GameUnit target, TileNode fromNode)
     {
-        return CanAct(creature) && target != null && !target.IsKilled && fromNode != null &&
+        return CanAct(creature) && creature.IsValidTarget(target) && fromNode != null &&
             (fromNode == creature.Node || creature.MoveNodes.Contains(fromNode)) &&
             creature.CanAttackFromNode(fromNode, target.Node) &&
             creature.GetAttackCost(fromNode, target.Node) <= creature.Owner.Power;
@@ -274,8 +274,9 @@ public class GameController : MonoBehaviour
 
     private void OnUnitEvent(NaviUnit unit, NaviUnit.UnitEvent eventCode)
     {
+        // a type test, not the null rule: the unit may already be destroyed when it reports its death
         var gameUnit = unit as GameUnit;
-        if (eventCode != NaviUnit.UnitEvent.OnDestroy || gameUnit == null || gameUnit.Owner == null)
+        if (eventCode != NaviUnit.UnitEvent.OnDestroy || ReferenceEquals(gameUnit, null) || gameUnit.Owner == null)
         {
             return;
         }
