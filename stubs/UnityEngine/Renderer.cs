@@ -1,12 +1,10 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
+// The engine stand-in's Renderer: the enabled switch and its own material.
 
-namespace UnityEngine
+namespace UnityEngine;
+
+public class Renderer : Component
 {
-    public class Renderer : Component
-    {
-        public bool enabled { get; set; }
-        public Material material { get; }
-    }
+	[NonSerialized] Material _material;
+	public bool enabled { get; set; } = true;
+	public Material material { get { return _material ?? (_material = new Material { name = "Material" }); } }
 }

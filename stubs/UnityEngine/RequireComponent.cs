@@ -1,12 +1,10 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
+// The engine stand-in's RequireComponent: AddComponent adds the named (non-abstract) component first if missing.
 
-namespace UnityEngine
+namespace UnityEngine;
+
+[AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
+public sealed class RequireComponent : Attribute
 {
-    public sealed class RequireComponent : Attribute
-    {
-        public RequireComponent(Type requiredComponent) { throw new System.NotImplementedException(); }
-        protected RequireComponent() { }
-    }
+	internal readonly Type type;
+	public RequireComponent(Type requiredComponent) { type = requiredComponent; }
 }
