@@ -1,4 +1,4 @@
 /// <summary>
 /// The kind of an AIAction.
 /// </summary>
-public enum AIActionType { Spawn, Move, Rune }
+public enum AIActionType { Spawn, Move, Rune, Attack }
