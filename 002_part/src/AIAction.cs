@@ -33,6 +33,4 @@ public abstract class AIAction
     {
         yield break;
     }
-
-    protected AIAction() { }
 }

@@ -8,16 +8,18 @@ using System.Xml.Serialization;
 /// of the subclasses are their settings, read from the behaviour data.
 ///
 /// The static members are the AI's view of the board, taken from the running behaviour tree
-/// (AIBehaviorTree.Current) whenever they are read, and its estimates of the enemy's next turn:
-/// - an enemy creature other than a healer threatens a node it can attack from where it stands
-///   or from one of its move nodes;
+/// (AIBehaviorTree.Current) whenever they are read, and its estimates of the enemy's next turn by
+/// the battle's rules (Creature, Rune, GameController.EndTurn):
+/// - an enemy creature other than a healer threatens a node it has a tile to attack it from with
+///   its power (Creature.GetAttackFromNode);
 /// - GetTileNodeDamage sums the damage of every enemy threatening the node, counted by priority
 ///   (Low the minimum, Medium the midpoint, High the maximum damage), plus the node's
 ///   environment damage; GetTileNodeMinDamage is the same at Low;
-/// - GetTileNodeEnvironmentDamage is the value of a damage rune lying on the node plus the
-///   passive area damage of the enemy creatures next to it;
-/// - GetMoveDamage is the environment damage of the nodes a creature passes on its path to a
-///   node, its start and the node itself left out;
+/// - GetTileNodeEnvironmentDamage is what a unit standing on the node takes at the end of its
+///   turn: the value of a damage rune lying there plus the passive area damage of the enemy
+///   creatures around it;
+/// - GetMoveDamage is what the move itself costs the creature: a damage rune lying on the node
+///   strikes it on arrival (the tiles passed on the way do nothing);
 /// - IsSureDeath holds when the minimum damage on a unit's node reaches its hitpoints;
 /// - GetCreatureMinAttackPower is a creature's minimum damage (healers none); against a target it
 ///   also gives the maximum, both 0 while the target is shielded.
@@ -93,15 +95,11 @@ public abstract class AIBehavior
 
     public static int GetTileNodeEnvironmentDamage(TileNode node)
     {
-        int damage = 0;
-        if (node.RuneEffect != null && node.RuneEffect.Rune != null && node.RuneEffect.Rune.RuneType == Rune.Type.Damage)
-        {
-            damage += node.RuneEffect.Rune.Value;
-        }
+        int damage = GetRuneDamage(node);
         foreach (var n in node.GetAllInRangeWithUnits(1))
         {
             var enemy = n.Units.FirstOrDefault() as Creature;
-            if (n != node && enemy != null && enemy.Owner != Player)
+            if (enemy != null && enemy.Owner != Player)
             {
                 damage += enemy.PassiveAreaDamage;
             }
@@ -111,12 +109,7 @@ public abstract class AIBehavior
 
     public static int GetMoveDamage(Creature creature, TileNode node)
     {
-        var path = creature.GetPathTo(node);
-        if (path == null)
-        {
-            return 0;
-        }
-        return path.Where(n => n != creature.Node && n != node).Sum(n => GetTileNodeEnvironmentDamage(n));
+        return GetRuneDamage(node);
     }
 
     public static bool IsSureDeath(GameUnit unit)
@@ -139,7 +132,13 @@ public abstract class AIBehavior
 
     static bool Threatens(Creature enemy, TileNode node)
     {
-        return enemy.Node != null && (enemy.CanAttackFromNode(enemy.Node, node) || enemy.MoveNodes.Any(n => enemy.CanAttackFromNode(n, node)));
+        return enemy.GetAttackFromNode(node) != null;
+    }
+
+    static int GetRuneDamage(TileNode node)
+    {
+        var effect = node.RuneEffect;
+        return effect != null && effect.Rune != null && effect.Rune.RuneType == Rune.Type.Damage ? effect.Rune.Value : 0;
     }
 
     #endregion

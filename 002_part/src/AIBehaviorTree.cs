@@ -18,12 +18,14 @@ using UnityEngine;
 /// </code>
 /// Each child of the root is a behaviour named by its class, its settings as attributes and its
 /// conditions as child elements named by their classes.
-/// Apply runs one turn in passes: every behaviour whose conditions are all set (isFirstPass only
-/// on the first pass) offers its action; a spawn action is offered for each creature of the
-/// player's deck (the warlord's creatures when no deck is set) that the power affords, on a
-/// random valid spawn node, weighted AIPlayer.MAX_WEIGHT less the player's creatures less those
-/// of its kind; the heaviest valid action the power can pay for is applied, until none is left
-/// or MAX_ACTIONS actions were applied, so an action that changes nothing cannot hold the turn.
+/// Apply runs one turn in passes. In each pass every behaviour whose conditions are all set
+/// (isFirstPass true only in the first pass of the turn) offers its action, and a spawn action is
+/// offered for each creature of the player's deck (the warlord's creatures when no deck is set)
+/// that the power affords, on a random valid spawn node for it. Of the valid actions the power can
+/// pay for, summoning comes first (the kind the player has fewest of on the board, weighted
+/// AIPlayer.MAX_WEIGHT less that number), then the heaviest behaviour action; it is applied and
+/// the next pass begins, until no action is left or MAX_ACTIONS were applied (so an action that
+/// changes nothing cannot hold the turn).
 /// </summary>
 public class AIBehaviorTree
 {
@@ -90,7 +92,7 @@ public class AIBehaviorTree
             }
             isFirstPass = false;
 
-            var best = actions.Where(a => a.Cost <= Player.Power && a.IsValid()).OrderByDescending(a => a.Weight).FirstOrDefault();
+            var best = actions.Where(a => a.Cost <= Player.Power && a.IsValid()).OrderByDescending(a => a.Type == AIActionType.Spawn).ThenByDescending(a => a.Weight).FirstOrDefault();
             if (best == null)
             {
                 yield break;
@@ -103,7 +105,6 @@ public class AIBehaviorTree
     {
         var actions = new List<AIAction>();
         var deck = Player.CreatureDeck ?? (Player.Warlord != null ? Player.Warlord.Creatures : new List<Creature>());
-        var creatures = Player.Creatures;
         foreach (var creature in deck.Where(c => c != null && c.RavenCost <= Player.Power).Distinct())
         {
             var nodes = Player.GetValidSpawnNodes(creature);
@@ -117,7 +118,7 @@ public class AIBehaviorTree
                 Creature = creature,
                 SpawnNode = nodes[UnityEngine.Random.Range(0, nodes.Count)],
                 Cost = creature.RavenCost,
-                Weight = AIPlayer.MAX_WEIGHT - creatures.Count - creatures.Count(c => c.Type == creature.Type)
+                Weight = AIPlayer.MAX_WEIGHT - Player.Creatures.Count(c => c.Type == creature.Type)
             });
         }
         return actions;
