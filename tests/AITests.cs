@@ -1,0 +1,210 @@
+using System;
+using System.Collections;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class AITests
+{
+    GameController game;
+    GamePlayer p1, p2;
+
+    public AITests()
+    {
+        Engine.Reset();
+    }
+
+    // The battle scene, player 1's turn; a campaign when campaignAI is given (its node's behaviour data).
+    void Battle(bool p2Human, string campaignAI = null)
+    {
+        Engine.RegisterLevel(2, "CustomGame", () => { });
+        Engine.RegisterLevel(4, "Battle", BattleScene.Build);
+        Game.Init();
+        if (campaignAI == null)
+        {
+            Game.PlaySkirmish();
+        }
+        else
+        {
+            var node = new CampaignNode { AIBehavior = new TextAsset(Tree(campaignAI)) };
+            Game.LoadCampaign(new Campaign { Nodes = new[] { node } });
+        }
+        Engine.RunUntil(() => !Game.IsLoading, 2f);
+        Game.IsPlayer2Human = p2Human;
+        Engine.LoadLevel(4);
+        Engine.Step();
+        game = Game.Controller;
+        p1 = game.Players[0];
+        p2 = game.Players[1];
+    }
+
+    static string Tree(string behaviors)
+    {
+        return "<AIBehaviorTree>" + behaviors + "</AIBehaviorTree>";
+    }
+
+    static TileNode At(int x, int y)
+    {
+        return Game.Controller.Map.nodes[x + y * BattleScene.Columns];
+    }
+
+    static Creature Put(GamePlayer player, string name, int x, int y, int hitpoints = 0)
+    {
+        int power = player.Power;
+        player.Power = player.MaxPower;
+        var creature = (Creature)player.SpawnUnit(Resources.Load("Units/" + name, typeof(Creature)) as Creature, At(x, y), null);
+        player.Power = power;
+        Engine.Step();
+        creature.Hitpoints = hitpoints > 0 ? hitpoints : creature.StartHitpoints;
+        return creature;
+    }
+
+    // Player 2's turn as a computer player: ends player 1's turn, runs until player 1's comes back.
+    void ComputerTurn()
+    {
+        game.EndTurn();
+        Assert.True(Engine.RunUntil(() => game.CurrentPlayer == p1, 60f));
+    }
+
+    // Runs a tree of the given behaviours for player 2 (on its turn) to its end.
+    void Play(string behaviors)
+    {
+        var tree = new AIBehaviorTree(new TextAsset(Tree(behaviors))) { Player = p2, Enemy = p1 };
+        bool done = false;
+        p2.StartCoroutine(Then(tree.Apply(), () => done = true));
+        Assert.True(Engine.RunUntil(() => done, 60f));
+    }
+
+    static IEnumerator Then(IEnumerator routine, Action next)
+    {
+        yield return routine;
+        next();
+    }
+
+    // Makes player 2's tree the current one without acting (the AI's view of the board).
+    void View()
+    {
+        p2.CreatureDeck.Clear();
+        new AIBehaviorTree(new TextAsset(Tree(""))) { Player = p2, Enemy = p1 }.Apply().MoveNext();
+    }
+
+    [Fact]
+    public void Job1_computer_turn_pauses_runs_its_tree_acts_and_ends()
+    {
+        Battle(false);
+        game.EndTurn();
+        Engine.Run(1.4f);
+        Assert.Empty(p2.Creatures);
+
+        Assert.True(Engine.RunUntil(() => game.CurrentPlayer == p1, 60f));
+        Assert.NotEmpty(p2.Creatures);
+        Assert.Same(p2, AIBehaviorTree.Current.Player);
+    }
+
+    [Fact]
+    public void Computer_without_behaviour_data_ends_its_turn_and_in_the_tutorial_does_nothing()
+    {
+        ((Warlord)Resources.Load("Warlords/Mistveil")).AIBehavior = null;
+        Battle(false);
+        ComputerTurn();
+        Assert.Empty(p2.Creatures);
+
+        Engine.Reset();
+        Engine.RegisterLevel(4, "Battle", BattleScene.Build);
+        Game.Init();
+        Game.PlayTutorial();
+        Engine.Run(0.5f);
+        Game.Controller.EndTurn();
+        Engine.Run(10f);
+        Assert.Empty(Game.Controller.Players[1].Creatures);
+    }
+
+    [Fact]
+    public void Job2_computer_summons_on_its_spawn_nodes_while_it_can_afford_creatures()
+    {
+        Battle(false);
+        p2.MaxPower = 10;
+        p2.Power = 10;
+        ComputerTurn();
+
+        Assert.Equal(new[] { UnitType.Warrior, UnitType.Wizard, UnitType.Healer }, p2.Creatures.Select(c => c.Type));
+        Assert.All(p2.Creatures, c => Assert.Equal(7, c.Node.Y));
+        Assert.Equal(10, p2.Stats.RavenPowerUsedSummonCreatures);
+    }
+
+    [Fact]
+    public void Summoning_takes_only_free_spawn_nodes_and_the_kinds_fewest_on_the_board_first()
+    {
+        Battle(true);
+        game.EndTurn();
+        for (int x = 0; x < 3; x++)
+        {
+            Put(p2, "Warrior", x, 7);
+        }
+        p2.Power = 6;
+        Play("");
+
+        Assert.Equal(new[] { UnitType.Wizard }, p2.Creatures.Skip(3).Select(c => c.Type));
+        Assert.True(p2.Creatures[3].Node.Y == 7 && p2.Creatures[3].Node.X >= 3);
+    }
+
+    [Fact]
+    public void Job3_computer_moves_a_creature_off_a_rune_that_would_kill_it()
+    {
+        Battle(false);
+        var warrior = Put(p2, "Warrior", 2, 6, 5);
+        p1.Runes[0].Cast(At(2, 6));
+        Engine.Run(1f);
+        p2.CreatureDeck.Clear();
+        p2.Runes.Clear();
+        ComputerTurn();
+
+        Assert.NotSame(At(2, 6), warrior.Node);
+        Assert.Equal(2, warrior.Hitpoints);
+    }
+
+    [Fact]
+    public void Movement_flees_sure_death_only_takes_resources_and_advances_on_the_enemy_strongholds()
+    {
+        Battle(true);
+        var doomed = Put(p2, "Warrior", 2, 6, 5);
+        var other = Put(p2, "Warrior", 0, 7);
+        p1.Runes[0].Cast(At(2, 6));
+        Engine.Run(1f);
+        game.EndTurn();
+        p2.CreatureDeck.Clear();
+
+        Play("<AIMovementBehavior Mode=\"MoveAwayFromSureDeath\" />");
+        Assert.NotSame(At(2, 6), doomed.Node);
+        Assert.Same(At(0, 7), other.Node);
+
+        Play("<AIMovementBehavior Mode=\"MoveToResource\" ResourceWeight=\"5\" />");
+        Assert.Same(At(0, 4), other.Node);
+        Assert.Same(p2, At(0, 4).ControlledByPlayer);
+
+        var third = Put(p2, "Warrior", 4, 7);
+        Play("<AIMovementBehavior Mode=\"MoveTowardsEnemyStronghold\" />");
+        Assert.True(third.Node.Y < 7);
+    }
+
+    [Fact]
+    public void Default_movement_steps_out_of_reach_when_defensive_and_towards_fights_when_offensive()
+    {
+        Battle(true);
+        Put(p1, "Warrior", 2, 4);
+        game.EndTurn();
+        var threatened = Put(p2, "Warrior", 2, 5);
+        var idle = Put(p2, "Warrior", 0, 7);
+        p2.CreatureDeck.Clear();
+        p1.Power = 1;
+
+        p2.Power = 1;
+        Play("<AIMovementBehavior OffensiveRate=\"0\" />");
+        Assert.Same(At(2, 6), threatened.Node);
+        Assert.Same(At(0, 7), idle.Node);
+
+        p2.Power = 1;
+        Play("<AIMovementBehavior OffensiveRate=\"100\" />");
+        Assert.Same(At(0, 6), idle.Node);
+    }
+}
