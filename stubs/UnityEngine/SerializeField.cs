@@ -1,10 +1,8 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
+// The engine stand-in's SerializeField: marks a private field that Instantiate copies and resources set.
 
-namespace UnityEngine
+namespace UnityEngine;
+
+[AttributeUsage(AttributeTargets.Field)]
+public sealed class SerializeField : Attribute
 {
-    public sealed class SerializeField : Attribute
-    {
-    }
 }

@@ -1,13 +1,9 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
+// The engine stand-in's Time: game time that moves only when the Engine steps frames.
+namespace UnityEngine;
 
-namespace UnityEngine
+public sealed class Time
 {
-    public sealed class Time
-    {
-        public static float deltaTime { get; }
-        public static float time { get; }
-        public static float realtimeSinceStartup { get; }
-    }
+	public static float deltaTime => Engine.DeltaTime;
+	public static float time => (float)Engine.time;
+	public static float realtimeSinceStartup => (float)Engine.time;
 }
