@@ -1,0 +1,179 @@
+using System.IO;
+using System.Linq;
+using System.Text;
+using Steamworks;
+using UnityEngine;
+using Xunit;
+
+// The Google Play stand-in is the other side: GooglePlayManager.Account is the device's account,
+// GooglePlayRTM's host members play the opponent, GooglePlayInvitationManager.Invite the inviter.
+public class NetworkTests
+{
+    public NetworkTests() { Engine.Reset(); }
+
+    static GooglePlayRTM Rtm { get { return GooglePlayRTM.Instance; } }
+
+    static void Start(bool signedIn = true)
+    {
+        Engine.RegisterLevel(1, "Menu", () => { });
+        Engine.RegisterLevel(2, "CustomGame", () => { });
+        if (signedIn) GooglePlayManager.Instance.Account = new GooglePlayerTemplate("g-ann", "Ann Lee");
+        Game.Init();
+    }
+
+    static byte[] Wire(PacketType type, params byte[] payload) { return new[] { (byte)type }.Concat(payload).ToArray(); }
+
+    static byte[] Version(byte major, byte minor) { return Wire(PacketType.GameVersion, major, 0, 0, 0, minor, 0, 0, 0); }
+
+    static GP_Participant QuickMatch()
+    {
+        Game.Network.StartQuickGame();
+        return Rtm.OpponentJoins("g-bob", "Bob Stone");
+    }
+
+    static void Answer() { AndroidMessage.Current.Answer(); }
+
+    [Fact]
+    public void QuickMatchFormsRoomSendsNameAndVersionAndMatchingVersionOpensSetup()
+    {
+        Start();
+        var bob = QuickMatch();
+        Assert.Equal(new[] { "WaitingRoom" }, Rtm.OpenedScreens);
+        Assert.True(Game.Network.IsMatchHost);
+        Assert.Equal(2, Game.Network.RemotePlayer.PlayerID);
+        Assert.Equal(new[] { Wire(PacketType.UserName, Encoding.UTF8.GetBytes("Ann")), Version(1, 0) }, Rtm.SentData);
+
+        Rtm.Deliver(bob, Wire(PacketType.UserName, Encoding.UTF8.GetBytes("Bob")));
+        Rtm.Deliver(bob, Version(1, 0));
+        Assert.True(Engine.RunUntil(() => Engine.LoadedLevelName == "CustomGame", 1f));
+        Assert.Equal(GameMode.Multiplayer, Game.GameMode);
+        Assert.Equal("Bob", Game.Network.RemotePlayer.UserName);
+    }
+
+    [Fact]
+    public void AcceptedInvitationJoinsTheInvitersRoomAndIdsSortAsOnBothSides()
+    {
+        Start();
+        var invite = GooglePlayInvitationManager.Instance.Invite("a-zoe", "Zoe Park");
+        Assert.Equal("Zoe Park invites you to a battle.", AndroidDialog.Current.Message);
+        AndroidDialog.Current.Answer(AndroidDialogResult.YES);
+        Assert.True(Game.Network.IsInMatch);
+        Assert.Equal(2, Game.Network.LocalPlayer.PlayerID);
+        Assert.Equal(1, Game.Network.GetPlayer(1).PlayerID);
+        Assert.Equal(invite.Participant.id, Game.Network.RemotePlayer.ID);
+        Assert.Equal(2, Rtm.SentData.Count);
+    }
+
+    [Fact]
+    public void InvitationsAreDeclinedOrAcceptedFromTheInboxAndInvitesFormRooms()
+    {
+        Start();
+        var invitations = GooglePlayInvitationManager.Instance;
+        var invite = invitations.Invite("g-cy", "Cy");
+        AndroidDialog.Current.Answer(AndroidDialogResult.NO);
+        Assert.Equal(new[] { invite.Id }, invitations.Declined);
+        invite = invitations.Invite("g-cy", "Cy");
+        Game.Network.ShowInvitations();
+        invitations.AcceptFromInbox(invite.Id);
+        Assert.True(Game.Network.IsInMatch);
+        AndroidDialog.Current.Answer(AndroidDialogResult.NO);
+        Assert.Single(invitations.Declined);
+
+        Game.Network.LeaveGame();
+        Answer();
+        Game.Network.InvitePlayers();
+        Rtm.OpponentJoins("g-bob", "Bob Stone");
+        Assert.True(Game.Network.IsInMatch);
+        Assert.Equal(new[] { "InvitationInbox", "InvitePlayers", "WaitingRoom" }, Rtm.OpenedScreens);
+    }
+
+    [Theory]
+    [InlineData(1, 1, "Update required")]
+    [InlineData(0, 0, "Version mismatch")]
+    public void NewerOrDifferentVersionShowsItsDialogAndLeaves(byte major, byte minor, string header)
+    {
+        string shown = null;
+        GooglePlayRTM.ActionLeftRoom += result => shown = AndroidMessage.Current.Title;
+        Start();
+        Rtm.Deliver(QuickMatch(), Version(major, minor));
+        Assert.Equal(header, shown);
+        Assert.False(Game.Network.IsInMatch);
+        Answer();
+        Assert.True(Engine.RunUntil(() => Engine.LoadedLevelName == "Menu", 1f));
+    }
+
+    [Fact]
+    public void DeclinedOrLeavingPeerEndsTheRoomAndReturnsToMenu()
+    {
+        Start();
+        Game.Network.InvitePlayers();
+        Rtm.OpponentDeclines("g-bob");
+        Assert.False(Game.Network.IsInMatch);
+        Assert.Equal("Disconnected", AndroidMessage.Current.Title);
+        Answer();
+
+        QuickMatch();
+        Rtm.OpponentLeaves();
+        Assert.Equal(GP_RTM_RoomStatus.ROOM_STATUS_NONE, Rtm.currentRoom.status);
+        Assert.Equal("Opponent left", AndroidMessage.Current.Title);
+        Answer();
+        Assert.Null(AndroidMessage.Current);
+        Assert.True(Engine.RunUntil(() => Engine.LoadedLevelName == "Menu", 1f));
+    }
+
+    [Fact]
+    public void WithdrawnInvitationOrSignedOutMatchFailsToJoin()
+    {
+        Start();
+        GooglePlayInvitationManager.Instance.Invite("g-cy", "Cy");
+        GooglePlayInvitationManager.Instance.Pending.Clear();
+        AndroidDialog.Current.Answer(AndroidDialogResult.YES);
+        Assert.Equal("Could not join", AndroidMessage.Current.Title);
+        Answer();
+
+        Game.Network.SignOut();
+        Game.Network.StartQuickGame();
+        Assert.Equal("Could not join", AndroidMessage.Current.Title);
+        Assert.Empty(Rtm.OpenedScreens);
+    }
+
+    [Fact]
+    public void UnlockAchievementReachesTheServiceOnlyWhenSignedIn()
+    {
+        Start(signedIn: false);
+        Game.Network.UnlockAchievement(Achievement.ANewBeginning);
+        Assert.Empty(GooglePlayManager.Instance.UnlockedAchievements);
+        GooglePlayManager.Instance.Account = new GooglePlayerTemplate("g-ann", "Ann Lee");
+        Game.Network.SignIn();
+        Game.Network.UnlockAchievement(Achievement.TheRoadToRevolution);
+        Assert.Equal(new[] { "YOUR_ACHIEVEMENT_ID_THE_ROAD_TO_REVOLUTION" }, GooglePlayManager.Instance.UnlockedAchievements);
+    }
+
+    [Fact]
+    public void PacketWritesAndReadsBoolsAndIntsInOrderWithTypeAndSender()
+    {
+        var sent = new GameNetworkPacket(PacketType.PlayerReady);
+        sent.Write(true);
+        sent.Write(-70000);
+        sent.Write(false);
+        var bob = new GameNetworkPlayer("p:g-bob", 2, "Bob Stone");
+        var received = new GameNetworkPacket(PacketType.PlayerReady, sent.GetBytes(), bob);
+        Assert.Equal(PacketType.PlayerReady, received.Type);
+        Assert.Same(bob, received.Sender);
+        Assert.True(received.ReadBool());
+        Assert.Equal(-70000, received.ReadInt());
+        Assert.False(received.ReadBool());
+        Assert.Throws<EndOfStreamException>(() => received.ReadBool());
+    }
+
+    [Fact]
+    public void SteamPlayerCarriesItsSteamIdAndItsStringAsId()
+    {
+        var id = new CSteamID(76561197960287930UL);
+        var player = new SteamNetworkPlayer(id, 2, "Gabe");
+        Assert.Equal(id, player.SteamID);
+        Assert.Equal("76561197960287930", player.ID);
+        Assert.Equal(2, player.PlayerID);
+        Assert.Equal("Gabe", player.DisplayName);
+    }
+}
