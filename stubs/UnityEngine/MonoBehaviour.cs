@@ -1,11 +1,10 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
+// The engine stand-in's MonoBehaviour: script base whose lifecycle methods the Engine calls by name; coroutines.
 
-namespace UnityEngine
+namespace UnityEngine;
+
+public class MonoBehaviour : Behaviour
 {
-    public class MonoBehaviour : Behaviour
-    {
-        public Coroutine StartCoroutine(IEnumerator routine) { throw new System.NotImplementedException(); }
-    }
+	[NonSerialized] internal bool awoken, started;
+
+	public Coroutine StartCoroutine(IEnumerator routine) => Engine.StartCoroutine(this, routine);
 }
