@@ -1,7 +1,7 @@
 // Stands in for the PlayFab client SDK's calls that the competition sign-up makes: an account service kept in this
 // process's memory, no network. An account is found by its contact e-mail (case ignored), which one account holds
 // at most. Results and errors arrive on the next frame, as a web reply would: a hidden object that survives level
-// loads calls them in its next Update. A test plays another device by calling these methods itself.
+// loads calls them in its first Update of a later frame than the call's. A test plays another device by calling these methods itself.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -71,11 +71,11 @@ namespace PlayFab
         }
     }
 
-    /// <summary>Calls the replies posted before its Update, one frame after the calls.</summary>
+    /// <summary>Calls each reply in the first frame after the one it was posted in.</summary>
     internal sealed class PlayFabReplies : MonoBehaviour
     {
         static PlayFabReplies _instance;
-        readonly List<Action> _due = new List<Action>();
+        readonly List<KeyValuePair<float, Action>> _due = new List<KeyValuePair<float, Action>>();
 
         public static void Post(Action reply)
         {
@@ -85,14 +85,15 @@ namespace PlayFab
                 DontDestroyOnLoad(host);
                 _instance = host.AddComponent<PlayFabReplies>();
             }
-            _instance._due.Add(reply);
+            _instance._due.Add(new KeyValuePair<float, Action>(Time.time, reply));
         }
 
         public void Update()
         {
-            Action[] due = _due.ToArray();
-            _due.Clear();
-            foreach (Action reply in due) { reply(); }
+            float now = Time.time;
+            List<KeyValuePair<float, Action>> due = _due.FindAll(r => r.Key < now);
+            _due.RemoveAll(r => r.Key < now);
+            foreach (KeyValuePair<float, Action> reply in due) { reply.Value(); }
         }
     }
 }
