@@ -40,10 +40,10 @@ public static class Program
 
         Console.WriteLine("Press {0}", setup.PlayOrReadyLabel.text);
         MenuScenes.Press(setup, "PlayOrReady");
-        Engine.RunUntil(() => Game.Controller != null, 5.0f);
+        Engine.RunUntil(() => Game.Controller != null && Game.Controller.Players.Count == 2, 5.0f);
         Console.WriteLine("Battle: {0}", string.Join(" vs ", Game.Controller.Players.ConvertAll(p => p.Name + (p.IsHumanPlayer ? " (human)" : " (computer)"))));
         int turns = 0;
         Game.Controller.CurrentPlayerChanged += player => turns++;
-        Engine.RunUntil(() => turns >= 4, 300.0f);
+        Engine.RunUntil(() => turns >= 8, 300.0f);
     }
 }
