@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 
 /// <summary>
-/// Window describing one spell: its kind, strength and raven-power cost. One window exists; Show
+/// Window describing one spell: its name, kind, strength and raven-power cost. One window exists; Show
 /// fills it and BTN_Close hides it and calls the onClosed given to that Show once.
 /// </summary>
 public class GUISpellInfoWindow : MonoBehaviour
@@ -38,8 +38,8 @@ public class GUISpellInfoWindow : MonoBehaviour
 		}
 
 		_instance.Spell = spell;
-		_instance.NameLabel.text = spell.RuneType.ToString();
-		_instance.DetailsLabel.text = string.Format("Value {0}, costs {1} raven power", spell.Value, spell.RavenCost);
+		_instance.NameLabel.text = spell.Name;
+		_instance.DetailsLabel.text = string.Format("{0} {1}, costs {2} raven power", spell.RuneType, spell.Value, spell.RavenCost);
 		_instance._onClosed = onClosed;
 		_instance.gameObject.SetActive(true);
 	}

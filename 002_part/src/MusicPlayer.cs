@@ -155,6 +155,7 @@ public class MusicPlayer
         Sources[0].clip = track.Clip;
         Sources[1].clip = track.Clip;
         _currentSource = 0;
+        Sources[1].Stop();
         Sources[0].Play();
 
         // schedule the source to start playing just before the clip ends
@@ -197,7 +198,7 @@ public class MusicPlayer
             yield return null;
         }
 
-        Sources[0].Stop();
-        Sources[1].Stop();
+        // The current source is left to a fading Stop, which stops it when the fade ends.
+        Sources[1 - _currentSource].Stop();
     }
 }
