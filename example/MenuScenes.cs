@@ -9,9 +9,6 @@ using UnityEngine;
 /// </summary>
 public static class MenuScenes
 {
-    public const string Player1Warlord = "Warlords/Ironclaw";
-    public const string Player2Warlord = "Warlords/Mistveil";
-
     /// <summary>Registers the builders of levels 0, 1, 2, 3 and 5.</summary>
     public static void Register()
     {
@@ -25,12 +22,10 @@ public static class MenuScenes
     /// <summary>Presses the active button of that name under root, as a tap would.</summary>
     public static void Press(Component root, string button)
     {
-        var found = Array.Find(root.GetComponentsInChildren<UIButton>(), b => b.name == button);
-        if (found == null) { throw new ArgumentException("No active button " + button); }
-        found.OnClick();
+        Array.Find(root.GetComponentsInChildren<UIButton>(), b => b.name == button).OnClick();
     }
 
-    /// <summary>A new object, inactive when it is a root so its scripts wake up once filled in.</summary>
+    /// <summary>A new object; a root starts inactive so its scripts wake up once filled in.</summary>
     internal static GameObject Node(string name, Component parent = null)
     {
         var go = new GameObject(name);
@@ -89,8 +84,7 @@ public static class MenuScene
         var menu = go.AddComponent<GUIRootMenu>();
         menu.MenuTrack = Resources.Load("Music/Menu") as MusicTrack;
         menu.Content = MenuScenes.Add<UIWidget>(menu, "Content").gameObject;
-        var buttons = MenuScenes.Add<UITable>(menu.Content.transform, "Buttons");
-        menu.ButtonTable = buttons;
+        var buttons = menu.ButtonTable = MenuScenes.Add<UITable>(menu.Content.transform, "Buttons");
         MenuScenes.Button(menu, buttons, "Campaign", menu.BTN_Campaign);
         MenuScenes.Button(menu, buttons, "Skirmish", menu.BTN_Skirmish);
         MenuScenes.Button(menu, buttons, "Tutorial", menu.BTN_Tutorial);
@@ -105,13 +99,12 @@ public static class MenuScene
         menu.MusicOptionToggle = MenuScenes.Toggle(menu.Content.transform, "Music", !Game.MuteMusic, menu.OnMusicMuteToggleChanged);
         menu.SoundOptionToggle = MenuScenes.Toggle(menu.Content.transform, "Sound", !Game.MuteSFX, menu.OnSFXMuteToggleChanged);
         menu.Use2DModeToggle = MenuScenes.Toggle(menu.Content.transform, "2D", Game.Use2DMode, menu.On2DModeToggleChanged);
-        menu.VersionLabel = MenuScenes.Add<UILabel>(menu.Content.transform, "Version");
         go.SetActive(true);
         Root = menu;
     }
 }
 
-/// <summary>Level 2: game setup, with both warlords' spells as info buttons.</summary>
+/// <summary>Level 2: game setup, with the battle's two warlords' spells as info buttons.</summary>
 public static class CustomGameScene
 {
     public static GUIRootCustomGame Root;
@@ -126,13 +119,11 @@ public static class CustomGameScene
         setup.Player2HumanIndicator = MenuScenes.Add<UI2DSprite>(setup, "Player2Human");
         setup.Player1OptionsLabel = MenuScenes.Add<UILabel>(setup, "Player1Options");
         setup.Player2OptionsLabel = MenuScenes.Add<UILabel>(setup, "Player2Options");
-        setup.Player1ReadyIndicator = MenuScenes.Node("Player1Ready", setup);
-        setup.Player2ReadyIndicator = MenuScenes.Node("Player2Ready", setup);
-        setup.Player1ReadyIndicator.SetActive(false);
-        setup.Player2ReadyIndicator.SetActive(false);
+        (setup.Player1ReadyIndicator = MenuScenes.Node("Player1Ready", setup)).SetActive(false);
+        (setup.Player2ReadyIndicator = MenuScenes.Node("Player2Ready", setup)).SetActive(false);
         setup.PlayOrReadyLabel = MenuScenes.Button(setup, "PlayOrReady", setup.BTN_PlayOrReady).gameObject.AddComponent<UILabel>();
         MenuScenes.Button(setup, "Return", setup.BTN_ReturnToMenu);
-        foreach (var path in new[] { MenuScenes.Player1Warlord, MenuScenes.Player2Warlord })
+        foreach (var path in new[] { "Warlords/Ironclaw", "Warlords/Mistveil" })
         {
             var warlord = Resources.Load(path) as Warlord;
             foreach (var rune in warlord.Runes)

@@ -19,7 +19,7 @@ public static class Program
         Engine.LoadLevel(0);
         Console.WriteLine("Splash: immersive mode {0}, expansion file {1}", ImmersiveMode.Instance.IsEnabled, GooglePlayDownloader.MainOBBFile ?? "missing, fetching");
         Engine.RunUntil(() => Engine.LoadedLevelName == "Menu", 10.0f);
-        Console.WriteLine("Loaded {0} after {1:0.0} s; expansion file {2}", Engine.LoadedLevelName, Time.time, GooglePlayDownloader.GetMainOBBPath(GooglePlayDownloader.GetExpansionFilePath()));
+        Console.WriteLine("Loaded {0} after {1:0.0} s; expansion file {2}", Engine.LoadedLevelName, Time.time, GooglePlayDownloader.MainOBBFile);
         Engine.Run(2.5f);
         var menu = MenuScene.Root;
         Console.WriteLine("Menu buttons: {0}", string.Join(", ", Array.ConvertAll(menu.GetComponentsInChildren<UIButton>(), b => b.name)));
@@ -34,11 +34,9 @@ public static class Program
         Console.WriteLine("Press Skirmish");
         MenuScenes.Press(menu, "Skirmish");
         Engine.RunUntil(() => Engine.LoadedLevelName == "CustomGame" && !Game.IsLoading, 5.0f);
-        Engine.Step();
         var setup = CustomGameScene.Root;
         Console.WriteLine("Setup ({0}): player 1 {1}, player 2 {2}, button {3}", Game.GameMode, setup.Player1OptionsLabel.text, setup.Player2OptionsLabel.text, setup.PlayOrReadyLabel.text);
 
-        Console.WriteLine("Press {0}", setup.PlayOrReadyLabel.text);
         MenuScenes.Press(setup, "PlayOrReady");
         Engine.RunUntil(() => Game.Controller != null && Game.Controller.Players.Count == 2, 5.0f);
         Console.WriteLine("Battle: {0}", string.Join(" vs ", Game.Controller.Players.ConvertAll(p => p.Name + (p.IsHumanPlayer ? " (human)" : " (computer)"))));

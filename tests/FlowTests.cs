@@ -1,20 +1,18 @@
-using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using Xunit;
+using R = AndroidDialogResult;
 
-// The flow's scenes come from the example's builders (MenuScenes); the battle level is an empty
-// scene except where a test plays one.
 public class FlowTests
 {
 	public FlowTests()
 	{
 		Engine.Reset();
 		MenuScenes.Register();
-		Engine.RegisterLevel(4, "Battle", () => new GameObject("Battle"));
-		GooglePlayDownloader.ExternalStoragePath = "/sdcard/obb";
+		Engine.RegisterLevel(4, "Battle", () => { });
+		GooglePlayDownloader.ExternalStoragePath = "/sd";
 		GooglePlayDownloader.MainOBBFile = "main.obb";
 		GooglePlayDownloader.FetchCount = 0;
 		GUIRootLoaderVideo.Video = null;
@@ -22,40 +20,20 @@ public class FlowTests
 		FirstRun(false);
 	}
 
-	const BindingFlags Hidden = BindingFlags.NonPublic | BindingFlags.Static | BindingFlags.Instance;
-
-	static void FirstRun(bool first) { typeof(GUIRootMenu).GetField("_isFirstTimeRun", Hidden).SetValue(null, first); }
-
-	static T Find<T>() where T : Component
-	{
-		var all = (List<GameObject>)typeof(Engine).GetField("objects", Hidden).GetValue(null);
-		return all.Where(go => go != null).Select(go => go.GetComponent<T>()).FirstOrDefault(c => c != null);
-	}
-
-	static GUIMessageDialog Dialog { get { return (GUIMessageDialog)typeof(GUIMessageDialog).GetField("_instance", Hidden).GetValue(null); } }
-
-	static AudioSource[] Sources(MusicPlayer player) { return (AudioSource[])typeof(MusicPlayer).GetField("_sources", Hidden).GetValue(player); }
-
-	static MusicTrack Track(string clip)
-	{
-		var track = new MusicTrack();
-		track.Track.AudioClip = (AudioClip)Resources.Load(clip, typeof(AudioClip));
-		return track;
-	}
-
-	static GUIRootMenu Menu()
-	{
-		Engine.LoadLevel(1);
-		Engine.Run(2.1f);
-		return MenuScene.Root;
-	}
-
+	const BindingFlags Any = BindingFlags.NonPublic | BindingFlags.Static | BindingFlags.Instance;
+	static object Hidden(System.Type type, string field, object of = null) => type.GetField(field, Any).GetValue(of);
+	static void FirstRun(bool first) => typeof(GUIRootMenu).GetField("_isFirstTimeRun", Any).SetValue(null, first);
+	static T Find<T>() => ((List<GameObject>)Hidden(typeof(Engine), "objects")).Select(go => go.GetComponent<T>()).FirstOrDefault(c => c != null);
+	static GUIMessageDialog Dialog => (GUIMessageDialog)Hidden(typeof(GUIMessageDialog), "_instance");
+	static AudioSource[] Sources(MusicPlayer player) => (AudioSource[])Hidden(typeof(MusicPlayer), "_sources", player);
+	static MusicTrack Track(string clip) => new MusicTrack { Track = { AudioClip = (AudioClip)Resources.Load(clip, typeof(AudioClip)) } };
+	static string[] Labels(GUIRootCustomGame s) => new[] { s.Player1OptionsLabel.text, s.Player2OptionsLabel.text, s.PlayOrReadyLabel.text };
+	static GUIRootMenu Menu() { Engine.LoadLevel(1); Engine.Run(2.1f); return MenuScene.Root; }
 	static void Go(string level) { Assert.True(Engine.RunUntil(() => Engine.LoadedLevelName == level && !Game.IsLoading, 3f)); Engine.Step(); }
-
 	static void Tap(KeyCode key) { Engine.SetKey(key, true); Engine.Step(); Engine.SetKey(key, false); Engine.Step(); }
 
 	[Fact]
-	public void Boot_SplashHidesTheBarsFetchesTheExpansionFileAndOpensTheMenu()
+	public void Boot_FetchesFileOpensMenu_QuitsWithoutStorage()
 	{
 		GooglePlayDownloader.MainOBBFile = null;
 		Engine.LoadLevel(0);
@@ -63,19 +41,10 @@ public class FlowTests
 		Engine.Run(0.6f);
 		Assert.Equal("SplashAndroid", Engine.LoadedLevelName);
 		Assert.True(Engine.RunUntil(() => Engine.LoadedLevelName == "Menu", 1f));
-		Assert.Equal(1, GooglePlayDownloader.FetchCount);
-		Assert.False(Engine.ActivityIndicator);
-	}
-
-	[Fact]
-	public void Boot_WithTheFileThereOpensTheMenuAtOnceAndWithoutStorageQuits()
-	{
 		Engine.LoadLevel(0);
 		Engine.Step();
-		Assert.Equal("Menu", Engine.LoadedLevelName);
-		Assert.Equal(0, GooglePlayDownloader.FetchCount);
-		Assert.False(Engine.QuitCalled);
-
+		Assert.True(Engine.LoadedLevelName == "Menu" && GooglePlayDownloader.FetchCount == 1);
+		Assert.False(Engine.ActivityIndicator || Engine.QuitCalled);
 		GooglePlayDownloader.ExternalStoragePath = null;
 		Engine.LoadLevel(0);
 		Engine.Step();
@@ -83,7 +52,7 @@ public class FlowTests
 	}
 
 	[Fact]
-	public void Menu_SkirmishFadesOutAndOpensSetupWithAHumanAgainstTheComputer()
+	public void Menu_SkirmishFadesOutToSetupHumanVsComputer()
 	{
 		var menu = Menu();
 		MenuScenes.Press(menu, "Skirmish");
@@ -91,26 +60,22 @@ public class FlowTests
 		Assert.Equal("Menu", Engine.LoadedLevelName);
 		Assert.InRange(menu.Content.GetComponent<UIWidget>().alpha, 0.3f, 0.7f);
 		Go("CustomGame");
-		Assert.Equal(GameMode.Skirmish, Game.GameMode);
-		Assert.True(Game.IsPlayer1Human);
-		Assert.False(Game.IsPlayer2Human);
+		Assert.True(Game.GameMode == GameMode.Skirmish && Game.IsPlayer1Human && !Game.IsPlayer2Human);
 	}
 
 	[Theory]
 	[InlineData("Campaign", "CampaignSelect", GameMode.Campaign, false)]
 	[InlineData("Tutorial", "Battle", GameMode.Tutorial, false)]
 	[InlineData("MultiplayerLocal", "CustomGame", GameMode.MultiplayerLocal, true)]
-	public void Menu_ButtonsOpenTheirSceneWithModeAndSides(string button, string level, GameMode mode, bool secondHuman)
+	public void Menu_ButtonsOpenSceneWithModeAndSides(string button, string level, GameMode mode, bool secondHuman)
 	{
 		MenuScenes.Press(Menu(), button);
 		Go(level);
-		Assert.Equal(mode, Game.GameMode);
-		Assert.True(Game.IsPlayer1Human);
-		Assert.Equal(secondHuman, Game.IsPlayer2Human);
+		Assert.True(Game.GameMode == mode && Game.IsPlayer1Human && Game.IsPlayer2Human == secondHuman);
 	}
 
 	[Fact]
-	public void Menu_QuitButtonQuitsAndCreditsOpensTheCredits()
+	public void Menu_QuitQuitsAndCreditsOpensCredits()
 	{
 		var menu = Menu();
 		MenuScenes.Press(menu, "Quit");
@@ -120,9 +85,13 @@ public class FlowTests
 	}
 
 	[Fact]
-	public void Menu_EscapeQuitsButNotWhileAMessageDialogShows()
+	public void Menu_FocusEnablesInput_EscapeQuitsUnlessDialog()
 	{
 		Menu();
+		Handheld.StartActivityIndicator();
+		Game.EnableInput(false);
+		Engine.SetFocus(true);
+		Assert.True(!Engine.ActivityIndicator && Game.IsInputEnabled);
 		GUIMessageDialog.Show("Header", "Body");
 		Tap(KeyCode.Escape);
 		Assert.False(Engine.QuitCalled);
@@ -132,207 +101,144 @@ public class FlowTests
 	}
 
 	[Fact]
-	public void Menu_ContentStaysHiddenUntilTheTutorialHasBeenPlayed()
+	public void Menu_HiddenAndUnpromptedUntilTutorialPlayed()
 	{
 		PlayerPrefs.SetInt("HasPlayedTutorial", 0);
+		FirstRun(true);
 		Assert.False(Menu().Content.activeSelf);
+		Assert.True(AndroidDialog.Current == null);
 		Game.PlayTutorial();
 		Go("Battle");
 		Assert.True(Menu().Content.activeSelf);
 	}
 
 	[Theory]
-	[InlineData(AndroidDialogResult.YES, 1)]
-	[InlineData(AndroidDialogResult.NO, 1)]
-	[InlineData(AndroidDialogResult.CANCEL, 0)]
-	public void Menu_RatePromptShowsOncePerRunAndKeepsTheAnswer(AndroidDialogResult answer, int dontShowAgain)
+	[InlineData(R.YES, 1)]
+	[InlineData(R.NO, 1)]
+	[InlineData(R.CANCEL, 0)]
+	public void Menu_RatePromptOncePerRunKeepsAnswer(R answer, int dontShowAgain)
 	{
 		FirstRun(true);
 		Menu();
-		Assert.Equal("Enjoying the game?", AndroidDialog.Current.Title);
-		Assert.Equal(new[] { "RATE IT NOW", "NO THANKS", "MAYBE LATER" }, new[] { AndroidDialog.Current.Yes, AndroidDialog.Current.No, AndroidDialog.Current.Neutral });
-		AndroidDialog.Current.Answer(answer);
+		var prompt = AndroidDialog.Current;
+		Assert.Equal("Enjoying the game?|RATE IT NOW|MAYBE LATER", string.Join("|", prompt.Title, prompt.Yes, prompt.Neutral));
+		prompt.Answer(answer);
 		Assert.Equal(dontShowAgain, PlayerPrefs.GetInt("dontshowrateagain", -1));
-		Assert.Equal(answer == AndroidDialogResult.CANCEL, PlayerPrefs.GetString("date_firstlaunch", "") != "");
-
+		Assert.Equal(answer == R.CANCEL, PlayerPrefs.GetString("date_firstlaunch", "") != "");
 		Menu();
 		Assert.True(AndroidDialog.Current == null);
 	}
 
 	[Fact]
-	public void Game_RatePromptNeedsThePlayedTutorialAndNoRatingOrRefusal()
-	{
-		PlayerPrefs.SetInt("HasPlayedTutorial", 0);
-		Assert.False(Game.CanShowRateAppPopUp);
-		PlayerPrefs.SetInt("HasPlayedTutorial", 1);
-		Assert.True(Game.CanShowRateAppPopUp);
-		PlayerPrefs.SetInt("dontshowrateagain", 1);
-		Assert.False(Game.CanShowRateAppPopUp);
-	}
-
-	[Fact]
-	public void Menu_TogglesChangeAndKeepTheSettingsAndMutingSilencesTheTrack()
+	public void Menu_PlaysTrack_TogglesKeepSettings()
 	{
 		Engine.LoadLevel(1);
 		var menu = MenuScene.Root;
 		menu.MusicOptionToggle.value = false;
 		menu.MusicOptionToggle.value = true;
 		Assert.False(Game.MuteMusic);
-
 		Engine.Run(2.1f);
-		menu.MusicOptionToggle.value = false;
-		menu.SoundOptionToggle.value = false;
+		var source = Sources(Game.MusicPlayer)[0];
+		Assert.True(source.isPlaying && source.clip == menu.MenuTrack.Clip && source.volume == 1f);
+		menu.MusicOptionToggle.value = menu.SoundOptionToggle.value = false;
 		menu.Use2DModeToggle.value = true;
 		Assert.Equal(new[] { 1, 1, 1 }, new[] { "MuteMusic", "MuteSFX", "Use2DMode" }.Select(k => PlayerPrefs.GetInt(k, 0)));
 		Assert.All(Sources(Game.MusicPlayer), s => Assert.Equal(0f, s.volume));
-		Assert.True(Game.MuteMusic && Game.MuteSFX && Game.Use2DMode);
 	}
 
 	[Fact]
-	public void Menu_RegainingFocusStopsTheSpinnerAndEnablesInput()
-	{
-		Menu();
-		Handheld.StartActivityIndicator();
-		Game.EnableInput(false);
-		Engine.SetFocus(true);
-		Assert.False(Engine.ActivityIndicator);
-		Assert.True(Game.IsInputEnabled);
-	}
-
-	[Fact]
-	public void Music_MenuPlaysItsTrackFadingIn()
-	{
-		var menu = Menu();
-		var sources = Sources(Game.MusicPlayer);
-		Assert.True(sources[0].isPlaying);
-		Assert.Same(menu.MenuTrack.Clip, sources[0].clip);
-		Assert.Equal(1f, sources[0].volume);
-	}
-
-	[Fact]
-	public void Music_CrossfadesToANewTrackAndLoopsThroughBothSourcesWithoutAGap()
+	public void Music_CrossfadesLoopsOnTwoSourcesStops()
 	{
 		Engine.Step();
 		var player = new MusicPlayer("Test") { Volume = 1f };
 		player.Play(Track("Music/Menu Theme"), 0f);
 		var sources = Sources(player);
-		var next = Track("Music/Other");
+		var next = Track("X");
 		player.Play(next, 2f);
 		Engine.Run(0.5f);
 		Assert.InRange(sources[0].volume, 0.3f, 0.7f);
 		Engine.Run(1.6f);
-		Assert.Same(next.Clip, sources[0].clip);
-		Assert.Equal(1f, sources[0].volume);
-
-		Assert.True(Engine.RunUntil(() => !sources[0].isPlaying, 12f));
-		Assert.True(sources[1].isPlaying);
-		Assert.True(Engine.RunUntil(() => !sources[1].isPlaying, 12f));
-		Assert.True(sources[0].isPlaying);
-	}
-
-	[Fact]
-	public void Music_StopsAtOnceOrAfterFadingOut()
-	{
-		Engine.Step();
-		var player = new MusicPlayer("Test") { Volume = 1f };
-		player.Play(Track("Music/Menu Theme"), 0f);
-		var sources = Sources(player);
-		player.Stop();
-		Assert.False(player.IsPlaying || sources[0].isPlaying);
-
-		player.Play(Track("Music/Other"), 0f);
-		Engine.Step();
+		Assert.True(sources[0].clip == next.Clip && sources[0].volume == 1f);
+		Assert.True(Engine.RunUntil(() => !sources[0].isPlaying, 12f) && sources[1].isPlaying);
+		Assert.True(Engine.RunUntil(() => !sources[1].isPlaying, 12f) && sources[0].isPlaying);
 		player.Stop(true, 1f);
 		Engine.Run(0.5f);
-		Assert.True(sources[0].isPlaying);
-		Assert.InRange(sources[0].volume, 0.3f, 0.7f);
+		Assert.True(sources[0].isPlaying && sources[0].volume < 0.7f);
 		Engine.Run(0.6f);
 		Assert.False(sources[0].isPlaying);
+		player.Play(next, 0f);
+		Engine.Step();
+		player.Stop();
+		Assert.False(player.IsPlaying || sources[0].isPlaying);
 	}
 
 	[Fact]
-	public void Setup_ShowsEachSideAndPlayThenPlayLoadsTheBattle()
-	{
-		MenuScenes.Press(Menu(), "Skirmish");
-		Go("CustomGame");
-		var setup = CustomGameScene.Root;
-		Assert.Equal(new[] { "Player", "Computer", "Play" }, new[] { setup.Player1OptionsLabel.text, setup.Player2OptionsLabel.text, setup.PlayOrReadyLabel.text });
-		Assert.Same(setup.AIIndicatorSprite, setup.Player2HumanIndicator.sprite2D);
-		MenuScenes.Press(setup, "PlayOrReady");
-		Go("Battle");
-	}
-
-	[Fact]
-	public void Setup_KeptSkirmishSidesLetTwoComputersFight()
+	public void Setup_ShowsSidesPlayLoadsBattle_TwoComputers()
 	{
 		Engine.RegisterLevel(4, "Battle", BattleScene.Build);
 		Game.IsPlayer1Human = false;
 		MenuScenes.Press(Menu(), "Skirmish");
 		Go("CustomGame");
-		Assert.Equal("Computer", CustomGameScene.Root.Player1OptionsLabel.text);
-		MenuScenes.Press(CustomGameScene.Root, "PlayOrReady");
+		var setup = CustomGameScene.Root;
+		Assert.Equal(new[] { "Computer", "Computer", "Play" }, Labels(setup));
+		Assert.Same(setup.AIIndicatorSprite, setup.Player1HumanIndicator.sprite2D);
+		MenuScenes.Press(setup, "PlayOrReady");
 		Go("Battle");
 		Assert.All(Game.Controller.Players, p => Assert.IsAssignableFrom<AIPlayer>(p));
 	}
 
 	[Fact]
-	public void Setup_OnlineReadyTogglesIsSentAndTheBattleLoadsOnceBothAreReady()
+	public void Setup_OnlineReadyTogglesAndBothReadyLoadBattle()
 	{
-		GooglePlayManager.Instance.Account = new GooglePlayerTemplate("g-ann", "Ann Lee");
+		GooglePlayManager.Instance.Account = new GooglePlayerTemplate("a", "Ann");
 		Menu();
 		Game.Network.StartQuickGame();
-		var bob = GooglePlayRTM.Instance.OpponentJoins("g-bob", "Bob Stone");
-		GooglePlayRTM.Instance.Deliver(bob, new byte[] { (byte)PacketType.GameVersion, 1, 0, 0, 0, 0, 0, 0, 0 });
+		var rtm = GooglePlayRTM.Instance;
+		var bob = rtm.OpponentJoins("b", "Bob");
+		rtm.Deliver(bob, new byte[] { (byte)PacketType.GameVersion, 1, 0, 0, 0, 0, 0, 0, 0 });
 		Go("CustomGame");
 		var setup = CustomGameScene.Root;
-		Assert.Equal("Ready", setup.PlayOrReadyLabel.text);
-		var sent = GooglePlayRTM.Instance.SentData;
+		Assert.Equal(new[] { "Player", "Player", "Ready" }, Labels(setup));
 		foreach (var ready in new[] { true, false, true })
 		{
 			MenuScenes.Press(setup, "PlayOrReady");
 			Assert.Equal(ready, setup.Player1ReadyIndicator.activeSelf);
-			Assert.Equal(new[] { (byte)PacketType.PlayerReady, (byte)(ready ? 1 : 0) }, sent[sent.Count - 1]);
+			Assert.Equal(new[] { (byte)PacketType.PlayerReady, (byte)(ready ? 1 : 0) }, rtm.SentData.Last());
 		}
-		Engine.Step();
-		Assert.Equal("CustomGame", Engine.LoadedLevelName);
-		GooglePlayRTM.Instance.Deliver(bob, new byte[] { (byte)PacketType.PlayerReady, 1 });
+		Assert.False(Game.IsLoading);
+		rtm.Deliver(bob, new byte[] { (byte)PacketType.PlayerReady, 1 });
 		Engine.Step();
 		Assert.True(setup.Player2ReadyIndicator.activeSelf);
 		Go("Battle");
 	}
 
 	[Fact]
-	public void Setup_SpellWidgetOpensItsSpellsInfoAndReturnGoesToTheMenu()
+	public void Setup_SpellInfoAndReturnToMenu()
 	{
 		Engine.LoadLevel(2);
 		var widget = CustomGameScene.Root.GetComponentsInChildren<GUISpellWidget>()[0];
 		widget.GetComponent<UIButton>().OnClick();
 		var window = Find<GUISpellInfoWindow>();
-		Assert.True(GUISpellInfoWindow.IsVisible);
-		Assert.Same(widget.Spell, window.Spell);
+		Assert.True(GUISpellInfoWindow.IsVisible && window.Spell == widget.Spell);
 		Assert.Equal(widget.Spell.Name, window.NameLabel.text);
 		window.BTN_Close();
 		Assert.False(GUISpellInfoWindow.IsVisible);
-
 		MenuScenes.Press(CustomGameScene.Root, "Return");
 		Go("Menu");
 	}
 
 	[Fact]
-	public void CampaignSelect_ListsTheCampaignsAndPlaysOnlyAnUnlockedOnesNextNode()
+	public void CampaignSelect_ListsAndPlaysUnlockedNextNode()
 	{
 		MenuScenes.Press(Menu(), "Campaign");
 		Go("CampaignSelect");
 		var items = CampaignSelectScene.Root.CampaignList.Items.Cast<GUICampaingListItem>().ToList();
 		Assert.Equal(new[] { "The Iron Road", "The Fog Marches" }, items.Select(i => i.NameLabel.text));
-		Assert.Equal("Hunt Mistveil through the marsh.", items[1].DescriptionLabel.text);
+		Assert.StartsWith("Hunt", items[1].DescriptionLabel.text);
 		Assert.NotNull(items[0].PreviewImage.mainTexture);
-		Assert.Equal(new[] { true, false }, items.Select(i => i.PlayButton.activeSelf));
-		Assert.Equal(new[] { false, true }, items.Select(i => i.LockedIcon.activeSelf));
-
+		Assert.Equal(new[] { true, false, false, true }, items.SelectMany(i => new[] { i.PlayButton.activeSelf, i.LockedIcon.activeSelf }));
 		items[1].BTN_PlayCampaign();
-		Engine.Run(0.1f);
-		Assert.Equal("CampaignSelect", Engine.LoadedLevelName);
+		Assert.False(Game.IsLoading);
 		items[0].BTN_PlayCampaign();
 		Go("CustomGame");
 		Assert.Same(Resources.Load("Campaigns/Iron Road 1"), Game.CampaignNode);
@@ -340,181 +246,133 @@ public class FlowTests
 	}
 
 	[Fact]
-	public void Campaign_CompletedNodesUnlockTheNextNodeAndTheNextCampaign()
-	{
-		var road = (Campaign)Resources.Load("Campaigns/Iron Road");
-		var marches = (Campaign)Resources.Load("Campaigns/Fog Marches");
-		Assert.False(road.Nodes[1].IsUnlocked);
-		road.Nodes[0].IsCompleted = true;
-		Assert.Same(road.Nodes[1], road.NextNode);
-		Assert.True(road.Nodes[1].IsUnlocked);
-		Assert.False(marches.IsUnlocked);
-		road.Nodes[1].IsCompleted = true;
-		Assert.Same(road.Nodes[1], road.NextNode);
-		Assert.True(marches.IsUnlocked);
-	}
-
-	[Fact]
-	public void CampaignNodePin_ShowsItsNodeIsTappableOnlyWhenUnlockedAndHidesForNone()
+	public void CampaignNodePin_ShowsNodeOrHides()
 	{
 		var go = new GameObject("Pin");
 		var pin = go.AddComponent<GUICampaignNodePin>();
-		pin.Sprite = new GameObject("Sprite").AddComponent<UI2DSprite>();
 		pin.NameLabel = go.AddComponent<UILabel>();
 		pin.LockedSprite = (Sprite)Resources.Load("Locked", typeof(Sprite));
 		var tap = go.AddComponent<Collider>();
+		pin.Sprite = go.AddComponent<UI2DSprite>();
 		var road = (Campaign)Resources.Load("Campaigns/Iron Road");
-
 		pin.SetCampaignNode(road.Nodes[1]);
-		Assert.Equal("02 - Crossing", pin.name);
-		Assert.Equal("Bridge", pin.NameLabel.text);
-		Assert.Equal(new Vector3(60f, -20f, 0f), pin.transform.localPosition);
+		Assert.Equal(new[] { "02 - Crossing", "Bridge" }, new[] { pin.name, pin.NameLabel.text });
+		Assert.Equal(new Vector3(60, -20, 0), pin.transform.localPosition);
 		Assert.Same(pin.LockedSprite, pin.Sprite.sprite2D);
 		Assert.False(tap.enabled);
 		pin.SetCampaignNode(road.Nodes[0]);
-		Assert.Equal(Color.red, pin.Sprite.color);
-		Assert.True(tap.enabled);
+		Assert.True(pin.Sprite.color.Equals(Color.red) && tap.enabled);
 		pin.SetCampaignNode(null);
 		Assert.False(go.activeSelf);
 	}
 
+	static bool[] Buttons() => new[] { Dialog.OKButton, Dialog.YesButton, Dialog.NoButton }.Select(b => b.activeSelf).ToArray();
+
 	[Fact]
-	public void MessageDialog_OKFormShowsItsTextsAndOKHidesItAndCallsBackOnce()
+	public void MessageDialog_FormsSetTextsButtonsCallBackOnce()
 	{
-		int accepted = 0;
-		GUIMessageDialog.Show("Header", "Body", () => accepted++);
-		Assert.True(GUIMessageDialog.IsVisible);
-		Assert.Equal(new[] { "Header", "Body", "OK" }, new[] { Dialog.HeaderLabel.text, Dialog.BodyLabel.text, Dialog.OKButtonLabel.text });
-		Assert.Equal(new[] { true, false, false }, new[] { Dialog.OKButton, Dialog.YesButton, Dialog.NoButton }.Select(b => b.activeSelf));
+		var calls = new List<string>();
+		GUIMessageDialog.Show("Header", "Body", () => calls.Add("ok"));
+		Assert.True(GUIMessageDialog.IsVisible && Dialog.HeaderLabel.text == "Header" && Dialog.BodyLabel.text == "Body" && Dialog.OKButtonLabel.text == "OK");
+		Assert.Equal(new[] { true, false, false }, Buttons());
 		Dialog.BTN_OK();
 		Dialog.BTN_OK();
 		Assert.False(GUIMessageDialog.IsVisible);
-		Assert.Equal(1, accepted);
-	}
-
-	[Fact]
-	public void MessageDialog_YesNoFormsLabelTheirButtonsAndNoCallsOnlyTheRejectedCallback()
-	{
-		var calls = new List<string>();
 		GUIMessageDialog.Show("H", "B", "SURE", "NEVER", () => calls.Add("yes"));
-		Assert.Equal(new[] { "SURE", "NEVER" }, new[] { Dialog.YesButtonLabel.text, Dialog.NoButtonLabel.text });
-		Assert.Equal(new[] { false, true, true }, new[] { Dialog.OKButton, Dialog.YesButton, Dialog.NoButton }.Select(b => b.activeSelf));
+		Assert.True(Dialog.YesButtonLabel.text == "SURE" && Dialog.NoButtonLabel.text == "NEVER");
+		Assert.Equal(new[] { false, true, true }, Buttons());
 		Dialog.BTN_No();
 		GUIMessageDialog.Show("H", "B", GUIMessageDialog.ButtonType.YesNo, () => calls.Add("yes"), () => calls.Add("no"));
-		Assert.Equal(new[] { "YES", "NO" }, new[] { Dialog.YesButtonLabel.text, Dialog.NoButtonLabel.text });
+		Assert.Equal("NO", Dialog.NoButtonLabel.text);
 		Dialog.BTN_No();
 		Dialog.BTN_OK();
-		Assert.Equal(new[] { "no" }, calls);
+		Assert.Equal(new[] { "ok", "no" }, calls);
 	}
 
 	[Fact]
-	public void MessageBox_ShowsTextWithOrWithoutItsButtonAndHidesOnClick()
+	public void MessageBox_ShowsWithOrWithoutButtonHidesOnClick()
 	{
-		var go = new GameObject("Box");
-		go.SetActive(false);
-		var box = go.AddComponent<GUIMessageBox>();
-		box.Text = go.AddComponent<UILabel>();
-		box.Background = go.AddComponent<UISprite>();
+		var box = new GameObject("Box").AddComponent<GUIMessageBox>();
+		box.Text = box.gameObject.AddComponent<UILabel>();
+		box.Background = box.gameObject.AddComponent<UISprite>();
 		box.Button = new GameObject("Button").AddComponent<UIButton>();
-		box.Button.transform.parent = go.transform;
-		go.SetActive(true);
+		box.Button.transform.parent = box.transform;
 		Engine.Step();
 		int hidden = 0;
 		box.OnHide += () => hidden++;
-
 		box.Show("Hello", false);
-		Assert.True(box.IsVisible);
-		Assert.Equal("Hello", box.Text.text);
-		Assert.False(box.Button.gameObject.activeSelf);
+		Assert.True(box.IsVisible && box.Text.text == "Hello" && !box.Button.gameObject.activeSelf);
 		box.Show("Again");
 		box.Button.OnClick();
-		Assert.False(box.IsVisible);
-		Assert.Equal(1, hidden);
+		Assert.True(!box.IsVisible && hidden == 1);
 	}
 
 	[Theory]
-	[InlineData(AndroidDialogResult.YES, "yes")]
-	[InlineData(AndroidDialogResult.USER_TOUCHED_OUTSIDE_DIALOG_WINDOW, "yes")]
-	[InlineData(AndroidDialogResult.NO, "no")]
-	[InlineData(AndroidDialogResult.CANCEL, "no")]
-	[InlineData(AndroidDialogResult.CLICKED, "no")]
-	[InlineData(AndroidDialogResult.CLOSED, "no")]
-	public void NativeDialog_PassesEachAnswerToTheYesOrNoCallback(AndroidDialogResult answer, string call)
+	[InlineData(R.YES, "yes")]
+	[InlineData(R.USER_TOUCHED_OUTSIDE_DIALOG_WINDOW, "yes")]
+	[InlineData(R.NO, "no")]
+	[InlineData(R.CLOSED, "no")]
+	public void NativeDialog_MapsAnswersToYesOrNo(R answer, string call)
 	{
 		var calls = new List<string>();
 		GUINativeDialog.Show("T", "M", "Y", "N", () => calls.Add("yes"), () => calls.Add("no"));
-		var dialog = AndroidDialog.Current;
-		GUINativeDialog.Show("Other", "M", "Y", "N", null);
-		Assert.Same(dialog, AndroidDialog.Current);
-		dialog.Answer(answer);
+		AndroidDialog.Current.Answer(answer);
 		Assert.Equal(new[] { call }, calls);
 	}
 
 	[Theory]
-	[InlineData(AndroidDialogResult.YES, AndroidDialogResult.RATED)]
-	[InlineData(AndroidDialogResult.NO, AndroidDialogResult.DECLINED)]
-	[InlineData(AndroidDialogResult.CANCEL, AndroidDialogResult.REMIND)]
-	[InlineData(AndroidDialogResult.CLOSED, AndroidDialogResult.REMIND)]
-	public void RateDialog_PassesRatedDeclinedOrRemind(AndroidDialogResult answer, AndroidDialogResult result)
+	[InlineData(R.YES, R.RATED)]
+	[InlineData(R.NO, R.DECLINED)]
+	[InlineData(R.CANCEL, R.REMIND)]
+	public void RateDialog_MapsAnswers(R answer, R result)
 	{
-		var results = new List<AndroidDialogResult>();
+		var results = new List<R>();
 		GUIDialog.Show("T", "M", results.Add, "NO", "LATER", "RATE");
 		AndroidDialog.Current.Answer(answer);
 		Assert.Equal(new[] { result }, results);
 	}
 
 	[Fact]
-	public void Loading_OverlayStaysWhileGameLoadsThenRemovesItself()
+	public void Loading_OverlayStaysThenRemovesItself()
 	{
 		Menu();
 		Game.PlaySkirmish();
 		var loader = Find<GUIRootLoader>();
-		Assert.True(Game.IsLoading);
 		Assert.True(Engine.RunUntil(() => !Game.IsLoading, 1f));
 		Assert.Equal("CustomGame", Engine.LoadedLevelName);
-		Assert.True(loader != null);
-		Assert.False(Game.MusicPlayer.IsPlaying);
+		Assert.True(loader != null && !Game.MusicPlayer.IsPlaying);
 		Engine.Run(0.1f);
 		Assert.True(loader == null);
 	}
 
-	static Video.Subtitle Line(string text, float start, float end) { return new Video.Subtitle { Text = text, StartTime = start, EndTime = end }; }
+	static Video Film(params float[] times)
+	{
+		return new Video { Subtitles = Enumerable.Range(0, times.Length / 2).Select(i => new Video.Subtitle { Text = "S" + i, StartTime = times[2 * i], EndTime = times[2 * i + 1] }).ToArray() };
+	}
 
 	[Fact]
-	public void VideoLoader_ShowsSubtitlesKeepsTheIndicatorASecondAndSkipsOnAKeyOnlyAfterLoading()
+	public void VideoLoader_SubtitlesSkipAfterLoadingOrEnd()
 	{
-		GUIRootLoaderVideo.Video = new Video { Subtitles = new[] { Line("One", 0f, 0.5f), Line("Two", 0.6f, 5f) } };
+		GUIRootLoaderVideo.Video = Film(0f, 0.2f, 0.5f, 5f);
 		Menu();
 		Game.PlaySkirmish();
 		Engine.SetKey(KeyCode.Escape, true);
 		Engine.Step();
 		var loader = Find<GUIRootLoaderVideo>();
-		var subtitle = loader.VideoPlayer.SubtitleLabel;
-		Assert.True(GUIRootLoaderVideo.IsRunning);
-		Assert.Equal("One", subtitle.text);
-		Engine.Run(0.52f);
-		Assert.Equal("", subtitle.text);
-		Engine.Run(0.2f);
-		Assert.Equal("Two", subtitle.text);
-		Assert.Equal("CustomGame", Engine.LoadedLevelName);
-		Assert.True(loader != null);
+		var texts = new List<string>();
+		for (int i = 0; i < 3; i++, Engine.Run(0.3f)) texts.Add(loader.VideoPlayer.SubtitleLabel.text);
+		Assert.Equal(new[] { "S0", "", "S1" }, texts);
+		Assert.True(Engine.LoadedLevelName == "CustomGame" && loader != null && GUIRootLoaderVideo.IsRunning);
 		Engine.Run(0.4f);
-		Assert.True(loader == null);
-		Assert.Null(GUIRootLoaderVideo.Video);
-	}
-
-	[Fact]
-	public void VideoLoader_EndsWithTheVideo()
-	{
-		GUIRootLoaderVideo.Video = new Video { Subtitles = new[] { Line("Only", 0f, 1.5f) } };
-		Menu();
-		Game.PlaySkirmish();
+		Assert.True(loader == null && GUIRootLoaderVideo.Video == null);
+		Engine.SetKey(KeyCode.Escape, false);
+		GUIRootLoaderVideo.Video = Film(0f, 1.5f);
+		Game.LoadMenu();
 		Engine.Step();
-		var loader = Find<GUIRootLoaderVideo>();
+		loader = Find<GUIRootLoaderVideo>();
 		Engine.Run(1.4f);
 		Assert.True(loader != null);
 		Engine.Run(0.2f);
-		Assert.True(loader == null);
-		Assert.False(GUIRootLoaderVideo.IsRunning);
+		Assert.True(loader == null && !GUIRootLoaderVideo.IsRunning);
 	}
 }

@@ -13,11 +13,8 @@ public class GUIVideoPlayer : MonoBehaviour
 
 	public event Action PlayEnded;
 
-	public bool IsPlaying { get; private set; }
-
 	public IEnumerator Play(Video video)
 	{
-		IsPlaying = true;
 		Video.Subtitle[] subtitles = video.Subtitles ?? new Video.Subtitle[0];
 		float length = 0.0f;
 		foreach (Video.Subtitle subtitle in subtitles)
@@ -35,7 +32,6 @@ public class GUIVideoPlayer : MonoBehaviour
 		}
 
 		SubtitleLabel.text = string.Empty;
-		IsPlaying = false;
 		if (PlayEnded != null)
 		{
 			PlayEnded();

@@ -28,46 +28,33 @@ public static class Game
     #region Properties
 
     /// <summary>
-    /// Kept across loads; the engine's reset destroys it, and the next scene then initialises the
-    /// game again.
+    /// Kept across loads; once it is gone (a fresh start) the next scene initialises the game again.
     /// </summary>
     static GameObject _root;
     static bool _isReturningToMenu;
+    static GameMode _gameMode;
+    static CampaignNode _campaignNode;
 
     public static bool IsInitialized { get { return _root != null; } }
 
-    /// <summary>
-    /// The battle's controller while a battle scene runs (set in its Awake, cleared on destroy).
-    /// </summary>
+    /// <summary>The battle's controller while a battle scene runs (set in its Awake, cleared on destroy).</summary>
     public static GameController Controller { get; internal set; }
     public static IGameNetworkService Network { get; private set; }
     public static MusicPlayer MusicPlayer { get; private set; }
-    public static GameMode GameMode { get; private set; }
     /// <summary>
-    /// The campaign node being played, or null outside a campaign.
+    /// The mode and node belong to a running game: before Init (or after a fresh start) they
+    /// are the defaults.
     /// </summary>
-    public static CampaignNode CampaignNode { get; private set; }
+    public static GameMode GameMode { get { return IsInitialized ? _gameMode : GameMode.Campaign; } }
+    public static CampaignNode CampaignNode { get { return IsInitialized ? _campaignNode : null; } }
     public static bool IsLoading { get; private set; }
-    /// <summary>
-    /// False while the screen ignores the player (a service overlay is coming up).
-    /// </summary>
+    /// <summary>False while the screen ignores the player (a service overlay is coming up).</summary>
     public static bool IsInputEnabled { get; private set; }
 
-    public static bool IsPlayer1Human
-    {
-        get { return IsHuman(1); }
-        set { PlayerPrefs.SetInt("Player1Human", value ? 1 : 0); }
-    }
+    public static bool IsPlayer1Human { get { return IsHuman(1); } set { SetPref("Player1Human", value); } }
+    public static bool IsPlayer2Human { get { return IsHuman(2); } set { SetPref("Player2Human", value); } }
 
-    public static bool IsPlayer2Human
-    {
-        get { return IsHuman(2); }
-        set { PlayerPrefs.SetInt("Player2Human", value ? 1 : 0); }
-    }
-
-    /// <summary>
-    /// Two humans sharing one device (local multiplayer or a skirmish of two humans).
-    /// </summary>
+    /// <summary>Two humans sharing one device (local multiplayer or a skirmish of two humans).</summary>
     public static bool IsCustomGameHumanVsHuman
     {
         get { return (GameMode == GameMode.Skirmish || GameMode == GameMode.MultiplayerLocal) && IsPlayer1Human && IsPlayer2Human; }
@@ -84,35 +71,24 @@ public static class Game
     /// </summary>
     public static bool CanShowRateAppPopUp
     {
-        get { return PlayerPrefs.GetInt("dontshowrateagain", 0) == 0 && PlayerPrefs.GetInt("HasPlayedTutorial", 0) == 1; }
+        get { return !Pref("dontshowrateagain") && Pref("HasPlayedTutorial"); }
     }
 
-    public static bool DebugAudio { get { return PlayerPrefs.GetInt("DebugAudio", 0) == 1; } }
+    public static bool DebugAudio { get { return Pref("DebugAudio"); } }
 
-    /// <summary>
-    /// Muting sets the music player's volume to 0; unmuting back to 1.
-    /// </summary>
+    /// <summary>Muting sets the music volume to 0, unmuting to 1.</summary>
     public static bool MuteMusic
     {
-        get { return PlayerPrefs.GetInt("MuteMusic", 0) == 1; }
+        get { return Pref("MuteMusic"); }
         set
         {
-            PlayerPrefs.SetInt("MuteMusic", value ? 1 : 0);
+            SetPref("MuteMusic", value);
             if (MusicPlayer != null) { MusicPlayer.Volume = value ? 0.0f : 1.0f; }
         }
     }
 
-    public static bool MuteSFX
-    {
-        get { return PlayerPrefs.GetInt("MuteSFX", 0) == 1; }
-        set { PlayerPrefs.SetInt("MuteSFX", value ? 1 : 0); }
-    }
-
-    public static bool Use2DMode
-    {
-        get { return PlayerPrefs.GetInt("Use2DMode", 0) == 1; }
-        set { PlayerPrefs.SetInt("Use2DMode", value ? 1 : 0); }
-    }
+    public static bool MuteSFX { get { return Pref("MuteSFX"); } set { SetPref("MuteSFX", value); } }
+    public static bool Use2DMode { get { return Pref("Use2DMode"); } set { SetPref("Use2DMode", value); } }
 
     #endregion
 
@@ -130,19 +106,12 @@ public static class Game
         IsLoading = false;
         IsInputEnabled = true;
         _isReturningToMenu = false;
-        CampaignNode = null;
+        _gameMode = GameMode.Campaign;
+        _campaignNode = null;
 
         MusicPlayer = new MusicPlayer("Music");
         MusicPlayer.Volume = MuteMusic ? 0.0f : 1.0f;
 
-        if (Network != null)
-        {
-            Network.GameStarted -= OnGameStarted;
-            Network.PacketReceived -= OnPacketReceived;
-            Network.Disconnected -= OnDisconnected;
-            Network.PlayerDisconnected -= OnPlayerDisconnected;
-            Network.JoinGameFailed -= OnJoinGameFailed;
-        }
         Network = new GooglePlayGames();
         Network.GameStarted += OnGameStarted;
         Network.PacketReceived += OnPacketReceived;
@@ -159,7 +128,7 @@ public static class Game
 
     public static void LoadMenu()
     {
-        CampaignNode = null;
+        _campaignNode = null;
         LoadLevel(LEVEL_MENU);
     }
 
@@ -169,8 +138,8 @@ public static class Game
     public static void LoadCampaign(Campaign campaign)
     {
         if (!campaign.IsUnlocked) { return; }
-        GameMode = GameMode.Campaign;
-        CampaignNode = campaign.NextNode;
+        _gameMode = GameMode.Campaign;
+        _campaignNode = campaign.NextNode;
         LoadLevel(LEVEL_CUSTOM_GAME);
     }
 
@@ -181,15 +150,12 @@ public static class Game
 
     public static void PlayCampaign()
     {
-        GameMode = GameMode.Campaign;
-        LoadLevel(LEVEL_CAMPAIGN_SELECT);
+        Play(GameMode.Campaign, LEVEL_CAMPAIGN_SELECT);
     }
 
     public static void PlaySkirmish()
     {
-        GameMode = GameMode.Skirmish;
-        CampaignNode = null;
-        LoadLevel(LEVEL_CUSTOM_GAME);
+        Play(GameMode.Skirmish, LEVEL_CUSTOM_GAME);
     }
 
     /// <summary>
@@ -197,23 +163,16 @@ public static class Game
     /// </summary>
     public static void PlayTutorial()
     {
-        GameMode = GameMode.Tutorial;
-        CampaignNode = null;
-        PlayerPrefs.SetInt("HasPlayedTutorial", 1);
+        SetPref("HasPlayedTutorial", true);
         PlayerPrefs.Save();
-        LoadLevel(LEVEL_BATTLE);
+        Play(GameMode.Tutorial, LEVEL_BATTLE);
     }
 
     public static void PlayMultiplayerLocal()
     {
-        GameMode = GameMode.MultiplayerLocal;
-        CampaignNode = null;
-        LoadLevel(LEVEL_CUSTOM_GAME);
+        Play(GameMode.MultiplayerLocal, LEVEL_CUSTOM_GAME);
     }
 
-    /// <summary>
-    /// After the delay, frees what the last scene left behind.
-    /// </summary>
     public static void UnloadUnusedAssets(float delay)
     {
         TaskManager.StartTask(UnloadRoutine(delay));
@@ -224,6 +183,17 @@ public static class Game
         PlayerPrefs.Save();
         Application.Quit();
     }
+
+    static void Play(GameMode mode, int level)
+    {
+        _gameMode = mode;
+        _campaignNode = null;
+        LoadLevel(level);
+    }
+
+    static bool Pref(string key) { return PlayerPrefs.GetInt(key, 0) == 1; }
+
+    static void SetPref(string key, bool value) { PlayerPrefs.SetInt(key, value ? 1 : 0); }
 
     static bool IsHuman(int player)
     {
@@ -274,9 +244,7 @@ public static class Game
     {
         Handheld.StopActivityIndicator();
         EnableInput(true);
-        GameMode = GameMode.Multiplayer;
-        CampaignNode = null;
-        LoadLevel(LEVEL_CUSTOM_GAME);
+        Play(GameMode.Multiplayer, LEVEL_CUSTOM_GAME);
     }
 
     /// <summary>

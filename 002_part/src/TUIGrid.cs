@@ -8,9 +8,6 @@ public class TUIGrid : MonoBehaviour
 {
 	public float cellWidth = 200.0f;
 
-	/// <summary>
-	/// The first active child sits at x = 0, the next at cellWidth, and so on.
-	/// </summary>
 	public void Reposition()
 	{
 		int index = 0;

@@ -17,12 +17,7 @@ public class AndroidDialog : MonoBehaviour
     /// <summary>The third (neutral) button's label, or null for a yes/no dialog; pressing it answers CANCEL.</summary>
     public string Neutral { get; private set; }
 
-    public static AndroidDialog Create(string title, string message, string yes, string no)
-    {
-        return Create(title, message, yes, no, null);
-    }
-
-    public static AndroidDialog Create(string title, string message, string yes, string no, string neutral)
+    public static AndroidDialog Create(string title, string message, string yes, string no, string neutral = null)
     {
         var dialog = new GameObject("AndroidDialog").AddComponent<AndroidDialog>();
         DontDestroyOnLoad(dialog.gameObject);

@@ -11,7 +11,6 @@ public static class GooglePlayDownloader
     public static string MainOBBFile;
     /// <summary>Game seconds a download takes.</summary>
     public static float DownloadSeconds = 1.0f;
-    /// <summary>Times FetchOBB was asked.</summary>
     public static int FetchCount;
 
     static float _downloadEndTime = -1.0f;
