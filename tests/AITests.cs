@@ -15,7 +15,7 @@ public class AITests
     }
 
     // The battle scene, player 1's turn; a campaign when campaignAI is given (its node's behaviour data).
-    void Battle(bool p2Human, string campaignAI = null)
+    void Battle(bool p1Human, bool p2Human, string campaignAI = null)
     {
         Engine.RegisterLevel(2, "CustomGame", () => { });
         Engine.RegisterLevel(4, "Battle", BattleScene.Build);
@@ -30,6 +30,7 @@ public class AITests
             Game.LoadCampaign(new Campaign { Nodes = new[] { node } });
         }
         Engine.RunUntil(() => !Game.IsLoading, 2f);
+        Game.IsPlayer1Human = p1Human;
         Game.IsPlayer2Human = p2Human;
         Engine.LoadLevel(4);
         Engine.Step();
@@ -91,7 +92,7 @@ public class AITests
     [Fact]
     public void Job1_computer_turn_pauses_runs_its_tree_acts_and_ends()
     {
-        Battle(false);
+        Battle(true, false);
         game.EndTurn();
         Engine.Run(1.4f);
         Assert.Empty(p2.Creatures);
@@ -105,7 +106,7 @@ public class AITests
     public void Computer_without_behaviour_data_ends_its_turn_and_in_the_tutorial_does_nothing()
     {
         ((Warlord)Resources.Load("Warlords/Mistveil")).AIBehavior = null;
-        Battle(false);
+        Battle(true, false);
         ComputerTurn();
         Assert.Empty(p2.Creatures);
 
@@ -122,7 +123,7 @@ public class AITests
     [Fact]
     public void Job2_computer_summons_on_its_spawn_nodes_while_it_can_afford_creatures()
     {
-        Battle(false);
+        Battle(true, false);
         p2.MaxPower = 10;
         p2.Power = 10;
         ComputerTurn();
@@ -135,7 +136,7 @@ public class AITests
     [Fact]
     public void Summoning_takes_only_free_spawn_nodes_and_the_kinds_fewest_on_the_board_first()
     {
-        Battle(true);
+        Battle(true, true);
         game.EndTurn();
         for (int x = 0; x < 3; x++)
         {
@@ -151,7 +152,7 @@ public class AITests
     [Fact]
     public void Job3_computer_moves_a_creature_off_a_rune_that_would_kill_it()
     {
-        Battle(false);
+        Battle(true, false);
         var warrior = Put(p2, "Warrior", 2, 6, 5);
         p1.Runes[0].Cast(At(2, 6));
         Engine.Run(1f);
@@ -166,7 +167,7 @@ public class AITests
     [Fact]
     public void Movement_flees_sure_death_only_takes_resources_and_advances_on_the_enemy_strongholds()
     {
-        Battle(true);
+        Battle(true, true);
         var doomed = Put(p2, "Warrior", 2, 6, 5);
         var other = Put(p2, "Warrior", 0, 7);
         p1.Runes[0].Cast(At(2, 6));
@@ -190,7 +191,7 @@ public class AITests
     [Fact]
     public void Default_movement_steps_out_of_reach_when_defensive_and_towards_fights_when_offensive()
     {
-        Battle(true);
+        Battle(true, true);
         Put(p1, "Warrior", 2, 4);
         game.EndTurn();
         var threatened = Put(p2, "Warrior", 2, 5);
@@ -206,5 +207,92 @@ public class AITests
         p2.Power = 1;
         Play("<AIMovementBehavior OffensiveRate=\"100\" />");
         Assert.Same(At(0, 6), idle.Node);
+    }
+
+    [Fact]
+    public void Job4_computer_healer_heals_a_wounded_ally()
+    {
+        Battle(true, false);
+        Put(p2, "Healer", 2, 7);
+        var wounded = Put(p2, "Warrior", 2, 6, 4);
+        p2.Power = 2;
+        p2.Runes.Clear();
+        ComputerTurn();
+
+        Assert.InRange(wounded.Hitpoints, 6, 8);
+    }
+
+    [Fact]
+    public void Healing_offensive_heals_the_healthier_ally_and_defensive_the_most_wounded()
+    {
+        Battle(true, true);
+        game.EndTurn();
+        p2.CreatureDeck.Clear();
+        Put(p2, "Healer", 2, 6);
+        var healthier = Put(p2, "Warrior", 1, 6, 8);
+        var wounded = Put(p2, "Warrior", 3, 6, 3);
+        Put(p2, "Healer", 2, 7);
+
+        p2.Power = 1;
+        Play("<AIHealingBehavior OffensiveRate=\"100\" />");
+        Assert.True(healthier.Hitpoints > 8 && wounded.Hitpoints == 3);
+
+        p2.Power = 1;
+        Play("<AIHealingBehavior OffensiveRate=\"0\" />");
+        Assert.True(wounded.Hitpoints > 3);
+    }
+
+    [Fact]
+    public void Job5_computer_casts_a_damage_rune_that_surely_kills()
+    {
+        Battle(false, true);
+        p1.CreatureDeck.Clear();
+        var strong = Put(p2, "Warrior", 1, 5);
+        var weak = Put(p2, "Ranger", 3, 5, 3);
+        Assert.True(Engine.RunUntil(() => game.CurrentPlayer == p2, 60f));
+
+        Assert.True(weak.IsKilled);
+        Assert.Equal(10, strong.Hitpoints);
+    }
+
+    [Fact]
+    public void Rune_behaviours_target_by_type_and_sure_kill_waits_for_a_kill()
+    {
+        Battle(true, true);
+        var enemy = Put(p1, "Warrior", 2, 3);
+        var other = Put(p1, "Warrior", 4, 3);
+        game.EndTurn();
+        p2.CreatureDeck.Clear();
+        foreach (var name in new[] { "Firebolt", "Stoneskin", "Haste" })
+        {
+            var rune = (Rune)UnityEngine.Object.Instantiate(Resources.Load("Runes/" + name, typeof(Rune)));
+            rune.Owner = p2;
+            p2.Runes.Add(rune);
+        }
+        var doomed = Put(p2, "Warrior", 2, 6, 2);
+        var hurt = Put(p2, "Warrior", 4, 7, 5);
+        var runner = Put(p2, "Warrior", 0, 7);
+        p2.MaxPower = 30;
+        Func<string, Rune> play = type =>
+        {
+            p2.Power = 30;
+            Play("<AIRuneBehavior RuneType=\"" + type + "\" AttackSureKill=\"true\" OffensiveRate=\"0\" />");
+            return p2.Runes.First(r => r.RuneType.ToString() == type);
+        };
+
+        Assert.True(play("Damage").IsReady && enemy.Hitpoints == 10);
+        play("Obstacle");
+        Assert.Equal(TileNode.TileTypes.Obstacle, At(2, 5).TileTypesMask);
+        play("Shield");
+        Assert.True(doomed.IsShielded);
+        play("Heal");
+        Assert.Equal(9, hurt.Hitpoints);
+        play("Speed");
+        Assert.Equal(0f, runner.SpeedFactor);
+        enemy.Hitpoints = 3;
+        Assert.False(play("Damage").IsReady);
+        Assert.True(enemy.IsKilled);
+        play("SetAttributeTo");
+        Assert.Equal(2, other.Hitpoints);
     }
 }
