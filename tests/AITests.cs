@@ -295,4 +295,68 @@ public class AITests
         play("SetAttributeTo");
         Assert.Equal(2, other.Hitpoints);
     }
+
+    [Fact]
+    public void Job6_campaign_behaviour_acts_only_while_its_condition_holds()
+    {
+        Battle(true, false, "<AIRuneBehavior RuneType=\"Heal\"><AIRavenpowerCondition Mode=\"Enemy\" Compare=\"Less\" RavenPowerAmount=\"4\" /></AIRuneBehavior>");
+        var wounded = Put(p2, "Warrior", 2, 6, 3);
+        p2.CreatureDeck.Clear();
+        ComputerTurn();
+        Assert.Equal(3, wounded.Hitpoints);
+
+        p1.MaxPower = 3;
+        ComputerTurn();
+        Assert.Equal(7, wounded.Hitpoints);
+    }
+
+    [Fact]
+    public void Conditions_compare_damage_guard_the_home_row_roll_once_and_read_power_and_runes()
+    {
+        Battle(true, true);
+        Put(p1, "Warrior", 2, 7);
+        game.EndTurn();
+        Put(p2, "Warrior", 2, 5);
+        Put(p2, "Warrior", 0, 5);
+        p2.Power = 5;
+        View();
+
+        Assert.True(new AIDamageCondition { PriorityType = AIDamageCondition.DamageConditionType.LargerThanEnemy, AttackPriority = Priority.Medium, DefensePriority = Priority.Medium }.IsSet(true));
+        Assert.True(new AIDamageCondition { PriorityType = AIDamageCondition.DamageConditionType.LessThanEnemy, AttackPriority = Priority.Low, DefensePriority = Priority.Medium }.IsSet(true));
+        var guard = new AIDefendStrongholdCondition();
+        Assert.True(guard.IsSet(true));
+        Put(p2, "Warrior", 3, 7);
+        Assert.False(guard.IsSet(true));
+
+        Assert.Equal(new[] { false, true, true }, new[] { new AIRandomCondition { SuccessFactor = 0 }.IsSet(true), new AIRandomCondition { SuccessFactor = 0 }.IsSet(false), new AIRandomCondition { SuccessFactor = 100 }.IsSet(true) });
+        Func<AIRavenpowerCondition.RavenPowerMode, CompareType, int, bool> power = (mode, compare, amount) => new AIRavenpowerCondition { Mode = mode, Compare = compare, RavenPowerAmount = amount }.IsSet(true);
+        Assert.True(power(AIRavenpowerCondition.RavenPowerMode.Own, CompareType.Equal, 5) && power(AIRavenpowerCondition.RavenPowerMode.Enemy, CompareType.EqualLarger, 6));
+        Assert.True(power(AIRavenpowerCondition.RavenPowerMode.OwnMaxVsEnemyMax, CompareType.Equal, 0) && !power(AIRavenpowerCondition.RavenPowerMode.OwnMaxVsEnemyMax, CompareType.Larger, 0));
+        Func<AIRuneCondition.RuneConditionMode, Rune.Type, bool, bool> rune = (mode, type, ready) => new AIRuneCondition { ConditionMode = mode, RuneType = type, IsReady = ready }.IsSet(true);
+        Assert.True(rune(AIRuneCondition.RuneConditionMode.HasRune, Rune.Type.Heal, true) && !rune(AIRuneCondition.RuneConditionMode.HasRune, Rune.Type.Heal, false));
+        Assert.True(rune(AIRuneCondition.RuneConditionMode.HasNotRune, Rune.Type.Damage, true) && rune(AIRuneCondition.RuneConditionMode.EnemyHasRune, Rune.Type.Damage, true));
+        Assert.False(rune(AIRuneCondition.RuneConditionMode.EnemyHasNotRune, Rune.Type.Shield, true));
+    }
+
+    [Fact]
+    public void Estimates_count_enemy_reach_by_priority_passive_and_rune_damage()
+    {
+        Battle(true, true);
+        var striker = Put(p1, "Warrior", 2, 3);
+        Put(p1, "Assassin", 0, 3);
+        var target = Put(p2, "Warrior", 4, 6, 5);
+        p1.Runes[0].Cast(At(4, 6));
+        Engine.Run(1f);
+        game.EndTurn();
+        View();
+        p1.Power = 1;
+
+        Assert.Equal(new[] { 3, 4, 5 }, new[] { Priority.Low, Priority.Medium, Priority.High }.Select(p => AIBehavior.GetTileNodeDamage(At(2, 4), p)));
+        Assert.Equal(3 + 4 + 1, AIBehavior.GetTileNodeMinDamage(At(1, 4)));
+        Assert.Equal(new[] { 3, 3, 0 }, new[] { AIBehavior.GetTileNodeEnvironmentDamage(At(4, 6)), AIBehavior.GetMoveDamage(target, At(4, 6)), AIBehavior.GetMoveDamage(target, At(4, 5)) });
+        Assert.True(AIBehavior.IsSureDeath(target) && !AIBehavior.IsSureDeath(p2.Units[0]));
+        int max, min;
+        target.IsShielded = true;
+        Assert.Equal(new[] { 0, 0, 3 }, new[] { AIBehavior.GetCreatureMinAttackPower(striker, target, out max, out min), max, AIBehavior.GetCreatureMinAttackPower(striker) });
+    }
 }
