@@ -29,7 +29,7 @@ using UnityEngine;
 /// </summary>
 public class AIBehaviorTree
 {
-    public const int MAX_ACTIONS = 30;
+    const int MAX_ACTIONS = 30;
 
     static readonly Type[] BehaviorTypes = { typeof(AIMovementBehavior), typeof(AIHealingBehavior), typeof(AIRuneBehavior) };
     static readonly Type[] ConditionTypes = { typeof(AIDamageCondition), typeof(AIDefendStrongholdCondition), typeof(AIRandomCondition), typeof(AIRavenpowerCondition), typeof(AIRuneCondition) };
