@@ -104,9 +104,9 @@ public class BattleWatcher : MonoBehaviour
         {
             return;
         }
-        var attacker = unit.AttackedBy as Creature;
-        Console.WriteLine("  {0}{1} at {2}: hp {3} -> {4}{5}", attacker != null && attacker.IsAttacking ? Describe(attacker) + " strikes " : "",
-            Describe(unit), Describe(_nodes[unit]), _hitpoints[unit], unit.Hitpoints, unit.IsKilled ? ", killed" : "");
+        var actor = Game.Controller.Players.SelectMany(p => p.Creatures).FirstOrDefault(c => c.IsAttacking);
+        Console.WriteLine("  {0}{1} at {2}: hp {3} -> {4}{5}", actor != null ? Describe(actor) + (actor.Type == UnitType.Healer ? " heals " : " strikes ") : "",
+            Describe(unit), Describe(_nodes[unit]), _hitpoints[unit], unit.Hitpoints, unit.Hitpoints <= 0 ? ", killed" : "");
         _hitpoints[unit] = unit.Hitpoints;
     }
 }
