@@ -215,7 +215,7 @@ public class AITests
         Battle(true, false);
         Put(p2, "Healer", 2, 7);
         var wounded = Put(p2, "Warrior", 2, 6, 4);
-        p2.Power = 2;
+        p2.Power = 1;
         p2.Runes.Clear();
         ComputerTurn();
 
@@ -339,7 +339,7 @@ public class AITests
     }
 
     [Fact]
-    public void Estimates_count_enemy_reach_by_priority_passive_and_rune_damage()
+    public void Estimates_count_enemy_reach_the_enemy_can_pay_for_by_priority_passive_and_rune_damage()
     {
         Battle(true, true);
         var striker = Put(p1, "Warrior", 2, 3);
@@ -352,7 +352,7 @@ public class AITests
         p1.Power = 1;
 
         Assert.Equal(new[] { 3, 4, 5 }, new[] { Priority.Low, Priority.Medium, Priority.High }.Select(p => AIBehavior.GetTileNodeDamage(At(2, 4), p)));
-        Assert.Equal(3 + 4 + 1, AIBehavior.GetTileNodeMinDamage(At(1, 4)));
+        Assert.Equal(4 + 1, AIBehavior.GetTileNodeMinDamage(At(1, 4)));
         Assert.Equal(new[] { 3, 3, 0 }, new[] { AIBehavior.GetTileNodeEnvironmentDamage(At(4, 6)), AIBehavior.GetMoveDamage(target, At(4, 6)), AIBehavior.GetMoveDamage(target, At(4, 5)) });
         Assert.True(AIBehavior.IsSureDeath(target) && !AIBehavior.IsSureDeath(p2.Units[0]));
         int max, min;

@@ -10,11 +10,11 @@ using System.Xml.Serialization;
 /// The static members are the AI's view of the board, taken from the running behaviour tree
 /// (AIBehaviorTree.Current) whenever they are read, and its estimates of the enemy's next turn by
 /// the battle's rules (Creature, Rune, GameController.EndTurn):
-/// - an enemy creature other than a healer threatens a node it has a tile to attack it from with
-///   its power (Creature.GetAttackFromNode);
-/// - GetTileNodeDamage sums the damage of every enemy threatening the node, counted by priority
-///   (Low the minimum, Medium the midpoint, High the maximum damage), plus the node's
-///   environment damage; GetTileNodeMinDamage is the same at Low;
+/// - GetTileNodeDamage is the damage of the enemy creatures (healers aside) that have a tile to
+///   attack the node from (Creature.GetAttackFromNode), strongest first and as many as the enemy's
+///   power pays for at their attack costs, each counted by priority (Low its minimum, Medium the
+///   midpoint, High its maximum damage), plus the node's environment damage;
+///   GetTileNodeMinDamage is the same at Low;
 /// - GetTileNodeEnvironmentDamage is what a unit standing on the node takes at the end of its
 ///   turn: the value of a damage rune lying there plus the passive area damage of the enemy
 ///   creatures around it;
@@ -76,14 +76,15 @@ public abstract class AIBehavior
     public static int GetTileNodeDamage(TileNode node, Priority priority)
     {
         int damage = GetTileNodeEnvironmentDamage(node);
-        foreach (var enemy in EnemyCreatures)
+        int power = Enemy != null ? Enemy.Power : 0;
+        foreach (var enemy in EnemyCreatures.Where(c => c.Type != UnitType.Healer).OrderByDescending(c => GetDamage(c, priority)))
         {
-            if (enemy.Type == UnitType.Healer || !Threatens(enemy, node))
+            var from = enemy.GetAttackFromNode(node);
+            if (from != null && enemy.GetAttackCost(from, node) <= power)
             {
-                continue;
+                power -= enemy.GetAttackCost(from, node);
+                damage += GetDamage(enemy, priority);
             }
-            damage += priority == Priority.Low ? enemy.MinDamage :
-                      priority == Priority.High ? enemy.MaxDamage : (enemy.MinDamage + enemy.MaxDamage) / 2;
         }
         return damage;
     }
@@ -130,9 +131,10 @@ public abstract class AIBehavior
         return minAttackPower;
     }
 
-    static bool Threatens(Creature enemy, TileNode node)
+    static int GetDamage(Creature creature, Priority priority)
     {
-        return enemy.GetAttackFromNode(node) != null;
+        return priority == Priority.Low ? creature.MinDamage :
+               priority == Priority.High ? creature.MaxDamage : (creature.MinDamage + creature.MaxDamage) / 2;
     }
 
     static int GetRuneDamage(TileNode node)
