@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using System.Xml.Serialization;
 
 /// <summary>
 /// Base of the computer player's behaviours. A behaviour returns the action it rates best, or
