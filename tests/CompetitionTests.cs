@@ -16,7 +16,13 @@ public class CompetitionTests
 
 	static GUICompetitionDialog OpenFromMenu()
 	{
-		GUICompetitionDialog.Show();
+		if (MenuScene.Root == null)
+		{
+			PlayerPrefs.SetInt("HasPlayedTutorial", 1);
+			MenuScenes.Register();
+			Engine.LoadLevel(1);
+		}
+		MenuScenes.Press(MenuScene.Root, "Competitions");
 		return Instance<GUICompetitionDialog>();
 	}
 
