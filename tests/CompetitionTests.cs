@@ -4,7 +4,7 @@ using PlayFab;
 using UnityEngine;
 using Xunit;
 
-// PlayFab's accounts outlive Engine.Reset (they are the service's), so each test signs up its own addresses.
+// PlayFab's accounts outlive Engine.Reset, so each test uses its own addresses.
 public class CompetitionTests
 {
 	public CompetitionTests() { Engine.Reset(); }
@@ -132,7 +132,7 @@ public class CompetitionTests
 
 	[Theory]
 	[InlineData("a@b.co", true)]
-	[InlineData("first.last+tag@mail.example.org", true)]
+	[InlineData("a.b+c@d.example.org", true)]
 	[InlineData("<insert email>", false)]
 	[InlineData("a@b", false)]
 	[InlineData("a@@b.co", false)]
