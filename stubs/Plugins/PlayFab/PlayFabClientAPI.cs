@@ -1,7 +1,8 @@
 // Stands in for the PlayFab client SDK's calls that the competition sign-up makes: an account service kept in this
 // process's memory, no network. An account is found by its contact e-mail (case ignored), which one account holds
 // at most. Results and errors arrive on the next frame, as a web reply would: a hidden object that survives level
-// loads calls them in its first Update of a later frame than the call's. A test plays another device by calling these methods itself.
+// loads calls them in its first Update of a later frame than the call's. A test plays another device by calling
+// these methods itself.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
