@@ -13,12 +13,38 @@ public class NetworkTests
 
     static GooglePlayRTM Rtm { get { return GooglePlayRTM.Instance; } }
 
+    /// <summary>The program starts at the menu (which initialises the game); signed in when the device has an account.</summary>
     static void Start(bool signedIn = true)
     {
-        Engine.RegisterLevel(1, "Menu", () => { });
-        Engine.RegisterLevel(2, "CustomGame", () => { });
+        MenuScenes.Register();
+        Engine.RegisterLevel(4, "Battle", BattleScene.Build);
         if (signedIn) GooglePlayManager.Instance.Account = new GooglePlayerTemplate("g-ann", "Ann Lee");
-        Game.Init();
+        Engine.LoadLevel(1);
+    }
+
+    static bool Loads(string level) { return Engine.RunUntil(() => Engine.LoadedLevelName == level && !Game.IsLoading, 2f); }
+
+    /// <summary>Quick match from the menu; the opponent joins and answers with its name and version.</summary>
+    static GP_Participant Lobby()
+    {
+        Start();
+        MenuScene.Root.BTN_QuickMatch(null);
+        var bob = Rtm.OpponentJoins("g-bob", "Bob Stone");
+        Rtm.Deliver(bob, Wire(PacketType.UserName, Encoding.UTF8.GetBytes("Bob")));
+        Rtm.Deliver(bob, Version(1, 0));
+        Assert.True(Loads("CustomGame"));
+        Engine.Step();
+        return bob;
+    }
+
+    static GUINetworkServicePanel Panel()
+    {
+        var panel = new GameObject("Network Panel").AddComponent<GUINetworkServicePanel>();
+        panel.DisplayNameLabel = new GameObject("Name").AddComponent<UILabel>();
+        panel.SignedInButtons = new GameObject("Signed In Buttons");
+        panel.ModalCollider = new GameObject("Modal Collider");
+        Engine.Step();
+        return panel;
     }
 
     static byte[] Wire(PacketType type, params byte[] payload) { return new[] { (byte)type }.Concat(payload).ToArray(); }
@@ -34,6 +60,30 @@ public class NetworkTests
     static void Answer() { AndroidMessage.Current.Answer(); }
 
     [Fact]
+    public void PanelAndMenuShowSignInStateAndAskToSignInFirst()
+    {
+        Start(signedIn: false);
+        var panel = Panel();
+        Assert.Equal("[Sign in]", panel.DisplayNameLabel.text);
+        MenuScene.Root.BTN_QuickMatch(null);
+        Assert.Equal("Sign in to Google Play", AndroidDialog.Current.Title);
+        GooglePlayManager.Instance.Account = new GooglePlayerTemplate("g-ann", "Ann Lee");
+        AndroidDialog.Current.Answer(AndroidDialogResult.YES);
+        Assert.Equal("Ann Lee", panel.DisplayNameLabel.text);
+        Assert.False(Game.Network.IsInMatch);
+
+        panel.BTN_SignIn_Clicked();
+        Assert.True(panel.ModalCollider.activeSelf);
+        panel.BTN_Achievements_Clicked();
+        panel.BTN_Leaderboards_Clicked();
+        Assert.Equal(new[] { "Achievements", "Leaderboards" }, GooglePlayManager.Instance.OpenedScreens);
+        panel.BTN_SignOut_Clicked();
+        Assert.Equal("[Sign in]", panel.DisplayNameLabel.text);
+        Assert.False(panel.ModalCollider.activeSelf);
+        Assert.False(Engine.ActivityIndicator);
+    }
+
+    [Fact]
     public void QuickMatchFormsRoomSendsNameAndVersionAndMatchingVersionOpensSetup()
     {
         Start();
@@ -45,7 +95,7 @@ public class NetworkTests
 
         Rtm.Deliver(bob, Wire(PacketType.UserName, Encoding.UTF8.GetBytes("Bob")));
         Rtm.Deliver(bob, Version(1, 0));
-        Assert.True(Engine.RunUntil(() => Engine.LoadedLevelName == "CustomGame", 1f));
+        Assert.True(Loads("CustomGame"));
         Assert.Equal(GameMode.Multiplayer, Game.GameMode);
         Assert.Equal("Bob", Game.Network.RemotePlayer.UserName);
     }
@@ -99,7 +149,7 @@ public class NetworkTests
         Assert.Equal(header, shown);
         Assert.False(Game.Network.IsInMatch);
         Answer();
-        Assert.True(Engine.RunUntil(() => Engine.LoadedLevelName == "Menu", 1f));
+        Assert.True(Loads("Menu"));
     }
 
     [Fact]
@@ -118,7 +168,7 @@ public class NetworkTests
         Assert.Equal("Opponent left", AndroidMessage.Current.Title);
         Answer();
         Assert.Null(AndroidMessage.Current);
-        Assert.True(Engine.RunUntil(() => Engine.LoadedLevelName == "Menu", 1f));
+        Assert.True(Loads("Menu"));
     }
 
     [Fact]
@@ -135,6 +185,34 @@ public class NetworkTests
         Game.Network.StartQuickGame();
         Assert.Equal("Could not join", AndroidMessage.Current.Title);
         Assert.Empty(Rtm.OpenedScreens);
+    }
+
+    [Fact]
+    public void SetupScreensReadyStateTravelsBothWays()
+    {
+        var bob = Lobby();
+        var setup = CustomGameScene.Root;
+        setup.BTN_PlayOrReady();
+        setup.BTN_PlayOrReady();
+        Assert.Equal(new[] { Wire(PacketType.PlayerReady, 1), Wire(PacketType.PlayerReady, 0) }, Rtm.SentData.Skip(2));
+        Assert.False(setup.Player1ReadyIndicator.activeSelf);
+        Rtm.Deliver(bob, Wire(PacketType.PlayerReady, 1));
+        Engine.Step();
+        Assert.True(setup.Player2ReadyIndicator.activeSelf);
+        Assert.Equal("CustomGame", Engine.LoadedLevelName);
+    }
+
+    [Fact]
+    public void OnlineLobbyFromQuickMatchToBothReadyLoadsTheBattle()
+    {
+        var bob = Lobby();
+        Assert.Equal("Ann", Game.Network.LocalPlayer.UserName);
+        Assert.Equal("Bob", Game.Network.RemotePlayer.UserName);
+        CustomGameScene.Root.BTN_PlayOrReady();
+        Assert.True(CustomGameScene.Root.Player1ReadyIndicator.activeSelf);
+        Rtm.Deliver(bob, Wire(PacketType.PlayerReady, 1));
+        Assert.True(Loads("Battle"));
+        Assert.Equal(GameMode.Multiplayer, Game.GameMode);
     }
 
     [Fact]
