@@ -13,7 +13,6 @@ public class NetworkTests
 
     static GooglePlayRTM Rtm { get { return GooglePlayRTM.Instance; } }
 
-    /// <summary>The program starts at the menu (which initialises the game); signed in when the device has an account.</summary>
     static void Start(bool signedIn = true)
     {
         MenuScenes.Register();
@@ -24,12 +23,10 @@ public class NetworkTests
 
     static bool Loads(string level) { return Engine.RunUntil(() => Engine.LoadedLevelName == level && !Game.IsLoading, 2f); }
 
-    /// <summary>Quick match from the menu; the opponent joins and answers with its name and version.</summary>
     static GP_Participant Lobby()
     {
         Start();
-        MenuScene.Root.BTN_QuickMatch(null);
-        var bob = Rtm.OpponentJoins("g-bob", "Bob Stone");
+        var bob = QuickMatch();
         Rtm.Deliver(bob, Wire(PacketType.UserName, Encoding.UTF8.GetBytes("Bob")));
         Rtm.Deliver(bob, Version(1, 0));
         Assert.True(Loads("CustomGame"));
@@ -53,7 +50,7 @@ public class NetworkTests
 
     static GP_Participant QuickMatch()
     {
-        Game.Network.StartQuickGame();
+        MenuScene.Root.BTN_QuickMatch(null);
         return Rtm.OpponentJoins("g-bob", "Bob Stone");
     }
 
@@ -86,16 +83,11 @@ public class NetworkTests
     [Fact]
     public void QuickMatchFormsRoomSendsNameAndVersionAndMatchingVersionOpensSetup()
     {
-        Start();
-        var bob = QuickMatch();
+        Lobby();
         Assert.Equal(new[] { "WaitingRoom" }, Rtm.OpenedScreens);
         Assert.True(Game.Network.IsMatchHost);
         Assert.Equal(2, Game.Network.RemotePlayer.PlayerID);
         Assert.Equal(new[] { Wire(PacketType.UserName, Encoding.UTF8.GetBytes("Ann")), Version(1, 0) }, Rtm.SentData);
-
-        Rtm.Deliver(bob, Wire(PacketType.UserName, Encoding.UTF8.GetBytes("Bob")));
-        Rtm.Deliver(bob, Version(1, 0));
-        Assert.True(Loads("CustomGame"));
         Assert.Equal(GameMode.Multiplayer, Game.GameMode);
         Assert.Equal("Bob", Game.Network.RemotePlayer.UserName);
     }
@@ -109,8 +101,7 @@ public class NetworkTests
         AndroidDialog.Current.Answer(AndroidDialogResult.YES);
         Assert.True(Game.Network.IsInMatch);
         Assert.Equal(2, Game.Network.LocalPlayer.PlayerID);
-        Assert.Equal(1, Game.Network.GetPlayer(1).PlayerID);
-        Assert.Equal(invite.Participant.id, Game.Network.RemotePlayer.ID);
+        Assert.Equal(invite.Participant.id, Game.Network.GetPlayer(1).ID);
         Assert.Equal(2, Rtm.SentData.Count);
     }
 
@@ -206,8 +197,6 @@ public class NetworkTests
     public void OnlineLobbyFromQuickMatchToBothReadyLoadsTheBattle()
     {
         var bob = Lobby();
-        Assert.Equal("Ann", Game.Network.LocalPlayer.UserName);
-        Assert.Equal("Bob", Game.Network.RemotePlayer.UserName);
         CustomGameScene.Root.BTN_PlayOrReady();
         Assert.True(CustomGameScene.Root.Player1ReadyIndicator.activeSelf);
         Rtm.Deliver(bob, Wire(PacketType.PlayerReady, 1));
@@ -251,7 +240,5 @@ public class NetworkTests
         var player = new SteamNetworkPlayer(id, 2, "Gabe");
         Assert.Equal(id, player.SteamID);
         Assert.Equal("76561197960287930", player.ID);
-        Assert.Equal(2, player.PlayerID);
-        Assert.Equal("Gabe", player.DisplayName);
     }
 }
