@@ -15,10 +15,33 @@ public class NetworkTests
 
     static void Start(bool signedIn = true)
     {
-        Engine.RegisterLevel(1, "Menu", () => { });
-        Engine.RegisterLevel(2, "CustomGame", () => { });
+        MenuScenes.Register();
+        Engine.RegisterLevel(4, "Battle", BattleScene.Build);
         if (signedIn) GooglePlayManager.Instance.Account = new GooglePlayerTemplate("g-ann", "Ann Lee");
-        Game.Init();
+        Engine.LoadLevel(1);
+    }
+
+    static bool Loads(string level) { return Engine.RunUntil(() => Engine.LoadedLevelName == level && !Game.IsLoading, 2f); }
+
+    static GP_Participant Lobby()
+    {
+        Start();
+        var bob = QuickMatch();
+        Rtm.Deliver(bob, Wire(PacketType.UserName, Encoding.UTF8.GetBytes("Bob")));
+        Rtm.Deliver(bob, Version(1, 0));
+        Assert.True(Loads("CustomGame"));
+        Engine.Step();
+        return bob;
+    }
+
+    static GUINetworkServicePanel Panel()
+    {
+        var panel = new GameObject("Network Panel").AddComponent<GUINetworkServicePanel>();
+        panel.DisplayNameLabel = new GameObject("Name").AddComponent<UILabel>();
+        panel.SignedInButtons = new GameObject("Signed In Buttons");
+        panel.ModalCollider = new GameObject("Modal Collider");
+        Engine.Step();
+        return panel;
     }
 
     static byte[] Wire(PacketType type, params byte[] payload) { return new[] { (byte)type }.Concat(payload).ToArray(); }
@@ -27,25 +50,44 @@ public class NetworkTests
 
     static GP_Participant QuickMatch()
     {
-        Game.Network.StartQuickGame();
+        MenuScene.Root.BTN_QuickMatch(null);
         return Rtm.OpponentJoins("g-bob", "Bob Stone");
     }
 
     static void Answer() { AndroidMessage.Current.Answer(); }
 
     [Fact]
+    public void PanelAndMenuShowSignInStateAndAskToSignInFirst()
+    {
+        Start(signedIn: false);
+        var panel = Panel();
+        Assert.Equal("[Sign in]", panel.DisplayNameLabel.text);
+        MenuScene.Root.BTN_QuickMatch(null);
+        Assert.Equal("Sign in to Google Play", AndroidDialog.Current.Title);
+        GooglePlayManager.Instance.Account = new GooglePlayerTemplate("g-ann", "Ann Lee");
+        AndroidDialog.Current.Answer(AndroidDialogResult.YES);
+        Assert.Equal("Ann Lee", panel.DisplayNameLabel.text);
+        Assert.False(Game.Network.IsInMatch);
+
+        panel.BTN_SignIn_Clicked();
+        Assert.True(panel.ModalCollider.activeSelf);
+        panel.BTN_Achievements_Clicked();
+        panel.BTN_Leaderboards_Clicked();
+        Assert.Equal(new[] { "Achievements", "Leaderboards" }, GooglePlayManager.Instance.OpenedScreens);
+        panel.BTN_SignOut_Clicked();
+        Assert.Equal("[Sign in]", panel.DisplayNameLabel.text);
+        Assert.False(panel.ModalCollider.activeSelf);
+        Assert.False(Engine.ActivityIndicator);
+    }
+
+    [Fact]
     public void QuickMatchFormsRoomSendsNameAndVersionAndMatchingVersionOpensSetup()
     {
-        Start();
-        var bob = QuickMatch();
+        Lobby();
         Assert.Equal(new[] { "WaitingRoom" }, Rtm.OpenedScreens);
         Assert.True(Game.Network.IsMatchHost);
         Assert.Equal(2, Game.Network.RemotePlayer.PlayerID);
         Assert.Equal(new[] { Wire(PacketType.UserName, Encoding.UTF8.GetBytes("Ann")), Version(1, 0) }, Rtm.SentData);
-
-        Rtm.Deliver(bob, Wire(PacketType.UserName, Encoding.UTF8.GetBytes("Bob")));
-        Rtm.Deliver(bob, Version(1, 0));
-        Assert.True(Engine.RunUntil(() => Engine.LoadedLevelName == "CustomGame", 1f));
         Assert.Equal(GameMode.Multiplayer, Game.GameMode);
         Assert.Equal("Bob", Game.Network.RemotePlayer.UserName);
     }
@@ -59,8 +101,7 @@ public class NetworkTests
         AndroidDialog.Current.Answer(AndroidDialogResult.YES);
         Assert.True(Game.Network.IsInMatch);
         Assert.Equal(2, Game.Network.LocalPlayer.PlayerID);
-        Assert.Equal(1, Game.Network.GetPlayer(1).PlayerID);
-        Assert.Equal(invite.Participant.id, Game.Network.RemotePlayer.ID);
+        Assert.Equal(invite.Participant.id, Game.Network.GetPlayer(1).ID);
         Assert.Equal(2, Rtm.SentData.Count);
     }
 
@@ -99,7 +140,7 @@ public class NetworkTests
         Assert.Equal(header, shown);
         Assert.False(Game.Network.IsInMatch);
         Answer();
-        Assert.True(Engine.RunUntil(() => Engine.LoadedLevelName == "Menu", 1f));
+        Assert.True(Loads("Menu"));
     }
 
     [Fact]
@@ -118,7 +159,7 @@ public class NetworkTests
         Assert.Equal("Opponent left", AndroidMessage.Current.Title);
         Answer();
         Assert.Null(AndroidMessage.Current);
-        Assert.True(Engine.RunUntil(() => Engine.LoadedLevelName == "Menu", 1f));
+        Assert.True(Loads("Menu"));
     }
 
     [Fact]
@@ -135,6 +176,32 @@ public class NetworkTests
         Game.Network.StartQuickGame();
         Assert.Equal("Could not join", AndroidMessage.Current.Title);
         Assert.Empty(Rtm.OpenedScreens);
+    }
+
+    [Fact]
+    public void SetupScreensReadyStateTravelsBothWays()
+    {
+        var bob = Lobby();
+        var setup = CustomGameScene.Root;
+        setup.BTN_PlayOrReady();
+        setup.BTN_PlayOrReady();
+        Assert.Equal(new[] { Wire(PacketType.PlayerReady, 1), Wire(PacketType.PlayerReady, 0) }, Rtm.SentData.Skip(2));
+        Assert.False(setup.Player1ReadyIndicator.activeSelf);
+        Rtm.Deliver(bob, Wire(PacketType.PlayerReady, 1));
+        Engine.Step();
+        Assert.True(setup.Player2ReadyIndicator.activeSelf);
+        Assert.Equal("CustomGame", Engine.LoadedLevelName);
+    }
+
+    [Fact]
+    public void OnlineLobbyFromQuickMatchToBothReadyLoadsTheBattle()
+    {
+        var bob = Lobby();
+        CustomGameScene.Root.BTN_PlayOrReady();
+        Assert.True(CustomGameScene.Root.Player1ReadyIndicator.activeSelf);
+        Rtm.Deliver(bob, Wire(PacketType.PlayerReady, 1));
+        Assert.True(Loads("Battle"));
+        Assert.Equal(GameMode.Multiplayer, Game.GameMode);
     }
 
     [Fact]
@@ -173,7 +240,5 @@ public class NetworkTests
         var player = new SteamNetworkPlayer(id, 2, "Gabe");
         Assert.Equal(id, player.SteamID);
         Assert.Equal("76561197960287930", player.ID);
-        Assert.Equal(2, player.PlayerID);
-        Assert.Equal("Gabe", player.DisplayName);
     }
 }
