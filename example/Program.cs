@@ -42,6 +42,6 @@ public static class Program
         Console.WriteLine("Battle: {0}", string.Join(" vs ", Game.Controller.Players.ConvertAll(p => p.Name + (p.IsHumanPlayer ? " (human)" : " (computer)"))));
         int turns = 0;
         Game.Controller.CurrentPlayerChanged += player => turns++;
-        Engine.RunUntil(() => turns >= 8, 300.0f);
+        Engine.RunUntil(() => turns >= 16, 300.0f);
     }
 }

@@ -21,7 +21,8 @@ using UnityEngine;
 /// Apply runs one turn in passes. In each pass every behaviour whose conditions are all set
 /// (isFirstPass true only in the first pass of the turn) offers its action, and a spawn action is
 /// offered for each creature of the player's deck (the warlord's creatures when no deck is set)
-/// that the power affords, on a random valid spawn node for it. Of the valid actions the power can
+/// that the power affords, on a random valid spawn node for it, and an attack for each creature
+/// that can hit an enemy unit from where it stands (GetAttackActions). Of the valid actions the power can
 /// pay for, summoning comes first (the kind the player has fewest of on the board, weighted
 /// AIPlayer.MAX_WEIGHT less that number), then the heaviest behaviour action; it is applied and
 /// the next pass begins, until no action is left or MAX_ACTIONS were applied (so an action that
@@ -79,6 +80,7 @@ public class AIBehaviorTree
         for (int i = 0; i < MAX_ACTIONS; i++)
         {
             var actions = GetSpawnActions();
+            actions.AddRange(GetAttackActions());
             foreach (var behavior in _behaviors)
             {
                 if (behavior.Conditions.All(c => c.IsSet(isFirstPass)))
@@ -120,6 +122,27 @@ public class AIBehaviorTree
                 Cost = creature.RavenCost,
                 Weight = AIPlayer.MAX_WEIGHT - Player.Creatures.Count(c => c.Type == creature.Type)
             });
+        }
+        return actions;
+    }
+
+    /// <summary>
+    /// An attack for each fresh creature (healers aside) on the enemy unit with the fewest hit points
+    /// that it can hit from where it stands, weighted AIPlayer.MAX_WEIGHT plus its MinDamage.
+    /// </summary>
+    List<AIAction> GetAttackActions()
+    {
+        var actions = new List<AIAction>();
+        foreach (var creature in PlayerCreatures.Where(c => c.Type != UnitType.Healer && !c.IsSpent))
+        {
+            var target = Enemy.Units.Where(u => creature.CanAttack(u) && creature.CanAttackFromNode(creature.Node, u.Node)).OrderBy(u => u.Hitpoints).FirstOrDefault();
+            if (target == null)
+            {
+                continue;
+            }
+            var action = new AIAttackAction(target) { Cost = creature.GetAttackCost(creature.Node, target.Node), Weight = AIPlayer.MAX_WEIGHT + creature.MinDamage };
+            action.AddCreature(creature, creature.Node);
+            actions.Add(action);
         }
         return actions;
     }
