@@ -130,7 +130,7 @@ public class NetworkTests
 
     [Theory]
     [InlineData(1, 1, "Update required")]
-    [InlineData(0, 0, "Version mismatch")]
+    [InlineData(0, 5, "Version mismatch")]
     public void NewerOrDifferentVersionShowsItsDialogAndLeaves(byte major, byte minor, string header)
     {
         string shown = null;

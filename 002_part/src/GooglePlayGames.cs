@@ -383,7 +383,7 @@ public class GooglePlayGames : IGameNetworkService {
 		if (packet.Type == PacketType.GameVersion) {
 			var major = packet.ReadInt();
 			var minor = packet.ReadInt();
-			if (BuildInfo.MajorVersion < major || BuildInfo.MinorVersion < minor) {
+			if (BuildInfo.MajorVersion < major || (BuildInfo.MajorVersion == major && BuildInfo.MinorVersion < minor)) {
 				// Remote player's version is too new - ask to update
 				var header = Localization.Get("UPDATE_REQUIRED_HEADER");
 				var body = Localization.Get("UPDATE_REQUIRED_BODY");
