@@ -55,7 +55,7 @@ public class CompetitionTests
 		Assert.Equal(Color.red, field.defaultColor);
 
 		field.value = "signup@example.com";
-		dialog.BTN_Confirm();
+		MenuScenes.Press(dialog, "Confirm");
 		Engine.Step();
 		Assert.Equal("Success!|You are now signed up for The Astonishing competitions with the email address\n\n[b]signup@example.com[/b]", Message());
 		Assert.False(dialog.gameObject.activeSelf);

@@ -95,7 +95,7 @@ public class FlowTests
 		GUIMessageDialog.Show("Header", "Body");
 		Tap(KeyCode.Escape);
 		Assert.False(Engine.QuitCalled);
-		Dialog.BTN_OK();
+		MenuScenes.Press(Dialog, "OK");
 		Tap(KeyCode.Escape);
 		Assert.True(Engine.QuitCalled);
 	}
@@ -239,7 +239,7 @@ public class FlowTests
 		Assert.Equal(new[] { true, false, false, true }, items.SelectMany(i => new[] { i.PlayButton.activeSelf, i.LockedIcon.activeSelf }));
 		items[1].BTN_PlayCampaign();
 		Assert.False(Game.IsLoading);
-		items[0].BTN_PlayCampaign();
+		MenuScenes.Press(items[0], "Play");
 		Go("CustomGame");
 		Assert.Same(Resources.Load("Campaigns/Iron Road 1"), Game.CampaignNode);
 		Assert.NotNull(Game.CampaignNode.AIBehavior);

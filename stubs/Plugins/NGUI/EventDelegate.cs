@@ -1,15 +1,26 @@
 // Stands in for NGUI's EventDelegate: a callback kept in the lists that buttons, toggles and inputs run.
+// A prefab names its callback by target and methodName (a public method without parameters).
 using System.Collections.Generic;
+using UnityEngine;
 
+[System.Serializable]
 public class EventDelegate
 {
     public delegate void Callback();
 
+    public MonoBehaviour target;
+    public string methodName;
     private readonly Callback _call;
+
+    public EventDelegate() { }
 
     public EventDelegate(Callback call) { _call = call; }
 
-    public void Execute() { if (_call != null) _call(); }
+    public void Execute()
+    {
+        if (_call != null) _call();
+        else if (target != null) target.GetType().GetMethod(methodName).Invoke(target, null);
+    }
 
     /// <summary>Adds the callback unless the list holds it already.</summary>
     public static EventDelegate Add(List<EventDelegate> list, Callback callback)
