@@ -236,9 +236,9 @@ public class NetworkTests
     [Fact]
     public void SteamPlayerCarriesItsSteamIdAndItsStringAsId()
     {
-        var id = new CSteamID(76561197960287930UL);
-        var player = new SteamNetworkPlayer(id, 2, "Gabe");
+        var id = new CSteamID(76561198000000042UL);
+        var player = new SteamNetworkPlayer(id, 2, "Ann Lee");
         Assert.Equal(id, player.SteamID);
-        Assert.Equal("76561197960287930", player.ID);
+        Assert.Equal("76561198000000042", player.ID);
     }
 }

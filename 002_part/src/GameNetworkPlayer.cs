@@ -39,9 +39,9 @@ public class GameNetworkPlayer {
 	public string DisplayName { get; private set; }
 	public bool IsReady { get; set; }
 	/// <summary>
-	/// Set by whoever loads the battle for this player; false until then.
+	/// Nothing in the game reports a finished load, so this stays false.
 	/// </summary>
-	public bool IsFinishedLoading { get; set; }
+	public bool IsFinishedLoading { get; private set; }
 
 	#endregion
 }

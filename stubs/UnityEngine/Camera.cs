@@ -8,7 +8,7 @@ namespace UnityEngine;
 /// </summary>
 public sealed class Camera : Behaviour
 {
-	public float orthographicSize { get; set; } = 5f;
+	const float orthographicSize = 5f;
 
 	/// <summary>The first enabled camera on an active object.</summary>
 	public static Camera main
@@ -21,7 +21,7 @@ public sealed class Camera : Behaviour
 		}
 	}
 
-	public Ray ScreenPointToRay(Vector3 position) => new(ScreenToWorldPoint(new Vector3(position.x, position.y, 0f)), new Vector3(0, 0, 1));
+	public Ray ScreenPointToRay(Vector3 position) => new(ScreenToWorldPoint(new Vector3(position.x, position.y, 0f)));
 
 	public Vector3 ScreenToWorldPoint(Vector3 position)
 	{

@@ -9,9 +9,7 @@ public sealed class Input
 
 	public static bool anyKey => buttons.Count > 0 || keys.Count > 0;
 	public static Vector3 mousePosition => Engine.MousePosition;
-	public static bool GetMouseButton(int button) => buttons.Contains(button);
 	public static bool GetMouseButtonDown(int button) => buttons.Contains(button) && !lastButtons.Contains(button);
-	public static bool GetMouseButtonUp(int button) => !buttons.Contains(button) && lastButtons.Contains(button);
 	public static bool GetKeyUp(KeyCode key) => !keys.Contains(key) && lastKeys.Contains(key);
 
 	internal static void EndFrame()

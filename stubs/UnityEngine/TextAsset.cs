@@ -5,5 +5,4 @@ public class TextAsset : Object
 {
 	public TextAsset(string text) { this.text = text; }
 	public string text { get; }
-	public override string ToString() => text;
 }

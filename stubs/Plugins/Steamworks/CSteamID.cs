@@ -3,10 +3,10 @@ namespace Steamworks
 {
     public struct CSteamID
     {
-        public CSteamID(ulong value) { Value = value; }
+        readonly ulong _value;
 
-        public ulong Value { get; private set; }
+        public CSteamID(ulong value) { _value = value; }
 
-        public override string ToString() { return Value.ToString(); }
+        public override string ToString() { return _value.ToString(); }
     }
 }
