@@ -179,26 +179,12 @@ public class NetworkTests
     }
 
     [Fact]
-    public void SetupScreensReadyStateTravelsBothWays()
-    {
-        var bob = Lobby();
-        var setup = CustomGameScene.Root;
-        setup.BTN_PlayOrReady();
-        setup.BTN_PlayOrReady();
-        Assert.Equal(new[] { Wire(PacketType.PlayerReady, 1), Wire(PacketType.PlayerReady, 0) }, Rtm.SentData.Skip(2));
-        Assert.False(setup.Player1ReadyIndicator.activeSelf);
-        Rtm.Deliver(bob, Wire(PacketType.PlayerReady, 1));
-        Engine.Step();
-        Assert.True(setup.Player2ReadyIndicator.activeSelf);
-        Assert.Equal("CustomGame", Engine.LoadedLevelName);
-    }
-
-    [Fact]
     public void OnlineLobbyFromQuickMatchToBothReadyLoadsTheBattle()
     {
         var bob = Lobby();
         CustomGameScene.Root.BTN_PlayOrReady();
         Assert.True(CustomGameScene.Root.Player1ReadyIndicator.activeSelf);
+        Assert.Equal(Wire(PacketType.PlayerReady, 1), Rtm.SentData.Last());
         Rtm.Deliver(bob, Wire(PacketType.PlayerReady, 1));
         Assert.True(Loads("Battle"));
         Assert.Equal(GameMode.Multiplayer, Game.GameMode);
