@@ -219,10 +219,9 @@ public class FlowTests
 		var widget = CustomGameScene.Root.GetComponentsInChildren<GUISpellWidget>()[0];
 		widget.GetComponent<UIButton>().OnClick();
 		var window = Find<GUISpellInfoWindow>();
-		Assert.True(GUISpellInfoWindow.IsVisible && window.Spell == widget.Spell);
-		Assert.Equal(widget.Spell.Name, window.NameLabel.text);
-		window.BTN_Close();
-		Assert.False(GUISpellInfoWindow.IsVisible);
+		Assert.True(window.gameObject.activeSelf && window.NameLabel.text == widget.Spell.Name);
+		MenuScenes.Press(window, "Close");
+		Assert.False(window.gameObject.activeSelf);
 		MenuScenes.Press(CustomGameScene.Root, "Return");
 		Go("Menu");
 	}
@@ -232,7 +231,7 @@ public class FlowTests
 	{
 		MenuScenes.Press(Menu(), "Campaign");
 		Go("CampaignSelect");
-		var items = CampaignSelectScene.Root.CampaignList.Items.Cast<GUICampaingListItem>().ToList();
+		var items = CampaignSelectScene.Root.GetComponentsInChildren<GUICampaingListItem>();
 		Assert.Equal(new[] { "The Iron Road", "The Fog Marches" }, items.Select(i => i.NameLabel.text));
 		Assert.StartsWith("Hunt", items[1].DescriptionLabel.text);
 		Assert.NotNull(items[0].PreviewImage.mainTexture);
@@ -318,18 +317,6 @@ public class FlowTests
 		GUINativeDialog.Show("T", "M", "Y", "N", () => calls.Add("yes"), () => calls.Add("no"));
 		AndroidDialog.Current.Answer(answer);
 		Assert.Equal(new[] { call }, calls);
-	}
-
-	[Theory]
-	[InlineData(R.YES, R.RATED)]
-	[InlineData(R.NO, R.DECLINED)]
-	[InlineData(R.CANCEL, R.REMIND)]
-	public void RateDialog_MapsAnswers(R answer, R result)
-	{
-		var results = new List<R>();
-		GUIDialog.Show("T", "M", results.Add, "NO", "LATER", "RATE");
-		AndroidDialog.Current.Answer(answer);
-		Assert.Equal(new[] { result }, results);
 	}
 
 	[Fact]

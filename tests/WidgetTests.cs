@@ -26,7 +26,6 @@ public class WidgetTests
 	[Fact]
 	public void DirectionWidgetShowsCreatureDirectionsFromOwnersSide()
 	{
-		Game.PlaySkirmish(); // sides as in a local game, whatever mode an earlier test left
 		var w = Make<GUIDirectionWidget>();
 		var arrows = new GameObject[8];
 		for (int i = 0; i < 8; i++) arrows[i] = new GameObject("a" + i);

@@ -15,16 +15,6 @@ public class GUISpellInfoWindow : MonoBehaviour
 	private static GUISpellInfoWindow _instance;
 	private Action _onClosed;
 
-	public static bool IsVisible
-	{
-		get { return _instance != null && _instance.gameObject.activeInHierarchy; }
-	}
-
-	/// <summary>
-	/// The spell shown now.
-	/// </summary>
-	public Rune Spell { get; private set; }
-
 	public static void Show(Rune spell, Action onClosed)
 	{
 		if (_instance == null)
@@ -37,7 +27,6 @@ public class GUISpellInfoWindow : MonoBehaviour
 			}
 		}
 
-		_instance.Spell = spell;
 		_instance.NameLabel.text = spell.Name;
 		_instance.DetailsLabel.text = string.Format("{0} {1}, costs {2} raven power", spell.RuneType, spell.Value, spell.RavenCost);
 		_instance._onClosed = onClosed;

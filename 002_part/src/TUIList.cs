@@ -14,14 +14,6 @@ public class TUIList : MonoBehaviour
 
 	private readonly List<TUIListItem> _items = new List<TUIListItem>();
 
-	/// <summary>
-	/// The items now shown, in data order.
-	/// </summary>
-	public IList<TUIListItem> Items
-	{
-		get { return _items; }
-	}
-
 	public void Start()
 	{
 		if (Data != null)
