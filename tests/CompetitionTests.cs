@@ -50,7 +50,8 @@ public class CompetitionTests
 		Assert.StartsWith("Sign up for", Get<UILabel>(dialog, "_headerLabel").text);
 		Assert.Equal("Click here to read the competition rules", Get<UILabel>(dialog, "_competitionRulesLabel").text);
 
-		dialog.BTN_Confirm();
+		field.value = "signup@";
+		MenuScenes.Press(dialog, "Confirm");
 		Assert.StartsWith("Invalid email address|", Message());
 		Assert.Equal(Color.red, field.defaultColor);
 
@@ -85,7 +86,7 @@ public class CompetitionTests
 		Assert.False(Get<UIButton>(dialog, "_cancelButton").gameObject.activeSelf);
 
 		field.value = "after@example.com";
-		dialog.BTN_Confirm();
+		MenuScenes.Press(dialog, "Confirm");
 		Engine.Run(0.1f);
 		CompetitionManager.EmailUpdated -= onUpdated;
 		Assert.Equal("after@example.com", updated);
@@ -150,12 +151,12 @@ public class CompetitionTests
 		PlayFabClientAPI.RegisterPlayFabUser("taken@example.com", null, null);
 		var dialog = OpenFromMenu();
 		Get<UIInput>(dialog, "_textField").value = "TAKEN@example.com";
-		dialog.BTN_Confirm();
+		MenuScenes.Press(dialog, "Confirm");
 		Engine.Step();
 		Assert.Equal("Error|EmailAddressNotAvailable: The email address TAKEN@example.com is already registered.", Message());
 		Assert.False(CompetitionManager.IsEnabled);
 
-		Instance<GUIMessageDialog>().BTN_OK();
+		MenuScenes.Press(Instance<GUIMessageDialog>(), "OK");
 		Assert.True(dialog.gameObject.activeSelf);
 		Assert.StartsWith("Sign up for", Get<UILabel>(dialog, "_headerLabel").text);
 	}
