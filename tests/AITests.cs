@@ -103,21 +103,12 @@ public class AITests
     }
 
     [Fact]
-    public void Computer_without_behaviour_data_ends_its_turn_and_in_the_tutorial_does_nothing()
+    public void Computer_without_behaviour_data_still_ends_its_turn()
     {
         ((Warlord)Resources.Load("Warlords/Mistveil")).AIBehavior = null;
         Battle(true, false);
         ComputerTurn();
         Assert.Empty(p2.Creatures);
-
-        Engine.Reset();
-        Engine.RegisterLevel(4, "Battle", BattleScene.Build);
-        Game.Init();
-        Game.PlayTutorial();
-        Engine.Run(0.5f);
-        Game.Controller.EndTurn();
-        Engine.Run(10f);
-        Assert.Empty(Game.Controller.Players[1].Creatures);
     }
 
     [Fact]
@@ -292,8 +283,12 @@ public class AITests
         enemy.Hitpoints = 3;
         Assert.False(play("Damage").IsReady);
         Assert.True(enemy.IsKilled);
-        play("SetAttributeTo");
-        Assert.Equal(2, other.Hitpoints);
+        other.LinkWith(At(2, 3));                                  // on the Firebolt's tile: no Hex, and no turn held up
+        Play("<AIRuneBehavior RuneType=\"SetAttributeTo\" /><AIMovementBehavior Mode=\"MoveToResource\" />");
+        Assert.True(other.Hitpoints == 10 && p2.Creatures.Any(c => c.Node.IsResourceTile()));
+        game.EndTurn();
+        game.EndTurn();
+        Assert.Same(play("SetAttributeTo"), At(2, 3).RuneEffect.Rune);
     }
 
     [Fact]

@@ -85,6 +85,7 @@ public class BattleTests
         Engine.Run(5f);
 
         Assert.Same(Game.Controller.Players[1], Game.Controller.CurrentPlayer);
+        Assert.Empty(Game.Controller.Players[1].Creatures);
         Assert.False(((Stronghold)UnitAt(0, 8)).PlayerTurnEffect.activeSelf);
     }
 
@@ -110,16 +111,6 @@ public class BattleTests
         Assert.True(game.MoveCreature(warrior, At(2, 3)));
         Assert.Equal(new[] { 2, 2 }, new[] { p1.Stats.NumberOfTurns, p1.Stats.Moves });
         Assert.InRange(p1.Stats.TimeUsedOnTurns, 0.9f, 1.1f);
-    }
-
-    [Fact]
-    public void Computer_player_plays_its_turn_and_hands_it_back()
-    {
-        var game = StartBattle(player2Human: false);
-        game.EndTurn();
-
-        Assert.True(Engine.RunUntil(() => game.CurrentPlayer == game.Players[0], 60f));
-        Assert.Equal(1, game.Players[1].Stats.NumberOfTurns);
     }
 
     [Fact]
@@ -284,6 +275,7 @@ public class BattleTests
         var p1 = game.Players[0];
         var firebolt = p1.Runes[0];
         var keep = UnitAt(2, 8);
+        keep.Hitpoints = 6;
         int begun = 0, ended = 0;
         p1.RuneCastBegin += (r, n) => begun++;
         p1.RuneCastEnd += (r, c, n) => ended++;
@@ -295,13 +287,13 @@ public class BattleTests
         Assert.Equal(new[] { 3, 1, 0 }, new[] { p1.Power, begun, ended });
         Assert.True(Engine.RunUntil(() => !firebolt.IsCasting, 2f));
 
-        Assert.Equal(new[] { 9, 1 }, new[] { keep.Hitpoints, ended });
+        Assert.Equal(new[] { 3, 1 }, new[] { keep.Hitpoints, ended });
         Assert.Same(firebolt, At(2, 8).RuneEffect.Rune);
         firebolt.Cast(At(3, 8));
         Assert.Equal(3, p1.Power);
         game.EndTurn();
         game.EndTurn();                                            // the keep ends its turn on the tile
-        Assert.Equal(6, keep.Hitpoints);
+        Assert.True(keep.IsKilled && At(2, 8).TileTypesMask == TileNode.TileTypes.Obstacle);
         Assert.True(At(2, 8).RuneEffect == null && firebolt.IsReady);
     }
 

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 /// <summary>
 /// The lasting effect of a cast rune on its tile (see Rune for the effects). It is applied to the
 /// unit on the tile when cast and to each unit that arrives there later; ending it lifts the shields
-/// and speeds it gave, gives the tile back its type, and clears it from the tile.
+/// and speeds it gave, gives an obstacle's tile back its type, and clears it from the tile.
 /// </summary>
 public class RuneEffect
 {
@@ -84,7 +84,10 @@ public class RuneEffect
         if (Node.RuneEffect == this)
         {
             Node.RuneEffect = null;
-            Node.TileTypesMask = _tileTypes;
+            if (Rune.RuneType == Rune.Type.Obstacle)
+            {
+                Node.TileTypesMask = _tileTypes;
+            }
         }
     }
 }
