@@ -23,10 +23,10 @@ using UnityEngine;
 /// offered for each creature of the player's deck (the warlord's creatures when no deck is set)
 /// that the power affords, on a random valid spawn node for it, and an attack for each creature
 /// that can hit an enemy unit from where it stands (GetAttackActions). Of the valid actions the power can
-/// pay for (a rune action only on a tile its rune may be cast on), summoning comes first (the kind the player has fewest of on the board, weighted
-/// AIPlayer.MAX_WEIGHT less that number), then the heaviest behaviour action; it is applied and
-/// the next pass begins, until no action is left or MAX_ACTIONS were applied (so an action that
-/// changes nothing cannot hold the turn).
+/// pay for (a rune action only on a tile its rune may be cast on), summoning comes first (the kind
+/// the player has fewest of on the board, weighted AIPlayer.MAX_WEIGHT less that number), then
+/// the heaviest behaviour action; it is applied and the next pass begins, until no action is left
+/// or MAX_ACTIONS were applied (so an action that changes nothing cannot hold the turn).
 /// </summary>
 public class AIBehaviorTree
 {
