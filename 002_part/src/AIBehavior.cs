@@ -95,21 +95,12 @@ public abstract class AIBehavior
 
     public static int GetTileNodeEnvironmentDamage(TileNode node)
     {
-        int damage = GetRuneDamage(node);
-        foreach (var n in node.GetAllInRangeWithUnits(1))
-        {
-            var enemy = n.Units.FirstOrDefault() as Creature;
-            if (enemy != null && enemy.Owner != Player)
-            {
-                damage += enemy.PassiveAreaDamage;
-            }
-        }
-        return damage;
+        return node.GetEndOfTurnDamage(Player);
     }
 
     public static int GetMoveDamage(Creature creature, TileNode node)
     {
-        return GetRuneDamage(node);
+        return node.RuneDamage;
     }
 
     public static bool IsSureDeath(GameUnit unit)
@@ -134,12 +125,6 @@ public abstract class AIBehavior
     {
         return priority == Priority.Low ? creature.MinDamage :
                priority == Priority.High ? creature.MaxDamage : (creature.MinDamage + creature.MaxDamage) / 2;
-    }
-
-    static int GetRuneDamage(TileNode node)
-    {
-        var effect = node.RuneEffect;
-        return effect != null && effect.Rune != null && effect.Rune.RuneType == Rune.Type.Damage ? effect.Rune.Value : 0;
     }
 
     #endregion

@@ -90,9 +90,7 @@ public class GameController : MonoBehaviour
         }
         foreach (var unit in player.Units.ToList())
         {
-            int damage = unit.Node.RuneEffect != null && unit.Node.RuneEffect.Rune.RuneType == Rune.Type.Damage ? unit.Node.RuneEffect.Rune.Value : 0;
-            damage += unit.Node.GetAllInRangeWithUnits(1).SelectMany(n => n.Units).OfType<Creature>().Where(c => c.Owner != player).Sum(c => c.PassiveAreaDamage);
-            unit.Damage(damage);
+            unit.Damage(unit.Node.GetEndOfTurnDamage(player));
         }
         player.OnTurnEnded();
         StartTurn(Players.First(p => p != player));

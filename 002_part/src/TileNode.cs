@@ -17,6 +17,21 @@ public partial class TileNode
 
     public GamePlayer ControlledByPlayer { get; internal set; }
 
+    /// <summary>The value of a damage rune lying here; 0 without one.</summary>
+    public int RuneDamage
+    {
+        get { return RuneEffect != null && RuneEffect.Rune != null && RuneEffect.Rune.RuneType == Rune.Type.Damage ? RuneEffect.Rune.Value : 0; }
+    }
+
+    /// <summary>
+    /// What a unit of player standing here takes at the end of its turn: the damage rune's value
+    /// plus the passive area damage of the enemy creatures around it.
+    /// </summary>
+    public int GetEndOfTurnDamage(GamePlayer player)
+    {
+        return RuneDamage + GetAllInRangeWithUnits(1).SelectMany(n => n.Units).OfType<Creature>().Where(c => c.Owner != player).Sum(c => c.PassiveAreaDamage);
+    }
+
     public bool IsResourceTile()
     {
         var game = Game.Controller;
