@@ -218,7 +218,11 @@ public class BattleTests
     [Fact]
     public void Attack_action_moves_then_strikes_and_a_killed_unit_leaves()
     {
+        PlayerPrefs.SetInt("MuteSFX", 1);                          // Sound off, saved before the start
         var game = StartBattle();
+        var sounds = Fabric.EventManager.Instance;
+        Assert.True(sounds.Muted && sounds.PostedEvents.Count == 0); // the strongholds came unheard
+        Game.MuteSFX = false;
         var p1 = game.Players[0];
         var warrior = Summon("Warrior", p1, 2, 1);
         warrior.LinkWith(At(2, 5));
@@ -234,6 +238,7 @@ public class BattleTests
         Assert.True(Engine.RunUntil(() => !warrior.IsAttacking, 5f));
 
         Assert.True(warrior.Node == At(2, 7) && p1.Power == 0 && keep.IsKilled);
+        Assert.Equal(new[] { "WarriorSpawned", "MistSpireHit", "MistSpireKilled" }, sounds.PostedEvents);
         Assert.Empty(At(2, 8).Units);
         Assert.DoesNotContain(keep, game.Players[1].Units);
         Assert.False(action.IsValid());

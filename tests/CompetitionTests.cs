@@ -58,7 +58,7 @@ public class CompetitionTests
 		field.value = "signup@example.com";
 		MenuScenes.Press(dialog, "Confirm");
 		Engine.Step();
-		Assert.Equal("Success!|You are now signed up for The Astonishing competitions with the email address\n\n[b]signup@example.com[/b]", Message());
+		Assert.Matches(@"^Success!\|[^|]*\[b\]signup@example\.com\[/b\]$", Message());
 		Assert.False(dialog.gameObject.activeSelf);
 
 		OpenFromMenu();

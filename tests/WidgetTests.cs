@@ -1,6 +1,5 @@
 using System.Collections;
 using System.Collections.Generic;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -18,8 +17,6 @@ public class WidgetTests
 	{
 		var go = new GameObject(typeof(T).Name); go.transform.parent = parent; return go.AddComponent<T>();
 	}
-
-	static void Call(object o, string method) { o.GetType().GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(o, null); }
 
 	static GamePlayer Player(int id) { var p = Make<GamePlayer>(); p.PlayerID = id; return p; }
 
@@ -97,14 +94,18 @@ public class WidgetTests
 		var v = Make<GUIImageViewer>();
 		v.Grid = Make<TUIGrid>(v.transform);
 		v.Grid.cellWidth = 100;
-		for (int i = 0; i < 2; i++) Make<GUITextureListItem>(v.Grid.transform);
-		v.NextButton = new GameObject("n"); v.PreviousButton = new GameObject("p"); v.TweenTime = 0.1f;
+		for (int i = 0; i < 3; i++) Make<GUITextureListItem>(v.Grid.transform);
+		var next = Make<UIButton>();
+		next.onClick.Add(new EventDelegate { target = v, methodName = "Next" });
+		v.NextButton = next.gameObject; v.PreviousButton = new GameObject("p"); v.TweenTime = 0.1f;
 		Engine.Step();
 		Assert.True(v.NextButton.activeSelf && !v.PreviousButton.activeSelf);
-		Call(v, "Next");
+		next.OnClick();
 		Engine.Run(0.2f);
 		Assert.True(v.Grid.transform.localPosition == new Vector3(-100, 0, 0));
-		Assert.True(!v.NextButton.activeSelf && v.PreviousButton.activeSelf);
+		Assert.True(v.NextButton.activeSelf && v.PreviousButton.activeSelf);
+		next.OnClick();
+		Assert.False(v.NextButton.activeSelf);
 	}
 
 	[Fact]

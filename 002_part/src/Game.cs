@@ -87,7 +87,17 @@ public static class Game
         }
     }
 
-    public static bool MuteSFX { get { return Pref("MuteSFX"); } set { SetPref("MuteSFX", value); } }
+    /// <summary>Muting mutes the Fabric event manager, which then plays no sound effect.</summary>
+    public static bool MuteSFX
+    {
+        get { return Pref("MuteSFX"); }
+        set
+        {
+            SetPref("MuteSFX", value);
+            Fabric.EventManager.Instance.Muted = value;
+        }
+    }
+
     public static bool Use2DMode { get { return Pref("Use2DMode"); } set { SetPref("Use2DMode", value); } }
 
     #endregion
@@ -97,7 +107,7 @@ public static class Game
 
     /// <summary>
     /// Creates the music player (volume from MuteMusic) and the online service, joins the
-    /// service's events and starts it.
+    /// service's events and starts it; mutes the sound effects by MuteSFX.
     /// </summary>
     public static void Init()
     {
@@ -111,6 +121,7 @@ public static class Game
 
         MusicPlayer = new MusicPlayer("Music");
         MusicPlayer.Volume = MuteMusic ? 0.0f : 1.0f;
+        Fabric.EventManager.Instance.Muted = MuteSFX;
 
         Network = new GooglePlayGames();
         Network.GameStarted += OnGameStarted;

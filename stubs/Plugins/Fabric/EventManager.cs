@@ -1,5 +1,6 @@
 // Stands in for the Fabric audio middleware's EventManager: PostEvent plays nothing, it records the posted
-// event names in PostedEvents. Instance is the manager in the scene; without one, one is made on first use.
+// event names in PostedEvents, none while Muted. Instance is the manager in the scene; without one, one is made
+// on first use and kept across loads.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -10,12 +11,13 @@ namespace Fabric
         private static EventManager _instance;
 
         public readonly List<string> PostedEvents = new List<string>();
+        public bool Muted;
 
         public static EventManager Instance
         {
             get
             {
-                if (_instance == null) _instance = new GameObject("Fabric EventManager").AddComponent<EventManager>();
+                if (_instance == null) DontDestroyOnLoad(_instance = new GameObject("Fabric EventManager").AddComponent<EventManager>());
                 return _instance;
             }
         }
@@ -24,7 +26,7 @@ namespace Fabric
 
         public bool PostEvent(string eventName)
         {
-            PostedEvents.Add(eventName);
+            if (!Muted) PostedEvents.Add(eventName);
             return true;
         }
     }

@@ -1,6 +1,7 @@
 // Stands in for NGUI's EventDelegate: a callback kept in the lists that buttons, toggles and inputs run.
-// A prefab names its callback by target and methodName (a public method without parameters).
+// A prefab names its callback by target and methodName (a method without parameters, whatever its access).
 using System.Collections.Generic;
+using System.Reflection;
 using UnityEngine;
 
 [System.Serializable]
@@ -19,7 +20,7 @@ public class EventDelegate
     public void Execute()
     {
         if (_call != null) _call();
-        else if (target != null) target.GetType().GetMethod(methodName).Invoke(target, null);
+        else if (target != null) target.GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).Invoke(target, null);
     }
 
     /// <summary>Adds the callback unless the list holds it already.</summary>
