@@ -9,12 +9,13 @@ public class BattleTests
         Engine.Reset();
     }
 
-    static GameController StartBattle(bool player2Human = true)
+    static GameController StartBattle(bool player2Human = true, Campaign campaign = null)
     {
+        Engine.RegisterLevel(1, "Menu", () => { });
         Engine.RegisterLevel(2, "CustomGame", () => { });
         Engine.RegisterLevel(4, "Battle", BattleScene.Build);
         Game.Init();
-        Game.PlaySkirmish();
+        if (campaign != null) Game.LoadCampaign(campaign); else Game.PlaySkirmish();
         Engine.RunUntil(() => !Game.IsLoading, 2f);
         Game.IsPlayer1Human = true;
         Game.IsPlayer2Human = player2Human;
@@ -153,6 +154,20 @@ public class BattleTests
         Assert.Equal(new[] { 1, 1, 0 }, new[] { p1.Stats.NumberOfLostStrongholds, p1.Stats.NumberOfLostUnits, p1.Stats.NumberOfLostCreatures });
     }
 
+    [Theory]
+    [InlineData(1, 1)]
+    [InlineData(0, 0)]
+    public void Last_stronghold_lost_ends_the_battle_and_a_campaign_win_completes_its_node(int loser, int next)
+    {
+        var road = (Campaign)Resources.Load("Campaigns/Iron Road");
+        var game = StartBattle(campaign: road);
+
+        game.Players[loser].Units.ToList().ForEach(u => u.Kill());
+        Assert.True(Engine.RunUntil(() => Engine.LoadedLevelName == "Menu" && !Game.IsLoading, 2f));
+        Game.LoadCampaign(road);
+        Assert.Same(road.Nodes[next], Game.CampaignNode);
+    }
+
     [Fact]
     public void Summons_stop_at_the_creature_cap_and_at_tiles_the_creature_cannot_occupy()
     {
@@ -181,6 +196,7 @@ public class BattleTests
         Assert.Equal(0, p1.Power);
         Assert.True(Engine.RunUntil(() => !warrior.IsMoving, 5f));
 
+        Assert.Equal(Quaternion.identity, warrior.transform.rotation);    // walked straight ahead
         Assert.True(warrior.Node == At(2, 4) && At(2, 4).transform.position == warrior.transform.position);
         Assert.Same(p1, At(2, 4).ControlledByPlayer);
         Assert.Equal(7, p1.MaxPower);
@@ -265,6 +281,7 @@ public class BattleTests
         Assert.InRange(keeps[1].Hitpoints, 8, 10);
         Assert.Equal(11, keeps[2].Hitpoints);
         Assert.InRange(warrior.Hitpoints, 6, 8);
+        Assert.Equal(new[] { "Shielded", "-1", "+" + (warrior.Hitpoints - 4) }, new[] { keeps[0], keeps[2], warrior }.Select(u => u.HUDText.Entries.Single().Text));
         Assert.False(game.AttackUnit(wizard, keeps[2], wizard.Node));   // spent
     }
 
@@ -350,6 +367,7 @@ public class BattleTests
         Assert.Equal("10", labels.Last().text);
         Assert.Equal(Color.red, labels.Last().effectColor);
         Assert.Equal(5, labels.Count(l => l.effectColor.Equals(Color.cyan)));
+        Assert.Equal(new[] { 25f, -25f }, new[] { labels.Last(), labels[5] }.Select(l => l.transform.localPosition.x));
         Assert.Equal(Quaternion.Euler(0, 0, 0), warrior.transform.localRotation);
         Assert.Equal(Quaternion.Euler(0, 180f, 0), UnitAt(0, 8).transform.localRotation);
 
@@ -357,7 +375,8 @@ public class BattleTests
         Engine.Step();
         Assert.True(warrior.IsRotating);
         Engine.Run(0.5f);
-        Assert.NotEqual(Quaternion.Euler(0, 0, 0), warrior.transform.rotation);
+        var turned = warrior.transform.rotation;
+        Assert.True(turned.y > 0.6f && turned.x == 0f && turned.z == 0f);    // about y only
         warrior.ResetRotation(0.2f, 0.2f);
         Engine.Run(0.1f);
         Assert.True(warrior.IsRotating);

@@ -188,6 +188,7 @@ public class NetworkTests
         Rtm.Deliver(bob, Wire(PacketType.PlayerReady, 1));
         Assert.True(Loads("Battle"));
         Assert.Equal(GameMode.Multiplayer, Game.GameMode);
+        Assert.Equal(new[] { "Ann", "Bob" }, Game.Controller.Players.Select(p => p.Name));
     }
 
     [Fact]

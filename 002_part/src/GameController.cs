@@ -13,10 +13,14 @@ using UnityEngine;
 ///   strongholds on every tile of their back row (row 0 for side 1, the last row for side 2); LifeForce
 ///   and LifeForceMax are the number of strongholds and each lost stronghold takes one. In a campaign
 ///   the node's behaviour is used by AIPlayer itself. Player 1's turn starts at once.
+///   Online each player also gets the network player with its PlayerID (Game.Network).
 /// - Actions (summon, move, attack, rune cast) are taken only by the player whose turn it is.
 /// - EndTurn: each unit of the ending player standing on a Damage rune's tile takes its Value, and
 ///   each of its units takes the PassiveAreaDamage of every enemy creature around it; then the player's
 ///   turn ends (power refills) and the other player's starts.
+/// - Every placed unit gets its floating HUD text under HUDRoot.go, following the unit.
+/// - When a player's life force reaches 0 the battle is over: in a campaign a win of the human player
+///   completes Game.CampaignNode; then Game loads the menu.
 /// - A resource tile (its index is in ResourceGrid) passes to the player whose creature arrives on it;
 ///   each one a player controls adds one to its MaxPower.
 /// Game.Controller is this controller while the battle scene is loaded.
@@ -162,6 +166,10 @@ public class GameController : MonoBehaviour
         var player = isHuman ? go.AddComponent<GamePlayer>() : go.AddComponent<AIPlayer>();
         player.PlayerID = id;
         player.Map = Map;
+        if (Game.GameMode == GameMode.Multiplayer)
+        {
+            player.NetworkPlayer = Game.Network.GetPlayer(id);
+        }
         player.Warlord = warlord;
         player.CreatureDeck = new List<Creature>(warlord.Creatures);
         player.MaxPower = StartingPower;
@@ -183,6 +191,10 @@ public class GameController : MonoBehaviour
         {
             // full hitpoints from the start, not only once the unit's Start has run
             unit.Hitpoints = unit.StartHitpoints;
+            var hud = new GameObject("HUDText");
+            hud.transform.parent = HUDRoot.go.transform;
+            hud.AddComponent<UIFollowTarget>().target = unit.transform;
+            unit.HUDText = hud.AddComponent<HUDText>();
         }
         return unit;
     }
@@ -282,7 +294,20 @@ public class GameController : MonoBehaviour
         if (unit is Stronghold)
         {
             gameUnit.Owner.LifeForce--;
+            if (gameUnit.Owner.LifeForce == 0)
+            {
+                EndBattle(Players.First(p => p != gameUnit.Owner));
+            }
         }
+    }
+
+    private void EndBattle(GamePlayer winner)
+    {
+        if (Game.CampaignNode != null && winner.IsHumanPlayer)
+        {
+            Game.CampaignNode.IsCompleted = true;
+        }
+        Game.LoadMenu();
     }
 
     #endregion

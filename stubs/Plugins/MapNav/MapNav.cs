@@ -5,7 +5,8 @@ using UnityEngine;
 /// <summary>
 /// The board: nodesXCount columns by nodesYCount rows of TileNodes, created as children the first
 /// time <see cref="nodes"/> is read. The array is row-major (Idx = column + row * nodesXCount);
-/// row r, column c stands at world position (r * TileSize, c * TileSize), so rows advance along x.
+/// the board lies flat (y is up): row r, column c stands at world position (c * TileSize, 0, r * TileSize),
+/// so a row runs along x and a column along z.
 /// </summary>
 public class MapNav : MonoBehaviour
 {
@@ -44,7 +45,7 @@ public class MapNav : MonoBehaviour
         {
             var go = new GameObject("Tile " + i);
             go.transform.parent = transform;
-            go.transform.position = new Vector3((i / nodesXCount) * TileSize, (i % nodesXCount) * TileSize);
+            go.transform.position = new Vector3((i % nodesXCount) * TileSize, 0f, (i / nodesXCount) * TileSize);
             go.AddComponent<Collider>();
             var node = go.AddComponent<TileNode>();
             node.Init(this, i);
