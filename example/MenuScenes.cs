@@ -77,6 +77,7 @@ public static class SplashScene
 public static class MenuScene
 {
     public static GUIRootMenu Root;
+    public static GUINetworkServicePanel Panel;
 
     public static void Build()
     {
@@ -87,7 +88,8 @@ public static class MenuScene
         var buttons = menu.ButtonTable = MenuScenes.Add<UITable>(menu.Content.transform, "Buttons");
         MenuScenes.Button(menu, buttons, "Campaign", menu.BTN_Campaign);
         MenuScenes.Button(menu, buttons, "Skirmish", menu.BTN_Skirmish);
-        MenuScenes.Button(menu, buttons, "Tutorial", menu.BTN_Tutorial);
+        // Outside Content, which stays hidden until the tutorial has been played.
+        MenuScenes.Button(menu, menu, "Tutorial", menu.BTN_Tutorial);
         MenuScenes.Button(menu, buttons, "MultiplayerLocal", menu.BTN_MultiplayerLocal);
         MenuScenes.Button(buttons, "QuickMatch", () => menu.BTN_QuickMatch(null));
         MenuScenes.Button(buttons, "InviteFriend", menu.BTN_InviteFriend);
@@ -99,6 +101,13 @@ public static class MenuScene
         menu.MusicOptionToggle = MenuScenes.Toggle(menu.Content.transform, "Music", !Game.MuteMusic, menu.OnMusicMuteToggleChanged);
         menu.SoundOptionToggle = MenuScenes.Toggle(menu.Content.transform, "Sound", !Game.MuteSFX, menu.OnSFXMuteToggleChanged);
         menu.Use2DModeToggle = MenuScenes.Toggle(menu.Content.transform, "2D", Game.Use2DMode, menu.On2DModeToggleChanged);
+        var panel = Panel = MenuScenes.Add<GUINetworkServicePanel>(menu, "Network Panel");
+        panel.DisplayNameLabel = MenuScenes.Button(panel, "SignIn", panel.BTN_SignIn_Clicked).gameObject.AddComponent<UILabel>();
+        var signedIn = (panel.SignedInButtons = MenuScenes.Node("SignedInButtons", panel)).transform;
+        MenuScenes.Button(signedIn, "Achievements", panel.BTN_Achievements_Clicked);
+        MenuScenes.Button(signedIn, "Leaderboards", panel.BTN_Leaderboards_Clicked);
+        MenuScenes.Button(signedIn, "SignOut", panel.BTN_SignOut_Clicked);
+        panel.ModalCollider = MenuScenes.Button(panel, "ModalCollider", panel.ModalCollider_Clicked).gameObject;
         go.SetActive(true);
         Root = menu;
     }

@@ -23,6 +23,7 @@ public static class Program
         Engine.Run(2.5f);
         var menu = MenuScene.Root;
         Console.WriteLine("Menu buttons: {0}", string.Join(", ", Array.ConvertAll(menu.GetComponentsInChildren<UIButton>(), b => b.name)));
+        Console.WriteLine("Network panel: {0}", MenuScene.Panel.DisplayNameLabel.text);
         Console.WriteLine("Options: music {0}, sound {1}, 2D {2}; menu track playing {3}", menu.MusicOptionToggle.value, menu.SoundOptionToggle.value, menu.Use2DModeToggle.value, Game.MusicPlayer.IsPlaying);
         if (AndroidDialog.Current != null)
         {

@@ -65,7 +65,6 @@ public class FlowTests
 
 	[Theory]
 	[InlineData("Campaign", "CampaignSelect", GameMode.Campaign, false)]
-	[InlineData("Tutorial", "Battle", GameMode.Tutorial, false)]
 	[InlineData("MultiplayerLocal", "CustomGame", GameMode.MultiplayerLocal, true)]
 	public void Menu_ButtonsOpenSceneWithModeAndSides(string button, string level, GameMode mode, bool secondHuman)
 	{
@@ -105,11 +104,11 @@ public class FlowTests
 	{
 		PlayerPrefs.SetInt("HasPlayedTutorial", 0);
 		FirstRun(true);
-		Assert.False(Menu().Content.activeSelf);
-		Assert.True(AndroidDialog.Current == null);
-		Game.PlayTutorial();
+		var menu = Menu();
+		Assert.True(!menu.Content.activeSelf && AndroidDialog.Current == null);
+		MenuScenes.Press(menu, "Tutorial");
 		Go("Battle");
-		Assert.True(Menu().Content.activeSelf);
+		Assert.True(Game.GameMode == GameMode.Tutorial && Menu().Content.activeSelf);
 	}
 
 	[Theory]

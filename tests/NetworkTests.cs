@@ -34,16 +34,6 @@ public class NetworkTests
         return bob;
     }
 
-    static GUINetworkServicePanel Panel()
-    {
-        var panel = new GameObject("Network Panel").AddComponent<GUINetworkServicePanel>();
-        panel.DisplayNameLabel = new GameObject("Name").AddComponent<UILabel>();
-        panel.SignedInButtons = new GameObject("Signed In Buttons");
-        panel.ModalCollider = new GameObject("Modal Collider");
-        Engine.Step();
-        return panel;
-    }
-
     static byte[] Wire(PacketType type, params byte[] payload) { return new[] { (byte)type }.Concat(payload).ToArray(); }
 
     static byte[] Version(byte major, byte minor) { return Wire(PacketType.GameVersion, major, 0, 0, 0, minor, 0, 0, 0); }
@@ -60,7 +50,8 @@ public class NetworkTests
     public void PanelAndMenuShowSignInStateAndAskToSignInFirst()
     {
         Start(signedIn: false);
-        var panel = Panel();
+        Engine.Step();
+        var panel = MenuScene.Panel;
         Assert.Equal("[Sign in]", panel.DisplayNameLabel.text);
         MenuScene.Root.BTN_QuickMatch(null);
         Assert.Equal("Sign in to Google Play", AndroidDialog.Current.Title);
@@ -69,27 +60,36 @@ public class NetworkTests
         Assert.Equal("Ann Lee", panel.DisplayNameLabel.text);
         Assert.False(Game.Network.IsInMatch);
 
-        panel.BTN_SignIn_Clicked();
-        Assert.True(panel.ModalCollider.activeSelf);
-        panel.BTN_Achievements_Clicked();
-        panel.BTN_Leaderboards_Clicked();
+        foreach (var button in new[] { "SignIn", "ModalCollider", "SignIn", "Achievements", "Leaderboards" }) MenuScenes.Press(panel, button);
         Assert.Equal(new[] { "Achievements", "Leaderboards" }, GooglePlayManager.Instance.OpenedScreens);
-        panel.BTN_SignOut_Clicked();
+        Assert.True(panel.ModalCollider.activeSelf);
+        MenuScenes.Press(panel, "SignOut");
         Assert.Equal("[Sign in]", panel.DisplayNameLabel.text);
         Assert.False(panel.ModalCollider.activeSelf);
+        MenuScenes.Press(panel, "SignIn");
+        Assert.Equal("Ann Lee", panel.DisplayNameLabel.text);
         Assert.False(Engine.ActivityIndicator);
     }
 
     [Fact]
-    public void QuickMatchFormsRoomSendsNameAndVersionAndMatchingVersionOpensSetup()
+    public void QuickMatchFormsRoomSendsNameAndVersionAndMatchingVersionOpensSetupWhoseReturnLeaves()
     {
-        Lobby();
+        var bob = Lobby();
         Assert.Equal(new[] { "WaitingRoom" }, Rtm.OpenedScreens);
         Assert.True(Game.Network.IsMatchHost);
         Assert.Equal(2, Game.Network.RemotePlayer.PlayerID);
         Assert.Equal(new[] { Wire(PacketType.UserName, Encoding.UTF8.GetBytes("Ann")), Version(1, 0) }, Rtm.SentData);
         Assert.Equal(GameMode.Multiplayer, Game.GameMode);
         Assert.Equal("Bob", Game.Network.RemotePlayer.UserName);
+        Rtm.Deliver(bob, Wire(PacketType.PlayerReady, 1));
+        MenuScenes.Press(CustomGameScene.Root, "Return");
+        Assert.Equal(GP_RTM_RoomStatus.ROOM_STATUS_NONE, Rtm.currentRoom.status);
+        Assert.Null(AndroidMessage.Current);
+        Assert.True(Loads("Menu"));
+        Game.PlaySkirmish();
+        Assert.True(Loads("CustomGame"));
+        Engine.Step();
+        Assert.False(CustomGameScene.Root.Player2ReadyIndicator.activeSelf);
     }
 
     [Fact]
@@ -121,7 +121,6 @@ public class NetworkTests
         Assert.Single(invitations.Declined);
 
         Game.Network.LeaveGame();
-        Answer();
         Game.Network.InvitePlayers();
         Rtm.OpponentJoins("g-bob", "Bob Stone");
         Assert.True(Game.Network.IsInMatch);
@@ -133,14 +132,12 @@ public class NetworkTests
     [InlineData(0, 5, "Version mismatch")]
     public void NewerOrDifferentVersionShowsItsDialogAndLeaves(byte major, byte minor, string header)
     {
-        string shown = null;
-        GooglePlayRTM.ActionLeftRoom += result => shown = AndroidMessage.Current.Title;
         Start();
         Rtm.Deliver(QuickMatch(), Version(major, minor));
-        Assert.Equal(header, shown);
+        Assert.Equal(header, AndroidMessage.Current.Title);
         Assert.False(Game.Network.IsInMatch);
         Answer();
-        Assert.True(Loads("Menu"));
+        Assert.True(Game.IsLoading && Loads("Menu"));
     }
 
     [Fact]
@@ -150,8 +147,7 @@ public class NetworkTests
         Game.Network.InvitePlayers();
         Rtm.OpponentDeclines("g-bob");
         Assert.False(Game.Network.IsInMatch);
-        Assert.Equal("Disconnected", AndroidMessage.Current.Title);
-        Answer();
+        Assert.Null(AndroidMessage.Current);
 
         QuickMatch();
         Rtm.OpponentLeaves();
@@ -188,6 +184,8 @@ public class NetworkTests
         Rtm.Deliver(bob, Wire(PacketType.PlayerReady, 1));
         Assert.True(Loads("Battle"));
         Assert.Equal(GameMode.Multiplayer, Game.GameMode);
+        Rtm.LeaveRoom(); // the room is lost
+        Assert.Equal("Disconnected", AndroidMessage.Current.Title);
     }
 
     [Fact]

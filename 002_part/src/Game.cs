@@ -32,6 +32,8 @@ public static class Game
     /// </summary>
     static GameObject _root;
     static bool _isReturningToMenu;
+    /// <summary>From the online game's start (versions matched) until the menu loads.</summary>
+    static bool _isOnlineGameRunning;
     static GameMode _gameMode;
     static CampaignNode _campaignNode;
 
@@ -106,6 +108,7 @@ public static class Game
         IsLoading = false;
         IsInputEnabled = true;
         _isReturningToMenu = false;
+        _isOnlineGameRunning = false;
         _gameMode = GameMode.Campaign;
         _campaignNode = null;
 
@@ -126,9 +129,15 @@ public static class Game
         IsInputEnabled = enable;
     }
 
+    /// <summary>
+    /// Leaves a running online game (the other side sees the opponent leave); leaving so is no
+    /// lost connection.
+    /// </summary>
     public static void LoadMenu()
     {
         _campaignNode = null;
+        _isOnlineGameRunning = false;
+        if (Network.IsInMatch) { Network.LeaveGame(); }
         LoadLevel(LEVEL_MENU);
     }
 
@@ -244,6 +253,7 @@ public static class Game
     {
         Handheld.StopActivityIndicator();
         EnableInput(true);
+        _isOnlineGameRunning = true;
         Play(GameMode.Multiplayer, LEVEL_CUSTOM_GAME);
     }
 
@@ -264,9 +274,13 @@ public static class Game
         }
     }
 
+    /// <summary>
+    /// Told only for a running online game: a room left on purpose, or after the service's own
+    /// version dialog, or before the game started, ends quietly.
+    /// </summary>
     static void OnDisconnected()
     {
-        ReturnToMenu("DISCONNECTED");
+        if (_isOnlineGameRunning) { ReturnToMenu("DISCONNECTED"); }
     }
 
     static void OnPlayerDisconnected()
