@@ -177,6 +177,11 @@ public class AITests
         var third = Put(p2, "Warrior", 4, 7);
         Play("<AIMovementBehavior Mode=\"MoveTowardsEnemyStronghold\" />");
         Assert.True(third.Node.Y < 7);
+
+        var capped = Put(p2, "Warrior", 2, 7);                    // a move costing more than 1 is out, whatever it reaches
+        p2.Power = 3;
+        Play("<AIMovementBehavior OffensiveRate=\"100\" MaxCost=\"1\" ResourceWeight=\"5\" />");
+        Assert.Equal(1, At(2, 7).DistanceTo(capped.Node));
     }
 
     [Fact]
@@ -309,7 +314,7 @@ public class AITests
     public void Conditions_compare_damage_guard_the_home_row_roll_once_and_read_power_and_runes()
     {
         Battle(true, true);
-        Put(p1, "Warrior", 2, 7);
+        var first = Put(p1, "Warrior", 2, 7);
         game.EndTurn();
         Put(p2, "Warrior", 2, 5);
         Put(p2, "Warrior", 0, 5);
@@ -322,6 +327,9 @@ public class AITests
         Assert.True(guard.IsSet(true));
         Put(p2, "Warrior", 3, 7);
         Assert.False(guard.IsSet(true));
+        first.Hitpoints = 1;                                       // killable, yet a later enemy stands alone
+        Put(p1, "Warrior", 0, 7);
+        Assert.True(guard.IsSet(true));
 
         Assert.Equal(new[] { false, true, true }, new[] { new AIRandomCondition { SuccessFactor = 0 }.IsSet(true), new AIRandomCondition { SuccessFactor = 0 }.IsSet(false), new AIRandomCondition { SuccessFactor = 100 }.IsSet(true) });
         Func<AIRavenpowerCondition.RavenPowerMode, CompareType, int, bool> power = (mode, compare, amount) => new AIRavenpowerCondition { Mode = mode, Compare = compare, RavenPowerAmount = amount }.IsSet(true);

@@ -258,6 +258,10 @@ public class BattleTests
         Assert.Empty(At(2, 8).Units);
         Assert.DoesNotContain(keep, game.Players[1].Units);
         Assert.False(action.IsValid());
+        var loose = (GameUnit)Object.Instantiate(Resources.Load("Units/Warrior", typeof(Creature))); // no owner
+        loose.LinkWith(At(0, 4));
+        Engine.Step();
+        Assert.Equal("WarriorSpawned", sounds.PostedEvents.Last());
     }
 
     [Fact]

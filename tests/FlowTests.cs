@@ -169,6 +169,15 @@ public class FlowTests
 		Engine.Step();
 		player.Stop();
 		Assert.False(player.IsPlaying || sources[0].isPlaying);
+		player.Play(next, 0f);                                     // at once again: one loop plays on
+		Engine.Run(12f);
+		Assert.True(sources[1].isPlaying && !sources[0].isPlaying);
+		Engine.Run(7.5f);                                          // source 0 waits for its turn
+		player.Stop(true, 1f);
+		Engine.Run(0.3f);
+		Assert.True(sources[1].isPlaying && sources[1].volume < 1f);
+		Engine.Run(0.5f);
+		Assert.False(sources[0].isPlaying);
 	}
 
 	[Fact]
@@ -284,7 +293,10 @@ public class FlowTests
 		Assert.Equal("NO", Dialog.NoButtonLabel.text);
 		Dialog.BTN_No();
 		Dialog.BTN_OK();
-		Assert.Equal(new[] { "ok", "no" }, calls);
+		GUIMessageDialog.Show("H", "B", () => GUIMessageDialog.Show("Next", "B", () => calls.Add("next")));
+		Dialog.BTN_OK();
+		Dialog.BTN_OK();
+		Assert.Equal(new[] { "ok", "no", "next" }, calls);
 	}
 
 	[Fact]
@@ -307,7 +319,7 @@ public class FlowTests
 
 	[Theory]
 	[InlineData(R.YES, "yes")]
-	[InlineData(R.USER_TOUCHED_OUTSIDE_DIALOG_WINDOW, "yes")]
+	[InlineData(R.USER_TOUCHED_OUTSIDE_DIALOG_WINDOW, "no")]
 	[InlineData(R.NO, "no")]
 	[InlineData(R.CLOSED, "no")]
 	public void NativeDialog_MapsAnswersToYesOrNo(R answer, string call)

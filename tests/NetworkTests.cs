@@ -68,7 +68,7 @@ public class NetworkTests
         Assert.False(panel.ModalCollider.activeSelf);
         MenuScenes.Press(panel, "SignIn");
         Assert.Equal("Ann Lee", panel.DisplayNameLabel.text);
-        Assert.False(Engine.ActivityIndicator);
+        Assert.True(!Engine.ActivityIndicator && Game.IsInputEnabled);
     }
 
     [Fact]
@@ -81,6 +81,9 @@ public class NetworkTests
         Assert.Equal(new[] { Wire(PacketType.UserName, Encoding.UTF8.GetBytes("Ann")), Version(1, 0) }, Rtm.SentData);
         Assert.Equal(GameMode.Multiplayer, Game.GameMode);
         Assert.Equal("Bob", Game.Network.RemotePlayer.UserName);
+        GooglePlayConnection.Instance.Disconnect();                // the sign-in drops and comes back in the match
+        GooglePlayConnection.Instance.Connect();
+        Assert.True(Game.Network.IsMatchHost && Game.Network.RemotePlayer.UserName == "Bob");
         Rtm.Deliver(bob, Wire(PacketType.PlayerReady, 1));
         MenuScenes.Press(CustomGameScene.Root, "Return");
         Assert.Equal(GP_RTM_RoomStatus.ROOM_STATUS_NONE, Rtm.currentRoom.status);

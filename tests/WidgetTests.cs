@@ -145,11 +145,10 @@ public class WidgetTests
 	[Fact]
 	public void SelectionIndicatorFollowsTargetAndHidesWithout()
 	{
-		var ind = Make<GameUnitSelectionIndicator>();
-		var r = ind.gameObject.AddComponent<Renderer>();
+		var r = Make<Renderer>();
+		var ind = r.gameObject.AddComponent<GameUnitSelectionIndicator>();
 		ind.Offset = Vector3.up;
-		Engine.Step(); // Start hides it
-		ind.Target = new GameObject("t").transform;
+		ind.Target = new GameObject("t").transform; // before the first frame
 		ind.Target.position = Vector3.right;
 		Engine.Step();
 		Assert.True(r.enabled && ind.transform.position == Vector3.right + Vector3.up);

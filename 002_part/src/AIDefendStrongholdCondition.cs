@@ -51,13 +51,13 @@ public class AIDefendStrongholdCondition : AIBehaviorCondition
                 continue;
             }
 
-			// If any of our non-healers can kill this enemy outright with minimum damage, the
-			// whole check stops and reports no threat, even for enemies not yet examined.
+			// If any of our non-healers can kill this enemy outright with minimum damage, it is no
+			// threat; the other enemies are still examined.
 			bool canPlayerKillEnemy = AIBehaviorTree.Current.PlayerCreatures.Any(c => c.Type != UnitType.Healer && c.CanAttack(enemy) && c.MinDamage >= enemy.Hitpoints);
             
             if(canPlayerKillEnemy)
             {
-                break;
+                continue;
             }
 
 			var enemyZIdx = GetZIndex(enemy.Node);

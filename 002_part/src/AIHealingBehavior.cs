@@ -124,10 +124,10 @@ public class AIHealingBehavior : AIBehavior
 	/// <param name="healers">Healers.</param>
 	private AIAction FindDefensiveHealing(IEnumerable<Creature> healers)
     {
-        // Sorted ascending, so the first entry is the lowest hitpoints, not the highest.
+        // Sorted ascending, so the last entry holds the highest hitpoints and serves as the scale.
         var playerCreatures = AIBehaviorTree.Current.PlayerCreatures.OrderBy(c => c.Hitpoints).ToList();
 		var actions = new List<AIAction>();
-        var maxHitpoints = playerCreatures.Count != 0 ? playerCreatures[0].Hitpoints : 0;
+        var maxHitpoints = playerCreatures.Count != 0 ? playerCreatures[playerCreatures.Count - 1].Hitpoints : 0;
 		var playerPower = AIBehaviorTree.Current.Player.Power;
         
         foreach (var healer in healers)
@@ -160,8 +160,8 @@ public class AIHealingBehavior : AIBehavior
 
                 var a = new AIAttackAction(tc);
                 a.Cost = dmgCost;
-                // Weight grows as the target's hitpoints fall below the first entry's hitpoints;
-                // with that ordering the first entry itself scores 0.
+                // Weight grows as the target's hitpoints fall below the highest hitpoints; the
+                // healthiest creature itself scores 0.
                 a.Weight = (int)((1f - (float)tc.Hitpoints / maxHitpoints) * HitpointWeight);
                 a.Weight += (int)((1f - dmgCost / 10f) * CostWeight);
                 a.AddCreature(healer, node);

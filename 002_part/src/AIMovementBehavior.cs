@@ -117,11 +117,12 @@ public class AIMovementBehavior : AIBehavior
                 }
 
 				// The creature is placed on the candidate node temporarily so GetNodes computes
-				// reach from there; it is restored after the inner loop.
+				// reach from there; it is restored at once for the next candidate.
 				creature.Node = node;
 				List<TileNode> nodeMovement;
 				List<TileNode> availableNodes;
 				creature.GetNodes(out nodeMovement, out availableNodes, AIBehavior.Player.MaxPower);
+				creature.Node = orgNode;
 
 				var fights = 0;
 				foreach (var n in availableNodes)

@@ -89,7 +89,7 @@ public class AIPlayer : GamePlayer
 
             if (_game != null && _game.Players != null)
             {
-                _enemy = _game.Players.Where(p => p != this).First();
+                _enemy = _game.Players.Where(p => p != this).FirstOrDefault();
             }
             yield return new WaitForSeconds(1);
         }

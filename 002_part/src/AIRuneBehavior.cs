@@ -149,9 +149,9 @@ public class AIRuneBehavior : AIBehavior
                 bool sureKill = c.Hitpoints <= rune.Value;
                 AIRuneAction a = new AIRuneAction(rune, c.Node);
                 a.Cost = rune.RavenCost;
-                // Integer division: Value 3 on 5 hitpoints gives 0, so non-lethal hits only score
-                // through the cost bonus unless Value is at least the hitpoints.
-                a.Weight = sureKill ? KILL_WEIGHT : (rune.Value / c.Hitpoints) * Weight;
+                // Non-lethal hits score by the share of hitpoints taken: Value 3 on 5 hitpoints
+                // gives 0.6 of Weight.
+                a.Weight = sureKill ? KILL_WEIGHT : (int)((float)rune.Value / c.Hitpoints * Weight);
                 a.Weight += (int)((1f - ((float)rune.RavenCost / (float)RavenPower)) * CostWeight);
                 ret.Add(a);
 
@@ -331,8 +331,8 @@ public class AIRuneBehavior : AIBehavior
 
     AIAction FindSpeedActions( Rune rune )
     {
-        // A Value below 1 is treated as a slowing rune for own units; otherwise it speeds up the
-        // strongest enemy melee-type unit as written.
+        // The Value becomes the SpeedFactor that multiplies move costs: below 1 it speeds up own
+        // units; otherwise it slows the strongest enemy melee-type unit.
         if (rune.Value < 1)
         {
             List<Creature> creatures = Creatures.Where(c => c.Type != UnitType.Ranger && c.Type != UnitType.Healer && c.Type != UnitType.Wizard)

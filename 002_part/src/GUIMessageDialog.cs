@@ -111,16 +111,16 @@ public class GUIMessageDialog : MonoBehaviour
 	/// </summary>
 	public void BTN_OK()
 	{
-		// The dialog is hidden before the callback runs, so the callback may call Show again. The
-		// stored callbacks are then cleared, which also drops any that such a Show set.
+		// The dialog is hidden and its callbacks cleared before the callback runs, so the callback
+		// may call Show again with callbacks of its own.
 		Hide();
-		if (_acceptedCallback != null)
-		{
-			_acceptedCallback();
-		}
-
+		var accepted = _acceptedCallback;
 		_acceptedCallback = null;
 		_rejectedCallback = null;
+		if (accepted != null)
+		{
+			accepted();
+		}
 	}
 
 	/// <summary>
@@ -129,13 +129,13 @@ public class GUIMessageDialog : MonoBehaviour
 	public void BTN_No()
 	{
 		Hide();
-		if (_rejectedCallback != null)
-		{
-			_rejectedCallback();
-		}
-
+		var rejected = _rejectedCallback;
 		_acceptedCallback = null;
 		_rejectedCallback = null;
+		if (rejected != null)
+		{
+			rejected();
+		}
 	}
 	#endregion // Button Handlers
 }

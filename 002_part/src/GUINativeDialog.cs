@@ -47,8 +47,6 @@ public static class GUINativeDialog
 			switch (result) 
 			{
 			case AndroidDialogResult.YES: 
-			// Touching outside the dialog counts as yes.
-			case AndroidDialogResult.USER_TOUCHED_OUTSIDE_DIALOG_WINDOW:
 				if (yesCallback != null)
 				{
 					yesCallback();
@@ -56,9 +54,10 @@ public static class GUINativeDialog
 				break;
 			case AndroidDialogResult.NO: 
 			case AndroidDialogResult.CANCEL: 
-			// CLICKED and CLOSED count as no, the same as NO and CANCEL.
+			// CLICKED, CLOSED and touching outside the dialog count as no, the same as NO and CANCEL.
 			case AndroidDialogResult.CLICKED: 
 			case AndroidDialogResult.CLOSED:
+			case AndroidDialogResult.USER_TOUCHED_OUTSIDE_DIALOG_WINDOW:
 				if (noCallback != null)
 				{
 					noCallback();

@@ -84,6 +84,7 @@ public class GUINetworkServicePanel : MonoBehaviour
 	private void OnAuthenticationChanged(IGameNetworkService gameNetworkService)
 	{
 		Handheld.StopActivityIndicator();
+		Game.EnableInput(true);
 
 		if (gameNetworkService.IsSignedIn)
 		{

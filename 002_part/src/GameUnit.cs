@@ -294,7 +294,7 @@ public class GameUnit : NaviUnit
 
     public virtual void Reset()
     {
-        if (_health == null)
+        if (_health == null || Owner == null)
         {
             return;
         }
@@ -403,12 +403,13 @@ public class GameUnit : NaviUnit
         var startRotation = transform.rotation;
         while (turn > 0f)
         {
-            // Interpolation runs from 0 to nearly 1 and the loop stops once the time is used up,
-            // so the rotation may stop just short of the target. A time of 0 skips the loop.
+            // Interpolation runs from 0 to nearly 1 and the loop stops once the time is used up;
+            // the target itself is set after it. A time of 0 skips the loop.
             transform.rotation = Quaternion.Lerp(startRotation, rotation, 1f - turn / timeInSeconds);
             turn -= Time.deltaTime;
             yield return null;
         }
+        transform.rotation = rotation;
         IsRotating = false;
     }
 

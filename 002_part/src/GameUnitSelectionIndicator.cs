@@ -25,7 +25,7 @@ public class GameUnitSelectionIndicator : MonoBehaviour
         }
     }
 
-    public void Start()
+    public void Awake()
     {
         _transform = transform;
         _renderer = renderer;

@@ -265,9 +265,14 @@ public class GooglePlayGames : IGameNetworkService {
 			var userName = player.name.Trim().Split(' ')[0];
 			_localPlayer = new GameNetworkPlayer(player.playerId, userName, player.name.Trim());
 
-			// A sign-in during a match re-sends the name so the opponent sees the update.
-			if (IsInMatch)
+			// A sign-in during a match takes the local player's place, which StartGame put first,
+			// with its PlayerID and ready flag, and re-sends the name so the opponent sees it.
+			if (IsInMatch) {
+				_localPlayer.PlayerID = _players[0].PlayerID;
+				_localPlayer.IsReady = _players[0].IsReady;
+				_players[0] = _localPlayer;
 				Send(PacketType.UserName, Encoding.UTF8.GetBytes(_localPlayer.UserName));
+			}
 		}
 
 		if (AuthenticationChanged != null)

@@ -6,6 +6,7 @@ public class MusicPlayer
     private GameObject _go;
     private AudioSource[] _sources;
     private int _currentSource;
+    private int _playCount;
     private float _volume;
 
     private readonly string _name;
@@ -129,6 +130,8 @@ public class MusicPlayer
             Debug.LogError("Clip not set in track!");
             yield break;
         }
+        // A later PlayRoutine takes over the sources; this one then ends its loop.
+        int play = ++_playCount;
 
         if (IsPlaying)
         {
@@ -156,6 +159,7 @@ public class MusicPlayer
         Sources[1].clip = track.Clip;
         _currentSource = 0;
         Sources[1].Stop();
+        Sources[0].timeSamples = track.SamplesPadding;
         Sources[0].Play();
 
         // schedule the source to start playing just before the clip ends
@@ -180,13 +184,14 @@ public class MusicPlayer
             }
         }
 
-        while (IsPlaying)
+        while (IsPlaying && play == _playCount)
         {
             double time = AudioSettings.dspTime;
             // see if it's time to start the next loop
             if (time + 1.0 > nextSourceTime)
             {
                 _currentSource = 1 - _currentSource; // toggle between 0 and 1
+                Sources[_currentSource].timeSamples = track.SamplesPadding;
                 Sources[_currentSource].PlayScheduled(nextSourceTime);
                 if (Game.DebugAudio)
                 {
@@ -198,7 +203,12 @@ public class MusicPlayer
             yield return null;
         }
 
-        // The current source is left to a fading Stop, which stops it when the fade ends.
+        // The source still heard is left to a fading Stop, which stops it when the fade ends; one
+        // only scheduled is stopped.
+        if (!Sources[_currentSource].isPlaying)
+        {
+            _currentSource = 1 - _currentSource;
+        }
         Sources[1 - _currentSource].Stop();
     }
 }
