@@ -1,5 +1,5 @@
 // Stands in for the MapNav grid asset's TileNode (the game's fork); the game's own members are in
-// 002_part/src/TileNode.cs.
+// src/TileNode.cs.
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
