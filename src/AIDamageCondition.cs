@@ -140,8 +140,7 @@ public class AIDamageCondition : AIBehaviorCondition
 	/// <returns>The attack gain.</returns>
     private int GetAttackGain()
     {
-        var creatures = AIBehavior.Creatures;
-        return GetGain(creatures);
+        return GetGain(AIBehavior.Creatures);
     }
 
     /// <summary>
@@ -150,8 +149,7 @@ public class AIDamageCondition : AIBehaviorCondition
 	/// <returns>The defense gain.</returns>
     private int GetDefenseGain()
     {
-        var creatures = AIBehavior.EnemyCreatures;
-        return GetGain(creatures);
+        return GetGain(AIBehavior.EnemyCreatures);
     }
     /// <summary>
 	/// Calculates the gain.

@@ -60,7 +60,7 @@ public class AIHealingBehavior : AIBehavior
         
 		foreach (var healer in healers)
 		{
-			var healerAttackDamage = GetTileNodeMinDamage(healer.Node);
+			var healerNodeMinDmg = GetTileNodeMinDamage(healer.Node);
             
 			foreach(var targetCreature in playerCreatures)
 			{
@@ -90,7 +90,7 @@ public class AIHealingBehavior : AIBehavior
 				var nodeMinDmg = GetTileNodeMinDamage(node);
 				// Skips a spot where the minimum incoming damage would kill the healer, unless its
 				// current spot is at least as dangerous.
-				if(nodeMinDmg >= healer.Hitpoints && healerAttackDamage < nodeMinDmg)
+				if(nodeMinDmg >= healer.Hitpoints && healerNodeMinDmg < nodeMinDmg)
 				{
                     continue;
                 }
@@ -132,7 +132,7 @@ public class AIHealingBehavior : AIBehavior
         
         foreach (var healer in healers)
 		{
-			var healerAttackDamage = GetTileNodeMinDamage(healer.Node);
+			var healerNodeMinDmg = GetTileNodeMinDamage(healer.Node);
             
 			foreach (var tc in playerCreatures)
 			{
@@ -153,7 +153,7 @@ public class AIHealingBehavior : AIBehavior
 				}
 
 				var nodeMinDmg = GetTileNodeMinDamage(node);
-				if (nodeMinDmg >= healer.Hitpoints && healerAttackDamage < nodeMinDmg)
+				if (nodeMinDmg >= healer.Hitpoints && healerNodeMinDmg < nodeMinDmg)
                 {
                     continue;
                 }

@@ -90,8 +90,7 @@ public class AIMovementBehavior : AIBehavior
 			var orgDamage = AIBehavior.GetTileNodeDamage(orgNode, SurvivalRate);
 			bool isSureDeath = orgDamage >= creature.Hitpoints;
 
-			var moveNodes = creature.MoveNodes;
-			foreach (var node in moveNodes)
+			foreach (var node in creature.MoveNodes)
 			{
 				if (node.IsOccupied)
                 {
@@ -163,8 +162,7 @@ public class AIMovementBehavior : AIBehavior
 			var orgDamageOnNode = AIBehavior.GetTileNodeDamage(creature.Node, this.SurvivalRate);
 			bool isSureDeath = orgDamageOnNode >= creature.Hitpoints;
 
-			var moveNodes = creature.MoveNodes;
-			foreach (var node in moveNodes)
+			foreach (var node in creature.MoveNodes)
 			{
 				if (node.IsOccupied)
                 {
@@ -235,17 +233,16 @@ public class AIMovementBehavior : AIBehavior
             }
 
 			var runeDamage = creatureNode.RuneEffect.Rune.Value;
-			var allNodes = creatureNode.GetAllInRangeWithUnits(1);
-			foreach (var moveNode in allNodes)
+			foreach (var nearNode in creatureNode.GetAllInRangeWithUnits(1))
 			{
-				var a = moveNode.Units.FirstOrDefault() as Creature;
-				if (a == null || a.Owner == AIBehavior.Player || a.PassiveAreaDamage == 0)
+				var nearCreature = nearNode.Units.FirstOrDefault() as Creature;
+				if (nearCreature == null || nearCreature.Owner == AIBehavior.Player || nearCreature.PassiveAreaDamage == 0)
 				{
                     continue;
                 }
 
 				// Passive area damage from adjacent enemies is added to the rune damage.
-				runeDamage += a.PassiveAreaDamage;
+				runeDamage += nearCreature.PassiveAreaDamage;
 			}
 
 			if(runeDamage < creature.Hitpoints)
@@ -253,9 +250,9 @@ public class AIMovementBehavior : AIBehavior
                 continue;
             }
 
-			TileNode ttr = null;
+			TileNode escapeNode = null;
 			int min = int.MaxValue;
-			int tempCost = 0;
+			int escapeCost = 0;
 			foreach(var node in creature.MoveNodes)
 			{
 				if(node.IsOccupied)
@@ -270,17 +267,17 @@ public class AIMovementBehavior : AIBehavior
 				var nodeMin = AIBehavior.GetTileNodeMinDamage(node);
 				nodeMin += AIBehavior.GetMoveDamage(creature, node);
 				// Chooses the node with the least minimum damage, breaking ties by lower cost.
-				if (nodeMin < min || (nodeMin == min && nodeCost < tempCost))
+				if (nodeMin < min || (nodeMin == min && nodeCost < escapeCost))
 				{
 					min = nodeMin;
-					ttr = node;
-					tempCost = nodeCost;
+					escapeNode = node;
+					escapeCost = nodeCost;
 				}
 			}
 
 			// With no reachable escape, the creature attacks the first enemy it can hit from where
 			// it stands instead.
-			if(ttr == null)
+			if(escapeNode == null)
 			{
 				foreach(var u in AIBehavior.EnemyUnits)
 				{
@@ -299,12 +296,12 @@ public class AIMovementBehavior : AIBehavior
 			{
 
 				var action = new AIMoveAction();
-				action.Target = ttr;
+				action.Target = escapeNode;
 				action.Creature = creature;
-                action.Cost = tempCost;
+                action.Cost = escapeCost;
 				// Integer cast keeps this 0 to 2; for example cost 3 of power 6 gives 1.
-				action.Weight = (int)((1 - ((float)tempCost / (float)AIBehavior.RavenPower)) * 2);
-				action.Weight += IsOpenResourceNode(ttr) ? ResourceWeight : 0;
+				action.Weight = (int)((1 - ((float)escapeCost / AIBehavior.RavenPower)) * CostWeight);
+				action.Weight += IsOpenResourceNode(escapeNode) ? ResourceWeight : 0;
 				actions.Add(action);
 			}
 		}
@@ -319,7 +316,7 @@ public class AIMovementBehavior : AIBehavior
 		
 		foreach (var creature in myCreatures)
 		{
-			var cNodeIdx = GetNodeZIndex(creature.Node);			
+			var creatureZIndex = GetNodeZIndex(creature.Node);			
 			foreach (var moveNode in creature.MoveNodes)
 			{
                 if (moveNode.IsOccupied)
@@ -330,7 +327,7 @@ public class AIMovementBehavior : AIBehavior
                 var nZIndex = GetNodeZIndex(moveNode);
                 // Only moves that advance toward the enemy: from spawn row 7 the row index must
                 // drop, otherwise it must rise.
-                if (SpawnIndexZ == 7 ? nZIndex >= cNodeIdx : nZIndex <= cNodeIdx)
+                if (SpawnIndexZ == 7 ? nZIndex >= creatureZIndex : nZIndex <= creatureZIndex)
                 {
                     continue;
                 }
@@ -420,7 +417,7 @@ public class AIMovementBehavior : AIBehavior
 				action.Target = moveNode;
 				action.Creature = creature;
 				action.Weight = ResourceWeight;
-				action.Weight += (int)((1 - ((float)nodeCost / (float)AIBehavior.RavenPower)) * 2);
+				action.Weight += (int)((1 - ((float)nodeCost / AIBehavior.RavenPower)) * CostWeight);
 				// A lethal spot subtracts 10 or more, e.g. damage 12 against 10 hitpoints gives
 				// -12.
 				action.Weight -= (int)((float)nodeDmg / creature.Hitpoints * 10);

@@ -128,7 +128,7 @@ public class AIRuneBehavior : AIBehavior
                 a.Weight = KILL_WEIGHT;
                 // Cost bonus: cost 2 of power 8 with CostWeight 50 adds (1 - 0.25) * 50 = 37.
                 // Cheaper casts score higher.
-                a.Weight += (int)((1f - ((float)rune.RavenCost / (float)RavenPower)) * CostWeight);
+                a.Weight += (int)((1f - ((float)rune.RavenCost / RavenPower)) * CostWeight);
                 ret.Add(a);
             }
 
@@ -136,9 +136,7 @@ public class AIRuneBehavior : AIBehavior
             return ret.Count == 0 ? null : ret.OrderByDescending(a => a.Weight).First();
         }
 
-        bool offensive = IsOffensive();
-
-        if (offensive)
+        if (IsOffensive())
         {
 
             foreach (var c in EnemyCreatures)
@@ -152,7 +150,7 @@ public class AIRuneBehavior : AIBehavior
                 // Non-lethal hits score by the share of hitpoints taken: Value 3 on 5 hitpoints
                 // gives 0.6 of Weight.
                 a.Weight = sureKill ? KILL_WEIGHT : (int)((float)rune.Value / c.Hitpoints * Weight);
-                a.Weight += (int)((1f - ((float)rune.RavenCost / (float)RavenPower)) * CostWeight);
+                a.Weight += (int)((1f - ((float)rune.RavenCost / RavenPower)) * CostWeight);
                 ret.Add(a);
 
             }
@@ -184,7 +182,7 @@ public class AIRuneBehavior : AIBehavior
             a.Cost = rune.RavenCost;
             a.Weight = (int)((GetCreatureMinAttackPower(c) / 15f) * Weight);
             a.Weight += maxPower * KILL_WEIGHT;
-            a.Weight += (int)((1f - ((float)rune.RavenCost / (float)RavenPower)) * CostWeight);
+            a.Weight += (int)((1f - ((float)rune.RavenCost / RavenPower)) * CostWeight);
             ret.Add(a);
         }
 
@@ -198,9 +196,7 @@ public class AIRuneBehavior : AIBehavior
 
         List<AIAction> ret = new List<AIAction>();
 
-        bool offensive = IsOffensive();
-
-        if (offensive)
+        if (IsOffensive())
         {
             foreach (var c in Creatures)
             {
@@ -212,7 +208,7 @@ public class AIRuneBehavior : AIBehavior
                 // Integer division: heal 4 on 5 hitpoints gives (9 / 5) = 1, so the score changes
                 // only in whole multiples of Weight.
                 a.Weight = ((rune.Value + c.Hitpoints) / c.Hitpoints) * Weight;
-                a.Weight += (int)((1f - ((float)rune.RavenCost / (float)RavenPower)) * CostWeight);
+                a.Weight += (int)((1f - ((float)rune.RavenCost / RavenPower)) * CostWeight);
                 ret.Add(a);
             }
 
@@ -228,8 +224,8 @@ public class AIRuneBehavior : AIBehavior
             a.Cost = rune.RavenCost;
 
             // Missing-health share: 3 of 10 hitpoints gives (1 - 0.3) * 50 = 35.
-            a.Weight = (int)((1f - ((float)c.Hitpoints / (float)c.StartHitpoints)) * Weight);                              //heal the hurt first
-            a.Weight += (int)((1f - ((float)rune.RavenCost / (float)RavenPower)) * CostWeight);
+            a.Weight = (int)((1f - ((float)c.Hitpoints / c.StartHitpoints)) * Weight);                              //heal the hurt first
+            a.Weight += (int)((1f - ((float)rune.RavenCost / RavenPower)) * CostWeight);
             ret.Add(a);
         }
 
@@ -252,8 +248,8 @@ public class AIRuneBehavior : AIBehavior
 
             AIRuneAction a = new AIRuneAction(rune, c.Node);
             a.Cost = rune.RavenCost;
-            a.Weight = (int)( ( 1f - ( (float)c.Hitpoints / (float)c.StartHitpoints ) ) * Weight );
-            a.Weight += (int)((1f - ((float)rune.RavenCost / (float)RavenPower)) * CostWeight);
+            a.Weight = (int)( ( 1f - ( (float)c.Hitpoints / c.StartHitpoints ) ) * Weight );
+            a.Weight += (int)((1f - ((float)rune.RavenCost / RavenPower)) * CostWeight);
             ret.Add(a);
         }
 
@@ -275,9 +271,9 @@ public class AIRuneBehavior : AIBehavior
 
         foreach (var c in EnemyCreatures)
         {
-            int minMinAtkPower = int.MinValue;
-            int minMaxAtkPower = 0;
-            GameUnit minTargetUnit = null;
+            int bestMinAtkPower = int.MinValue;
+            int bestMaxAtkPower = 0;
+            GameUnit bestTargetUnit = null;
 
             foreach (var unit in Units)
             {
@@ -286,22 +282,22 @@ public class AIRuneBehavior : AIBehavior
 
                 int minAtk, maxAtk;
                 GetCreatureMinAttackPower(c, unit, out maxAtk, out minAtk);
-                if (minAtk > minMinAtkPower)
+                if (minAtk > bestMinAtkPower)
                 {
-                    minMinAtkPower = minAtk;
-                    minTargetUnit = unit;
-                    minMaxAtkPower = maxAtk;
+                    bestMinAtkPower = minAtk;
+                    bestTargetUnit = unit;
+                    bestMaxAtkPower = maxAtk;
                 }
             }
 
             // Ties keep the earlier enemy, since a later one must be strictly stronger.
-            if (minTargetUnit == null || maxMinAtkPower >= minMinAtkPower)
+            if (bestTargetUnit == null || maxMinAtkPower >= bestMinAtkPower)
                 continue;
 
-            maxMinAtkPower = minMinAtkPower;
+            maxMinAtkPower = bestMinAtkPower;
             maxCreature = c;
-            targetUnit = minTargetUnit;
-            maxMaxAtkPower = minMaxAtkPower;
+            targetUnit = bestTargetUnit;
+            maxMaxAtkPower = bestMaxAtkPower;
         }
 
         if (maxCreature == null)
@@ -323,7 +319,7 @@ public class AIRuneBehavior : AIBehavior
             AIRuneAction action = new AIRuneAction(rune, node);
             action.Cost = rune.RavenCost;
             action.Weight = maxMaxAtkPower * Weight;
-            action.Weight += (int)((1f - ((float)rune.RavenCost / (float)RavenPower)) * CostWeight);
+            action.Weight += (int)((1f - ((float)rune.RavenCost / RavenPower)) * CostWeight);
             return action;
         }
         return null;
@@ -349,11 +345,11 @@ public class AIRuneBehavior : AIBehavior
                     if (creature.MoveNodes.Count >= nodeCount || creature.MoveNodes.Count == 0 || !rune.IsValidCastNode( creature.Node ) )
                         continue;
 
-                    float range = (float)creature.GetMoveRange(Player.MaxPower);
+                    float range = creature.GetMoveRange(Player.MaxPower);
 
                     nodeCount = creature.MoveNodes.Count;
                     // Share of full move range in use: 3 nodes of range 6 gives 0.5.
-                    rangePercentage = (float)nodeCount / range;
+                    rangePercentage = nodeCount / range;
                     targetNode = creature.Node;
                 }
 
@@ -362,7 +358,7 @@ public class AIRuneBehavior : AIBehavior
 
             AIRuneAction a = new AIRuneAction(rune, targetNode);
             a.Cost = rune.RavenCost;
-            a.Weight = (int)((1f - ((float)rune.RavenCost / (float)RavenPower)) * CostWeight);
+            a.Weight = (int)((1f - ((float)rune.RavenCost / RavenPower)) * CostWeight);
             a.Weight += (int)(rangePercentage * Weight);
             return a;
         }
@@ -388,7 +384,7 @@ public class AIRuneBehavior : AIBehavior
 
         AIRuneAction ai = new AIRuneAction(rune, maxTargetNode);
         ai.Cost = rune.RavenCost;
-        ai.Weight = (int)((1f - ((float)rune.RavenCost / (float)RavenPower)) * CostWeight);
+        ai.Weight = (int)((1f - ((float)rune.RavenCost / RavenPower)) * CostWeight);
         ai.Weight += (int)((maxAtkPower / 15f) * Weight);
         return ai;
     }
@@ -409,12 +405,12 @@ public class AIRuneBehavior : AIBehavior
             if (enemy.Hitpoints <= 4)
                 continue;
             bool highRisk = false;
-            foreach (var player in Creatures)
+            foreach (var creature in Creatures)
             {
-                if (player.Type == UnitType.Healer)
+                if (creature.Type == UnitType.Healer)
                     continue;
 
-                if (player.CanAttack(enemy))
+                if (creature.CanAttack(enemy))
                 {
                     highRisk = true;
                     break;
@@ -426,11 +422,11 @@ public class AIRuneBehavior : AIBehavior
 
             int value = defensive ? GetCreatureMinAttackPower(enemy) : enemy.Hitpoints;
 
-            foreach (var player in Creatures)
+            foreach (var creature in Creatures)
             {
                 // Value is quadrupled if some unit could still afford to attack after paying for
                 // the rune.
-                if (player.CanAttack(enemy) && Player.Power - rune.RavenCost >= player.GetAttackCost(enemy))
+                if (creature.CanAttack(enemy) && Player.Power - rune.RavenCost >= creature.GetAttackCost(enemy))
                 {
                     value *= 4;
                     break;
