@@ -29,9 +29,7 @@ public class GUIFollowFingerPosition : MonoBehaviour
 			FingerGestures.Finger f = FingerGestures.Touches[0];
 			// Only the first touch is followed. The finger's position has no depth, so the point
 			// comes out at the camera's near distance.
-			Vector3 position = _camera.ScreenToWorldPoint(f.Position);
-
-			_transform.position = position;
+			_transform.position = _camera.ScreenToWorldPoint(f.Position);
 			// Offset is added after the world position is set, so it is applied in parent-local
 			// space.
 			_transform.localPosition += Offset;

@@ -7,7 +7,7 @@ public class GUIMessageBox : MonoBehaviour
 	public UISprite		Background;
 	public UIButton		Button;
 
-	private bool _isInitalized;
+	private bool _isInitialized;
 	private Vector3 _textPosition;
 
 	public event Action OnShow;
@@ -28,10 +28,10 @@ public class GUIMessageBox : MonoBehaviour
 
 		if (Button.gameObject.activeSelf != showButton)
 		{
-			if (!_isInitalized)
+			if (!_isInitialized)
 			{
 				_textPosition = Text.transform.localPosition;
-				_isInitalized = true;
+				_isInitialized = true;
 			}
 
 			if (showButton)

@@ -41,7 +41,7 @@ public class GUIMessageDialog : MonoBehaviour
 
 	public static void Show(string header, string body)
 	{
-		Show(header, body, (Action)null);
+		Show(header, body, null);
 	}
 
 	public static void Show(string header, string body, Action acceptedCallback)

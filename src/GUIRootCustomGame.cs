@@ -95,7 +95,7 @@ public class GUIRootCustomGame : MonoBehaviour
 
     public void BTN_ShowSpellInfoWindow()
     {
-        var widget = UIButton.current.GetComponent<GUISpellWidget>() as GUISpellWidget;
+        var widget = UIButton.current.GetComponent<GUISpellWidget>();
         GUISpellInfoWindow.Show(widget.Spell, null);
     }
 

@@ -40,7 +40,7 @@ public class GUIRootSplashscreenAndroid : MonoBehaviour
         }
 
         // Proceed to next scene (MENU)
-        Application.LoadLevel(1);
+        Application.LoadLevel(Game.LEVEL_MENU);
         // Reached only after a path was found or the storage check failed.
         Handheld.StopActivityIndicator();
     }

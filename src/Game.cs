@@ -15,7 +15,7 @@ public static class Game
 {
     #region Constants
 
-    const int LEVEL_MENU = 1;
+    public const int LEVEL_MENU = 1;
     const int LEVEL_CUSTOM_GAME = 2;
     const int LEVEL_CAMPAIGN_SELECT = 3;
     const int LEVEL_BATTLE = 4;

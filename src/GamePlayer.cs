@@ -109,11 +109,11 @@ public class GamePlayer : MonoBehaviour
         {
             if (_maxPower != value)
             {
-                var oldPower = _maxPower;
+                var oldMaxPower = _maxPower;
                 this._maxPower = value;
                 if (this.MaxRavenPowerChanged != null)
                 {
-                    this.MaxRavenPowerChanged(oldPower, this._maxPower);
+                    this.MaxRavenPowerChanged(oldMaxPower, this._maxPower);
                 }
                 // Assigning through Power so a lowered maximum fires RavenPowerChanged and counts
                 // the cut-off power as used in Stats.
@@ -395,7 +395,7 @@ public class GamePlayer : MonoBehaviour
 
         // The nodes array is row-major and nodesXCount wide. Side 1 starts at row 0 and side 2 at
         // the last row. With a 5x4 board, side 2 starts at index 15.
-        int originY = PlayerSide == 1 ? 0 : Map.nodes.Count() - Map.nodesXCount;
+        int backRowIndex = PlayerSide == 1 ? 0 : Map.nodes.Count() - Map.nodesXCount;
 
         for (int x = 0; x < Map.nodesXCount; x++)
         {
@@ -403,22 +403,21 @@ public class GamePlayer : MonoBehaviour
             {
                 // Steps one row inward per i. Side 1 goes down the array and side 2 goes up. A
                 // range larger than the row count indexes outside the array.
-                int originX = PlayerSide == 1 ? originY + (i * Map.nodesXCount) : originY - (i * Map.nodesXCount);
-                var node = Map.nodes[originX];
+                int nodeIndex = PlayerSide == 1 ? backRowIndex + (i * Map.nodesXCount) : backRowIndex - (i * Map.nodesXCount);
+                var node = Map.nodes[nodeIndex];
                 if (node != null)
                 {
                     nodes.Add(node);
                 }
             }
-            ++originY;
+            ++backRowIndex;
         }
         return nodes;
     }
 
     public List<TileNode> GetSpawnNodes()
     {
-        int side = PlayerSide;
-        return GetSpawnNodes(side);
+        return GetSpawnNodes(PlayerSide);
     }
 
     public List<TileNode> GetEnemySpawnNodes()
@@ -429,9 +428,8 @@ public class GamePlayer : MonoBehaviour
 
     public List<TileNode> GetValidSpawnNodes()
     {
-        List<TileNode> spawnNodes = GetSpawnNodes();
         // A node counts as valid only while no unit stands on it.
-        return spawnNodes.Where(n => n.Units.Any() == false).ToList();
+        return GetSpawnNodes().Where(n => n.Units.Any() == false).ToList();
     }
 
     public List<TileNode> GetValidSpawnNodes(Creature creature)
@@ -441,27 +439,23 @@ public class GamePlayer : MonoBehaviour
             return new List<TileNode>();
         }
 
-        List<TileNode> spawnNodes = GetValidSpawnNodes();
         // The creature's occupy-layer mask must match the tile's type mask.
-        return spawnNodes.Where(n => creature.OccupyTileLayers.IsSet(n.TileTypesMask)).ToList();
+        return GetValidSpawnNodes().Where(n => creature.OccupyTileLayers.IsSet(n.TileTypesMask)).ToList();
     }
 
     public bool IsSpawnNode(TileNode node)
     {
-        var nodes = GetSpawnNodes();
-        return nodes.Contains(node);
+        return GetSpawnNodes().Contains(node);
     }
 
     public bool IsValidSpawnNode(TileNode node)
     {
-        var nodes = GetValidSpawnNodes();
-        return nodes.Contains(node);
+        return GetValidSpawnNodes().Contains(node);
     }
 
     public bool IsEnemySpawnNode(TileNode node)
     {
-        var nodes = GetEnemySpawnNodes();
-        return nodes.Contains(node);
+        return GetEnemySpawnNodes().Contains(node);
     }
 
     public virtual void OnTurnStarted()
@@ -506,25 +500,25 @@ public class GamePlayer : MonoBehaviour
 
         // Scans the player's back row. Strongholds stand there, and each living one opens the tile
         // one row toward the centre.
-        int originY = playerSide == 1 ? 0 : Map.nodes.Count() - Map.nodesXCount;
+        int backRowIndex = playerSide == 1 ? 0 : Map.nodes.Count() - Map.nodesXCount;
         for (int x = 0; x < Map.nodesXCount; x++)
         {
-            var node = Map.nodes[originY];
+            var node = Map.nodes[backRowIndex];
             if (node != null && node.Units.Any() == true)
             {
                 // Only the first unit on the back-row node is checked for being a Stronghold.
                 var stronghold = node.Units.First() as Stronghold;
                 if (stronghold != null && stronghold.Hitpoints > 0)
                 {
-                    int originX = playerSide == 1 ? originY + Map.nodesXCount : originY - Map.nodesXCount;
-                    node = Map.nodes[originX]; // get the node in front of the stronghold
+                    int frontIndex = playerSide == 1 ? backRowIndex + Map.nodesXCount : backRowIndex - Map.nodesXCount;
+                    node = Map.nodes[frontIndex]; // get the node in front of the stronghold
                     if (node != null)
                     {
                         nodes.Add(node);
                     }
                 }
             }
-            ++originY;
+            ++backRowIndex;
         }
         return nodes;
     }

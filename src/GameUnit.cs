@@ -276,8 +276,7 @@ public class GameUnit : NaviUnit
         var lookAt = (target.position - transform.position);
         if (lookAt != Vector3.zero)
         {
-            var rotation = Quaternion.LookRotation(lookAt);
-            Rotate(rotation, time, delay);
+            Rotate(Quaternion.LookRotation(lookAt), time, delay);
         }
     }
 
@@ -399,14 +398,14 @@ public class GameUnit : NaviUnit
         {
             yield return new WaitForSeconds(delay);
         }
-        var turn = timeInSeconds;
+        var timeLeft = timeInSeconds;
         var startRotation = transform.rotation;
-        while (turn > 0f)
+        while (timeLeft > 0f)
         {
             // Interpolation runs from 0 to nearly 1 and the loop stops once the time is used up;
             // the target itself is set after it. A time of 0 skips the loop.
-            transform.rotation = Quaternion.Lerp(startRotation, rotation, 1f - turn / timeInSeconds);
-            turn -= Time.deltaTime;
+            transform.rotation = Quaternion.Lerp(startRotation, rotation, 1f - timeLeft / timeInSeconds);
+            timeLeft -= Time.deltaTime;
             yield return null;
         }
         transform.rotation = rotation;
@@ -443,8 +442,7 @@ public class GameUnit : NaviUnit
         if (Owner != null)
         {
             // FactionID is treated as 1-based. Requires the owner's Warlord to be set.
-            Color color = Game.Controller.UI.FactionHUDColors[Owner.Warlord.FactionID - 1];
-            this._health.effectColor = color;
+            this._health.effectColor = Game.Controller.UI.FactionHUDColors[Owner.Warlord.FactionID - 1];
         }
         OnHitpointsChanged();
 

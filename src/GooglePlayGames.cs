@@ -211,8 +211,7 @@ public class GooglePlayGames : IGameNetworkService {
 		_players.Clear();
 		_players.Add(_localPlayer);
 
-		var room = GooglePlayRTM.Instance.currentRoom;
-		var participants = room.participants;
+		var participants = GooglePlayRTM.Instance.currentRoom.participants;
 		// An ordinal sort by participant id gives both devices the same order, so both assign the
 		// same PlayerIDs without exchanging them. For example, ids "a" and "b" become players 1
 		// and 2 on both sides.

@@ -137,8 +137,7 @@ public class MusicPlayer
         {
             if (crossfadeTime > 0)
             {
-                var fade = FadeToVolumeRoutine(0f, crossfadeTime / 2f);
-                var task = TaskManager.StartTask(fade);
+                var task = TaskManager.StartTask(FadeToVolumeRoutine(0f, crossfadeTime / 2f));
                 while (task.IsRunning)
                 {
                     yield return null;
@@ -171,8 +170,7 @@ public class MusicPlayer
         {
             if (crossfadeTime > 0)
             {
-                var fade = FadeToVolumeRoutine(Volume, crossfadeTime / 2f);
-                var task = TaskManager.StartTask(fade);
+                var task = TaskManager.StartTask(FadeToVolumeRoutine(Volume, crossfadeTime / 2f));
                 while (task.IsRunning)
                 {
                     yield return null;
@@ -186,9 +184,8 @@ public class MusicPlayer
 
         while (IsPlaying && play == _playCount)
         {
-            double time = AudioSettings.dspTime;
             // see if it's time to start the next loop
-            if (time + 1.0 > nextSourceTime)
+            if (AudioSettings.dspTime + 1.0 > nextSourceTime)
             {
                 _currentSource = 1 - _currentSource; // toggle between 0 and 1
                 Sources[_currentSource].timeSamples = track.SamplesPadding;
