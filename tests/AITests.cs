@@ -90,7 +90,7 @@ public class AITests
     }
 
     [Fact]
-    public void Job1_computer_turn_pauses_runs_its_tree_acts_and_ends()
+    public void Computer_turn_pauses_runs_its_tree_acts_and_ends()
     {
         Battle(true, false);
         game.EndTurn();
@@ -112,7 +112,7 @@ public class AITests
     }
 
     [Fact]
-    public void Job2_computer_summons_on_its_spawn_nodes_while_it_can_afford_creatures()
+    public void Computer_summons_on_its_spawn_nodes_while_it_can_afford_creatures()
     {
         Battle(true, false);
         p2.MaxPower = 10;
@@ -141,7 +141,7 @@ public class AITests
     }
 
     [Fact]
-    public void Job3_computer_moves_a_creature_off_a_rune_that_would_kill_it()
+    public void Computer_moves_a_creature_off_a_rune_that_would_kill_it()
     {
         Battle(true, false);
         var warrior = Put(p2, "Warrior", 2, 6, 5);
@@ -206,7 +206,7 @@ public class AITests
     }
 
     [Fact]
-    public void Job4_computer_healer_heals_a_wounded_ally()
+    public void Computer_healer_heals_a_wounded_ally()
     {
         Battle(true, false);
         Put(p2, "Healer", 2, 7);
@@ -239,7 +239,7 @@ public class AITests
     }
 
     [Fact]
-    public void Job5_computer_casts_a_damage_rune_that_surely_kills()
+    public void Computer_casts_a_damage_rune_that_surely_kills()
     {
         Battle(false, true);
         p1.CreatureDeck.Clear();
@@ -297,7 +297,7 @@ public class AITests
     }
 
     [Fact]
-    public void Job6_campaign_behaviour_acts_only_while_its_condition_holds()
+    public void Campaign_behaviour_acts_only_while_its_condition_holds()
     {
         Battle(true, false, "<AIRuneBehavior RuneType=\"Heal\"><AIRavenpowerCondition Mode=\"Enemy\" Compare=\"Less\" RavenPowerAmount=\"4\" /></AIRuneBehavior>");
         var wounded = Put(p2, "Warrior", 2, 6, 3);

@@ -69,7 +69,7 @@ public class BattleTests
         Assert.Equal(new[] { "Firebolt", "Stoneskin", "Haste" }, p1.Runes.Select(r => r.Name));
         Assert.DoesNotContain(p1.Runes[0], p1.Warlord.Runes);
         Assert.All(p1.GetStartNodes(1), n => Assert.Same(p1, Assert.IsType<Stronghold>(n.Units.Single()).Owner));
-        Assert.All(Enumerable.Range(0, 5).Select(x => At(x, 8)), n => Assert.Same(p2, ((Stronghold)n.Units.Single()).Owner));
+        Assert.All(Enumerable.Range(0, BattleScene.Columns).Select(x => At(x, 8)), n => Assert.Same(p2, ((Stronghold)n.Units.Single()).Owner));
         Assert.True(game.CurrentPlayer == p1 && p1.IsPlayerTurn);
         Assert.True(((Stronghold)UnitAt(0, 0)).PlayerTurnEffect.activeSelf);
         Assert.False(((Stronghold)UnitAt(0, 8)).PlayerTurnEffect.activeSelf);
@@ -140,7 +140,7 @@ public class BattleTests
         Summon("Warrior", p1, 0, 1);
 
         Assert.Equal(Enumerable.Range(1, 4).Select(x => At(x, 1)), p1.GetValidSpawnNodes());
-        Assert.Equal(Enumerable.Range(0, 5).Select(x => At(x, 7)), p2.GetValidSpawnNodes());
+        Assert.Equal(Enumerable.Range(0, BattleScene.Columns).Select(x => At(x, 7)), p2.GetValidSpawnNodes());
         Assert.True(p1.IsSpawnNode(At(0, 1)) && !p1.IsValidSpawnNode(At(0, 1)));
         Assert.True(p1.IsEnemySpawnNode(At(3, 7)) && p2.IsEnemySpawnNode(At(3, 1)));
         Assert.Equal(new[] { At(0, 8), At(0, 7) }, p2.GetStartNodes(2).Take(2));

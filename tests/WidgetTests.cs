@@ -54,8 +54,8 @@ public class WidgetTests
 	{
 		var obstacle = TileNode.TileTypes.Obstacle;
 		Assert.True(obstacle.IsSet(obstacle));
-		Assert.False(((TileNode.TileTypes)1).IsSet(obstacle));
-		Assert.True(((TileNode.TileTypes)1).IsSet(0));
+		Assert.False(TileNode.TileTypes.Normal.IsSet(obstacle));
+		Assert.True(TileNode.TileTypes.Normal.IsSet(0));
 	}
 
 	[Fact]

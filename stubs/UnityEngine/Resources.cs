@@ -56,7 +56,7 @@ public sealed class Resources
 		return t;
 	}
 
-	/// <summary>DESIGN.md's format. A GameObject element has the attributes name and active ("false"); a Transform element is the
+	/// <summary>The XML .prefab/.asset format. A GameObject element has the attributes name and active ("false"); a Transform element is the
 	/// object's own. Attributes are serialized fields, else writable properties. A path reference ("." the root) gives the
 	/// GameObject or its component of the field's type; references are set once the whole tree exists.</summary>
 	sealed class Reader
